@@ -1,0 +1,17 @@
+/*
+ * Byte-backed operation modes; Disabled, being 0, is the default value.
+ */
+using CodeStage.AdvancedFPSCounter.Labels;
+using UnityEngine;
+using CodeStage.AdvancedFPSCounter.Threading;
+using UnityEngine.Profiling;
+
+namespace CodeStage.AdvancedFPSCounter
+{
+    public enum AFPSCounterOperationMode : byte
+    {
+        Disabled = 0,
+        Background,
+        Normal,
+    }
+}

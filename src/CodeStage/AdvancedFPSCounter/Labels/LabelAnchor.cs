@@ -1,0 +1,17 @@
+/*
+ * Byte-backed label corners, from UpperLeft 0 through LowerRight 3.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+using CodeStage.AdvancedFPSCounter.Threading;
+
+namespace CodeStage.AdvancedFPSCounter.Labels
+{
+    public enum LabelAnchor : byte
+    {
+        UpperLeft = 0,
+        UpperRight,
+        LowerLeft,
+        LowerRight
+    }
+}

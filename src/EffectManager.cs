@@ -1,0 +1,7 @@
+using UnityEngine;
+using VellaDor.Utils;
+
+public class EffectManager
+{
+    public GameObject roomUnlockFX;
+}

@@ -1,0 +1,13 @@
+/*
+ * Extends IFacebookCallbackHandler with three completion handlers, each given the result as a
+ * string message.
+ */
+namespace Facebook.Unity.Mobile
+{
+    internal interface IMobileFacebookCallbackHandler : IFacebookCallbackHandler
+    {
+        void OnAppInviteComplete(string message);
+        void OnFetchDeferredAppLinkComplete(string message);
+        void OnRefreshCurrentAccessTokenComplete(string message);
+    }
+}

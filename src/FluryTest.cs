@@ -1,0 +1,19 @@
+using UnityEngine;
+using VellaDor.Debugger;
+using VellaDor.Analytic;
+using VellaDor.Zombie.ZombieData;
+using Prime31;
+
+public class FluryTest : MonoBehaviour {
+
+
+	// Use this for initialization
+	void Start () {
+		FlurryAnalytics.startSession("FLURRY_API_KEY",true);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

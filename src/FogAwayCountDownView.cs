@@ -1,0 +1,44 @@
+using CrossPromotion.Common.Config;
+
+
+using VellaDor.Utils;
+using VellaDor.Zombie;
+using VellaDor.Zombie.UI;
+
+using UnityEngine;
+
+using TMPro;
+using I2.Loc;
+using VellaDor.Zombie.Plugin;
+using VellaDor.Zombie.Common;
+using DG.Tweening;
+using VellaDor.Zombie.Common.Flow;
+
+using VellaDor.Zombie.Common.Extensions;
+using VellaDor.Zombie.Game;
+using VellaDor.Zombie.Platform;
+
+/// <summary>
+/// This view has no behaviour. The constructor and the Unity messages are all empty.
+/// </summary>
+public class FogAwayCountDownView : MonoBehaviour
+{
+    /// <summary>
+    /// Unity creates MonoBehaviours itself. Do not put setup logic in this constructor; use Awake
+    /// or Start.
+    /// </summary>
+    public FogAwayCountDownView ()
+    {
+
+    }
+
+    void Start ()
+    {
+
+    }
+
+    void Update ()
+    {
+
+    }
+}

@@ -1,0 +1,17 @@
+/*
+ * Analytics hit kinds, numbered zero to eight in declaration order.
+ */
+using UnityEngine;
+
+
+public enum GoogleAnalyticsHitType {
+	PAGEVIEW = 0,
+	APPVIEW = 1,
+	EVENT = 2,
+	TRANSACTION = 3,
+	ITEM = 4,
+	SOCIAL = 5,
+	EXCEPTION = 6,
+	TIMING = 7,
+	SCREENVIEW = 8
+}

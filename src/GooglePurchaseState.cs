@@ -1,0 +1,10 @@
+/*
+ * Store order purchase states: purchased, canceled or refunded, counting from zero.
+ */
+using UnityEngine;
+
+	public enum GooglePurchaseState {
+		PURCHASED = 0,
+		CANCELED = 1,
+		REFUNDED = 2
+	}

@@ -1,0 +1,19 @@
+using VellaDor.Analytic;
+using VellaDor.HTTP;
+using VellaDor.Zombie;
+using UnityEngine;
+using VellaDor.Debugger;
+using VellaDor.Utils;
+using VellaDor.Zombie.Utility;
+using VellaDor.Zombie.ZombieData;
+using VellaDor.Zombie.Service.Server;
+
+public class TestData2 {
+
+	#region Blueprints
+	public BluePrintCollection BluePrint{
+		get;
+		set;
+	}
+	#endregion
+}

@@ -1,0 +1,10 @@
+using VellaDor.Mix.Model;
+using strange.extensions.signal.impl;
+using System.Collections.Generic;
+
+namespace VellaDor.Zombie
+{
+	public class AddFacebookFriendFinishedSignal : Signal<IRoomData,List<string>>
+	{
+	}
+}

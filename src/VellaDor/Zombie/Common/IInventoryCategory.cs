@@ -1,0 +1,5 @@
+using VellaDor.Zombie.Model;
+
+namespace VellaDor.Zombie.Common
+{
+}

@@ -1,0 +1,52 @@
+using strange.extensions.command.api;
+using strange.extensions.context.api;
+using strange.extensions.dispatcher.eventdispatcher.api;
+using strange.extensions.command.impl;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using VellaDor.Big;
+using VellaDor.Zombie.Common;
+using VellaDor.Utils;
+
+namespace VellaDor.Zombie.Controller
+{
+	public class QuitGameCommand : Command
+	{
+		public QuitGameCommand ()
+		{
+		}
+
+		[Inject]
+		public ISaveGame saveGame {
+			get;
+			set;
+		}
+
+		 
+        [Inject]
+        public AlleyDateTime alleyDateTime { get; set; }
+
+        [Inject]
+        public IPlayerData playerModel { get; set; }
+
+        [Inject]
+        public RoomViewModelCollection roomViewModeList{ get; set; }
+
+        // Execute the command
+        public override void Execute ()
+		{			
+            saveGame.Save (alleyDateTime.Now().Ticks, "data.alley?tag=LTP");
+            saveGame.Save (playerModel, "data.alley?tag=PL");
+
+			for (int i = 0; i < roomViewModeList.Count; i++) {
+                if(playerModel.Bonus.IsCoffeeTimeActivated)
+                {
+                    // The reciprocal is truncated to a long before scaling, so a coffee duration
+                    // above 1 second scales the saved revenue by 0.
+                    roomViewModeList[i].model.CurrentRoomRevenue *= (BigDouble)(long)(1 / ZombieGameConstant.CoffeeTimeSecond);
+                }
+				saveGame.Save (roomViewModeList [i].model, roomViewModeList [i].model.Info.ID, "RoomData");
+			}
+		}
+	}
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+using VellaDor.Utils;
+using strange.extensions.context.api;
+using strange.extensions.dispatcher.eventdispatcher.api;
+
+namespace VellaDor.Zombie
+{
+	public class GameLoop : MonoBehaviour, IGameTimer
+	{
+		[Inject (ContextKeys.CONTEXT_DISPATCHER)]
+		public IEventDispatcher dispatcher { get; set; }
+
+		public void Start ()
+		{
+		}
+
+		public void Stop ()
+		{
+		}
+
+		public void SpeedUp (float value)
+		{
+			Time.timeScale = value;
+		}
+
+		void Update ()
+		{
+		}
+	}
+}

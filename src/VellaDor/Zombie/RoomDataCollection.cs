@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace VellaDor.Zombie
+{
+    /// <summary>
+    /// Plain list of room data, typed to the interface.
+    /// </summary>
+    public class RoomDataCollection : List<IRoomData>
+    {
+    }
+}

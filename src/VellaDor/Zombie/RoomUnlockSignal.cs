@@ -1,0 +1,10 @@
+using strange.extensions.signal.impl;
+using UnityEngine;
+using VellaDor.Zombie.UI;
+
+namespace VellaDor.Zombie
+{
+	public class RoomUnlockSignal : Signal<RoomMediator, IRoomData>
+	{
+	}
+}

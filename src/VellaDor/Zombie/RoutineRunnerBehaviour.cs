@@ -1,0 +1,11 @@
+/*
+ * Empty component whose only role is to host RoutineRunner's coroutines.
+ */
+using UnityEngine;
+
+namespace VellaDor.Zombie
+{
+    public class RoutineRunnerBehaviour : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace VellaDor.Zombie.Service
+{
+    public enum PlatformSupport : byte
+    {
+        Android = 0,
+        IOS
+    }
+}

@@ -1,0 +1,77 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using VellaDor.Utils;
+using VellaDor.Zombie.Common;
+using VellaDor.Zombie.UI;
+
+namespace VellaDor.Zombie.Tutorial{
+    /// <summary>
+    /// Tutorial step that leads the player from the upgrade button to the toolbox shop tab. It ends
+    /// when the in-game popup closes.
+    /// </summary>
+    public class GetFirstToolBoxStep : ITutorialStep {
+        private GameObject upgradeBlinkButtonFx, ToolBoxTabBlinkFX,FXBlinkCloseButton;
+        private GameObject toolBoxToggleObj;
+        private IButton upgradeButton;
+        private bool isChangedToToolBoxTab;
+        public GetFirstToolBoxStep(){
+        }
+        /// <summary>
+        /// Finished starts no next step, so the tutorial chain stops here.
+        /// </summary>
+        public void Finished(){
+        }
+        public void Start(){
+            ServiceLocator.Get<RoutineRunner>().StartCoroutine(GetFirstToolBoxDelay());
+        }
+        public TutorialStepName StepName {
+            get{ return TutorialStepName.ToolBox;}
+        }
+        IEnumerator GetFirstToolBoxDelay(){
+            // Waits one second and then for the idle state, so the button and effect are set up
+            // only when no other game state is active.
+            yield return new WaitForSeconds(1f);
+            while(ServiceLocator.Get<GameGlobalState>().currentState != GameState.GameState_Idle) yield return null;
+            upgradeButton = ServiceLocator.Get<ButtonController>().GetButtonByStateName(ButtonState.Upgrade);
+            // AddOnce, so repeated clicks do not open the shop tab again or spawn more effects.
+            upgradeButton.clickSignal.AddOnce(OnUpgradeButtonClick);
+            upgradeBlinkButtonFx = ObjectPool.Spawn(TutorialResourceConfig.FXCircleButtonBlink);
+            upgradeBlinkButtonFx.transform.SetParent(upgradeButton.buttonObj.transform);
+            GameUtils.ResetToDefaultValue(upgradeBlinkButtonFx.transform);
+        }
+        void OnUpgradeButtonClick(){
+            ServiceLocator.Get<ShopViewToggleGroup>().ShowTab(ShopTabDefine.ToolBox);
+            toolBoxToggleObj = ServiceLocator.Get<ShopViewToggleGroup>().GetTabObj(ShopTabDefine.ToolBox);
+            ToolBoxTabBlinkFX = ObjectPool.Spawn(TutorialResourceConfig.FXFirstToolBoxButtonBlink);
+            ToolBoxTabBlinkFX.transform.SetParent(toolBoxToggleObj.transform);
+            GameUtils.ResetToDefaultValue(ToolBoxTabBlinkFX.transform);
+            // OnChange and the popup-close listener are added only after the first click, so
+            // closing the popup before that click does not end the step.
+            ServiceLocator.Get<ShopViewToggleGroup>().ToggleGroup.OnChange += OnGroupdChange;
+            ServiceLocator.Get<SignalManager>().dispatcher.AddListener(GameEvent.InGamePopupClose,OnInGamePopupClose);
+        }
+        void OnInGamePopupClose(){
+            // OnInGamePopupClose is never removed from the dispatcher here.
+            ServiceLocator.Get<ShopViewToggleGroup>().ToggleGroup.OnChange -= OnGroupdChange;
+            ObjectPool.Recycle(upgradeBlinkButtonFx);
+            // The tab effect may already have been destroyed when the toolbox tab was selected, so
+            // this checks it first.
+            if(ToolBoxTabBlinkFX)GameObject.DestroyImmediate(ToolBoxTabBlinkFX);
+            if(isChangedToToolBoxTab && FXBlinkCloseButton != null)ObjectPool.Recycle(FXBlinkCloseButton);
+            Finished();
+        }
+        void OnGroupdChange(tk2dUIToggleButtonGroup obj){
+            // Index 5 is the index this code treats as the toolbox tab; the flag makes this run
+            // only once.
+            if(obj.SelectedIndex == 5 && !isChangedToToolBoxTab){
+                GameObject.DestroyImmediate(ToolBoxTabBlinkFX);
+                isChangedToToolBoxTab = true;
+                ServiceLocator.Get<ShopViewToggleGroup>().ToggleGroup.OnChange -= OnGroupdChange;
+                ServiceLocator.Get<UIShopMediator>().shopView.diamondCollection.contentContainer.transform.localPosition = new Vector3(-36f,0f,-0.1f);
+                // Stores that the first toolbox has been obtained, outside the tutorial step save.
+                PlayerPrefs.SetInt("FirstTimeGetToolBox",1);
+            }   
+        }
+    }
+}

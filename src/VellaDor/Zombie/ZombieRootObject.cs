@@ -1,0 +1,12 @@
+/*
+ * Exposes the component's own transform as root.
+ */
+using UnityEngine;
+
+namespace VellaDor.Zombie
+{
+    public class ZombieRootObject : MonoBehaviour
+    {
+        public Transform root { get { return transform; } }
+    }
+}
