@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// Shared enums for social provider, sorting layers and nine screen anchor positions; members
 /// without explicit values count on from the previous one, so Car is 2 and LevelUp is 11.
@@ -35,4 +37,41 @@ public enum ScreenPosition : int
     LowerLeft,
     LowerMiddle,
     LowerRight,
+}
+
+/*
+ * Device idiom, boolean, image format, in-app type and purchase state codes. ISN_Bool maps Yes to
+ * 0 and No to 1, the reverse of treating 1 as true, and the Undefined idiom is -1.
+ */
+public enum ISN_InterfaceIdiom : int {
+	Phone       = 0,
+	Pad         = 1,
+    Undefined   = -1
+}
+
+
+
+public enum ISN_Bool : int {
+	Yes = 0,
+	No  = 1,
+
+}
+
+
+public enum IOSGalleryLoadImageFormat : int {
+	PNG = 0,
+	JPEG = 1
+}
+
+
+public enum ISN_InAppType : int {
+    Consumable      = 0,
+	NonConsumable   = 1,
+}
+
+public enum InAppPurchaseState : int {
+    Purchased = 0,
+	Failed    = 1,
+	Deferred  = 2,
+	Restored  = 3
 }

@@ -6,9 +6,13 @@
  */
 using System.Collections.Generic;
 using VellaDor.Big;
+using Newtonsoft.Json;
 
 namespace VellaDor.Zombie
 {
+    /// <summary>
+    /// Room state shared by saving and the room logic.
+    /// </summary>
     public interface IRoomData
     {
         bool AutoCollectProduction { get; set; }
@@ -27,6 +31,7 @@ namespace VellaDor.Zombie
         float LevelUpPriceUpgradeBonus { get; set; }
         int DoubleProfitUpgradeTime { get; set; }
         BluePrintCollection BluePrint { get; set; }
+        [JsonIgnore]
         RoomUnlockCondition UnlockCondition { get; set; }
         RoomInfo Info { get; set; }
         bool IsGathered { get; set; }

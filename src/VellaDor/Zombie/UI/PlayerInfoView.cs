@@ -1,27 +1,35 @@
+using VellaDor.Utils;
+using VellaDor.Zombie.Common;
 using DG.Tweening;
+using strange.extensions.signal.impl;
 using strange.extensions.mediation.impl;
 using UnityEngine;
+using I2.Loc;
 
 namespace VellaDor.Zombie.UI
 {
     /// <summary>
-    /// Top bar widgets; the mediator moves them and writes their values.
+    /// Header view for the player's gas, survivor and diamond counts, level and level progress;
+    /// every setter except SetProgressBar pulses its label.
     /// </summary>
     public class PlayerInfoView : View
     {
         #region INSPECTORS
         public UITweenAlpha menuTweenAlpha;
-        public tk2dTextMesh lbDiamond;
-        public tk2dTextMesh lbGas;
-        public tk2dTextMesh lbSurvivor;
-        public tk2dTextMesh lbLevel;
         public tk2dTextMesh lbSurvivorLabel;
         public UIProgressBar progressBar;
-        public GameObject smallDiamonIcon;
-        public GameObject smallSurvivorIcon;
         public GameObject smallGasIcon;
-        public tk2dUIItem btnPlayerInfo;
         #endregion
+
+        public tk2dTextMesh lbGas;
+        public tk2dTextMesh lbSurvivor;
+        public tk2dUIProgressBar levelProgressBar;
+        public tk2dTextMesh lbLevel;
+        public tk2dTextMesh lbDiamond;
+        public Transform smallDiamonIcon;
+        public Transform smallSurvivorIcon;
+
+        public tk2dUIItem btnPlayerInfo;
 
         /// <summary>
         /// Uses different Y targets and easing from the mediator's Appear, which the mediator does
@@ -39,35 +47,66 @@ namespace VellaDor.Zombie.UI
             }
         }
 
-        public void SetGas(string value)
+        internal void SetDiamond(string value)
         {
-            lbGas.text = value;
+            // A null or empty value shows "0" so the label is never blank.
+            if (string.IsNullOrEmpty(value))
+                lbDiamond.text = "0";
+            else
+                lbDiamond.text = value;
+            // Scale is reset before killing the tween so an interrupted punch cannot leave the
+            // label enlarged; DOPunchScale works from the current scale.
+            lbDiamond.transform.localScale = new Vector3(1, 1, 1);
+            lbDiamond.transform.DOKill();
+            // OnStepComplete restores scale 1 after the punch, covering any drift from rounding in
+            // the elastic pulse.
+            lbDiamond.transform.DOPunchScale(Vector3.one*0.08f, 1,6,0.4f).OnStepComplete(() => { lbDiamond.transform.localScale = new Vector3(1,1,1);});
         }
 
-        public void SetSurvivor(string value)
+        internal void SetGas(string value)
         {
-            lbSurvivor.text = value;
+            if (string.IsNullOrEmpty(value))
+                lbGas.text = "0";
+            else
+                lbGas.text = value;
+            lbGas.transform.localScale = new Vector3(1, 1, 1);
+            lbGas.transform.DOKill();
+            lbGas.transform.DOPunchScale(Vector3.one * 0.08f, 1, 6, 0.4f).OnStepComplete(() => { lbGas.transform.localScale = new Vector3(1, 1, 1); });
+            
         }
 
-        public void SetDiamond(string value)
+        internal void SetSurvivor(string value)
         {
-            lbDiamond.text = value;
+            if (string.IsNullOrEmpty(value))
+                lbSurvivor.text = "0";
+            else
+                lbSurvivor.text = value;
+            
+
+            lbSurvivor.transform.localScale = new Vector3(1, 1, 1);
+            lbSurvivor.transform.DOKill();
+            lbSurvivor.transform.DOPunchScale(Vector3.one * 0.08f, 1, 6, 0.4f).OnStepComplete(() => { lbSurvivor.transform.localScale = new Vector3(1, 1, 1); });
         }
 
-        public void SetLabelSurvivor(string value)
+        internal void SetLevel(string level)
         {
-            lbSurvivorLabel.text = value;
+            // Unlike the currency setters, an empty level string is shown as it is.
+            lbLevel.text = level;
+            
+            lbLevel.transform.localScale = new Vector3(1, 1, 1);
+            lbLevel.transform.DOKill();
+            lbLevel.transform.DOPunchScale(Vector3.one * 0.08f, 1, 6, 0.4f).OnStepComplete(() => { lbLevel.transform.localScale = new Vector3(1, 1, 1); });
+
         }
 
-        public void SetLevel(string value)
+        /// <summary>
+        /// Passed straight to the progress bar; the shown code does no clamping.
+        /// </summary>
+        internal void SetProgressBar(float value)
         {
-            lbLevel.text = value;
+            levelProgressBar.Value = value;
         }
 
-        public void SetProgressBar(float value)
-        {
-            progressBar.SetProgress(value);
-        }
-
+        
     }
 }
