@@ -11,8 +11,6 @@ using VellaDor.Zombie.Common;
 
 using I2.Loc;
 
-using P31RestKit;
-using P31RestKit.MiniJSON;
 
 using Zombie.Service;
 

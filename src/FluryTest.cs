@@ -1,7 +1,5 @@
 using UnityEngine;
-using VellaDor.Debugger;
 using VellaDor.Analytic;
-using VellaDor.Zombie.ZombieData;
 using Prime31;
 
 public class FluryTest : MonoBehaviour {

@@ -1,4 +1,3 @@
-using CrossPromotion.Common.Config;
 
 
 using VellaDor.Utils;

@@ -3,7 +3,6 @@
  * begin with Default at zero.
  */
 using UnityEngine;
-using MarchingBytes;
 
 
 public enum MP_MusicPlaybackState {

@@ -1,8 +1,6 @@
-using Opencoding.Console;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ME;
 using System;
 using VellaDor.Zombie;
 using VellaDor.Zombie.Common;

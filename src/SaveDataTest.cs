@@ -1,6 +1,4 @@
 using UnityEngine;
-using VellaDor.Zombie.ZombieData;
-using VellaDor.Debugger;
 using VellaDor.Zombie;
 using VellaDor.Big;
 

@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using VellaDor.Big;
-using VellaDor.Debugger;
 using System.Collections.Generic;
 using VellaDor.Analytic;
-using VellaDor.Zombie.ZombieData;
 using VellaDor.HTTP;
 using VellaDor.Zombie.Utility;
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using VellaDor.Debugger;
+using static VellaDor.Debugger;
 using VellaDor.HTTP;
 using System.Collections;
 using VellaDor.Zombie.Service.Server;

@@ -2,10 +2,8 @@ using VellaDor.Analytic;
 using VellaDor.HTTP;
 using VellaDor.Zombie;
 using UnityEngine;
-using VellaDor.Debugger;
 using VellaDor.Utils;
 using VellaDor.Zombie.Utility;
-using VellaDor.Zombie.ZombieData;
 using VellaDor.Zombie.Service.Server;
 
 public class TestData2 {

@@ -1,13 +1,11 @@
 using System;
 using UnityEngine;
-using pumpkin.events;
 using strange.extensions.command.impl;
 using VellaDor.Zombie;
 using VellaDor.Zombie.Common;
 using VellaDor.Zombie.Model;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using VellaDor.Zombie.UI;
-using UnityEngine.UI;
 using VellaDor.Utils;
 using DG.Tweening;
 

@@ -90,8 +90,8 @@ public class UIButtonSaleOffMediator : EventMediator
 
     private void OnChangeGameSate()
     {
-        // The button slides in only while the state is GAMELAYTING, and any other state hides it.
-        if (ServiceLocator.Get<GameGlobalState>().currentState == EnumGameState.GAMELAYTING)
+        // The button slides in only while the state is Normal, and any other state hides it.
+        if (ServiceLocator.Get<GameGlobalState>().currentState == GameState.Normal)
         {
             Show();
         }

@@ -1,5 +1,3 @@
-using pumpkin.events;
-using pumpkin.tweens;
 using strange.extensions.command.impl;
 using UnityEngine;
 using VellaDor.Zombie.UI;

@@ -3,8 +3,6 @@
  */
 using CodeStage.AdvancedFPSCounter.Labels;
 using UnityEngine;
-using CodeStage.AdvancedFPSCounter.Threading;
-using UnityEngine.Profiling;
 
 namespace CodeStage.AdvancedFPSCounter
 {

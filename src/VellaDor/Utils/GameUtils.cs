@@ -75,6 +75,16 @@ namespace VellaDor.Utils
             }
         }
 
+        public static void ChangeSortLayer(this tk2dBaseSprite sprite, SortingLayer layer)
+        {
+            sprite.GetComponent<Renderer>().sortingLayerName = layer.ToString();
+        }
+
+        public static void ChangeSortLayer(this tk2dTextMesh text, SortingLayer layer)
+        {
+            text.GetComponent<Renderer>().sortingLayerName = layer.ToString();
+        }
+
         public static void ChangeSortingLayer(this Transform data, SortingLayer layer)
         {
             tk2dBaseSprite[] sprites = data.GetComponentsInChildren<tk2dBaseSprite>(true);

@@ -2,7 +2,6 @@ using VellaDor.Utils;
 using VellaDor.Zombie.Service;
 using VellaDor.Zombie.UI;
 using I2.Loc;
-using SimpleJSON;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 

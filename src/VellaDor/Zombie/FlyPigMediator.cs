@@ -5,7 +5,6 @@
 using System;
 using UnityEngine;
 using strange.extensions.mediation.impl;
-using PathologicalGames;
 using VellaDor.Zombie;
 using VellaDor.Zombie.Model;
 using VellaDor.Utils;

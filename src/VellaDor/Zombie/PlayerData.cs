@@ -1,5 +1,4 @@
 using System;
-using P31.Player;
 using strange.extensions.context.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using VellaDor.Utils;

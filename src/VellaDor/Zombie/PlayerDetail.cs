@@ -5,7 +5,6 @@ namespace VellaDor.Zombie
     using UnityEngine;
     using VellaDor.Zombie.Common;
     using VellaDor.Big;
-    using VellaDor.CodeTools.Diagnosis;
     using Newtonsoft.Json;
 
     /// <summary>

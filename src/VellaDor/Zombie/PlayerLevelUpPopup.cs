@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using VellaDor.Utils;
-using ME;
 using VellaDor.Zombie.Common;
 using strange.extensions.dispatcher.eventdispatcher.api;
-using UnityEngine.Serialization;
 using DG.Tweening;
 using VellaDor.Zombie.Model;
 namespace VellaDor.Zombie

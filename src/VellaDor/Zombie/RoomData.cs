@@ -3,14 +3,12 @@ namespace VellaDor.Zombie
     using System;
     using System.Collections.Generic;
     using UnityEngine;
-    using P31.Player;
     using VellaDor.Zombie.Common;
     using VellaDor.Big;
     using Newtonsoft.Json;
     using strange.extensions.context.api;
     using VellaDor.Utils;
     using strange.extensions.dispatcher.eventdispatcher.api;
-    using VellaDor.Zombie.Signal;
 
     /// <summary>
     /// Per-room progress; fields marked JsonIgnore are not written by ToString.

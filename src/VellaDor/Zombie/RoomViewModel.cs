@@ -1,8 +1,6 @@
 using VellaDor.Zombie.UI;
-using strange.extensions.mediation.api;
 using strange.extensions.context.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
-using VellaDor.Zombie.Signal;
 using VellaDor.Utils;
 using VellaDor.Zombie.Common;
 using VellaDor.Big;

@@ -85,7 +85,7 @@ namespace VellaDor.Zombie
         void OnBuyAnItemSuccess(IEvent payLoad)
         {
             ItemData itemData = (ItemData)payLoad.data;
-            if (itemData.ItemType == ItemType.Room)
+            if (itemData.ItemType == ItemType.AutoCollectProduction)
             {
                 if (!ServiceLocator.Get<SignalManager>().playerData.OtherInfo.IsShowedManagerInstruction && itemData.RoomID[0] == 3)
                 {
@@ -185,7 +185,7 @@ namespace VellaDor.Zombie
 
         void OnTap(RoomMediator room, IRoomData data)
         {
-            if (ServiceLocator.Get<SignalManager>().gameState.currentState == GameState.Running && !ServiceLocator.Get<SignalManager>().playerData.Bonus.IsCoffeeTimeActivated)
+            if (ServiceLocator.Get<SignalManager>().gameState.currentState == GameState.Normal && !ServiceLocator.Get<SignalManager>().playerData.Bonus.IsCoffeeTimeActivated)
                 totalTap++;
             else
                 totalTap = 0;
@@ -225,7 +225,7 @@ namespace VellaDor.Zombie
 
         IEnumerator ShowSaleManText()
         {
-            while (ServiceLocator.Get<SignalManager>().gameState.currentState != GameState.Running || totalTap < 10) yield return null;
+            while (ServiceLocator.Get<SignalManager>().gameState.currentState != GameState.Normal || totalTap < 10) yield return null;
             ServiceLocator.Get<GameStory>().ShowMission(TutorialMission.SaleMan);
         }
 

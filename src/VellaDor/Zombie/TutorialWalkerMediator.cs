@@ -7,7 +7,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using strange.extensions.mediation.impl;
-using PathologicalGames;
 using DG.Tweening;
 using VellaDor.Zombie;
 using VellaDor.Zombie.Model;

@@ -7,7 +7,6 @@
 using System;
 using UnityEngine;
 using strange.extensions.mediation.impl;
-using PathologicalGames;
 using VellaDor.Zombie.Model;
 using DG.Tweening;
 using VellaDor.Utils;

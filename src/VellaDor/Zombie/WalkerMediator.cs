@@ -10,7 +10,6 @@ using VellaDor.Utils;
 using VellaDor.Zombie.Common;
 using UnityEngine;
 using System.Collections.Generic;
-using PathologicalGames;
 using DG.Tweening;
 using VellaDor.Zombie.Services;
 
@@ -40,7 +39,7 @@ namespace VellaDor.Zombie
 			
 			view.walkerItem.OnClick += OnClick;
 			
-			ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.ZombieCreatedSFX);
+			ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.ZombieAppear);
 		}
 		
 		private void OnZombieDie()

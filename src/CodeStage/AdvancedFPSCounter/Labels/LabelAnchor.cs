@@ -2,8 +2,6 @@
  * Byte-backed label corners, from UpperLeft 0 through LowerRight 3.
  */
 using UnityEngine;
-using UnityEngine.UI;
-using CodeStage.AdvancedFPSCounter.Threading;
 
 namespace CodeStage.AdvancedFPSCounter.Labels
 {

@@ -3,7 +3,6 @@
  * sound effect names. Both number their members implicitly from zero in declaration order. A
  * member's numeric value therefore depends on its position and on every member above it.
  */
-using Stores;
 using UnityEngine;
 
 namespace VellaDor.Zombie.Common
@@ -161,8 +160,8 @@ namespace VellaDor.Zombie
         ZombieRumbling,
 
         /// <summary>
-        /// Numbering continues with no gap after the blank line, so Armory is 50 and UpgradeRoom,
-        /// the last member, is 67.
+        /// Numbering continues with no gap after the blank line, so Armory is 50 and UpgradeRoom
+        /// is 67.
         /// </summary>
         Armory,
         Bedroom,
@@ -181,7 +180,20 @@ namespace VellaDor.Zombie
         GameLevelUp ,
         GameAchievement ,
         GameStart,
-        UpgradeRoom
+        UpgradeRoom,
 
+        /// <summary>
+        /// Appended, so every value above keeps its number: InGameLevelPopup1 is 68.
+        /// </summary>
+        InGameLevelPopup1,
+        InGameLevelPopup2,
+        InGameLevelPopup3,
+        InGameLevelPopup5,
+        Sfx_ui_Reward,
+        Tap,
+        Unlocked,
+        FxEggIncubated,
+        PeterRunPigSFX,
+        Room_11
     }   
 }

@@ -43,7 +43,7 @@ namespace VellaDor.Zombie.Controller
             playerData.OtherInfo.TotalInvitedFriends += friendIDs.Count;
             if (friendIDs.Count > 0)
             {
-                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.MailBoxWork, false);
+                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.AddFriend, false);
             }
             // Revenue is recalculated after FacebookFriendNumber changes so the new friends count
             // at once.

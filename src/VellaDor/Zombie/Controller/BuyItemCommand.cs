@@ -49,7 +49,7 @@ namespace VellaDor.Zombie.Controller
                     current = playerModel.Detail.Gas;
                     if (current >= itemData.Price)
                     {
-                        ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.ItemBuy);
+                        ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.SpendGas);
                         changeGasSignal.Dispatch(-itemData.Price);
                     }
                     break;
@@ -57,7 +57,7 @@ namespace VellaDor.Zombie.Controller
                     current = playerModel.Detail.Survivor;
                     if (current >= itemData.Price)
                     {
-                        ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.ItemBuy2);
+                        ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.SpendSurvivors);
                         changeSurvivorSignal.Dispatch(-itemData.Price);
                     }
                     break;
@@ -65,7 +65,7 @@ namespace VellaDor.Zombie.Controller
                     current = playerModel.Detail.Diamond;
                     if (current >= itemData.Price)
                     {
-                        ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.ItemBuy3);
+                        ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.SpendDiamonds);
                         changeDiamondSignal.Dispatch(-itemData.Price);
                     }
                     break;

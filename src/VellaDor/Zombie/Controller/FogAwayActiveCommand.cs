@@ -52,7 +52,7 @@ namespace VellaDor.Zombie.Controller
 
                 playerData.Bonus.FogAwayTimeRemain = time;
                 seconds = time;
-                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.BUTTON_CLICK, false, 1.0f);
+                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.ClickOnButton, false, 1.0f);
                 playerData.OtherInfo.TotalYoloBoostUsed++;
                 // When already active, only the timer restarts, so profit is not multiplied a
                 // second time.

@@ -34,7 +34,7 @@ namespace VellaDor.Zombie.Controller
                     playerData.OtherInfo.TotalFlyingZombieKilled++;
                     dispatcher.Dispatch(GameEvent.KilledFlyingZombie);
                 }
-                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.SFX_KILL_ZOMBIE, false, 1.0f);
+                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.ZombieDie, false, 1.0f);
                 // The die signal runs before KilledZombie so the zombie's own handling happens
                 // first; the lifetime count is raised last.
                 zombie.zombieDieSignal.Dispatch();
@@ -43,7 +43,7 @@ namespace VellaDor.Zombie.Controller
             }
             else
             {
-                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.SFX_ZOMBIE_HIT, false, 1.0f);
+                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.HittingZombie, false, 1.0f);
             }
         }
     }

@@ -10,7 +10,6 @@ namespace VellaDor.Zombie.Controller
     using Newtonsoft.Json;
     using strange.extensions.command.impl;
     using strange.extensions.context.api;
-    using strange.extensions.dispatcher.api;
     using strange.extensions.dispatcher.eventdispatcher.api;
     using System;
     using System.Collections;
@@ -82,7 +81,7 @@ namespace VellaDor.Zombie.Controller
             for (int i = 0; i < roomInfoList.Count; i++)
             {
                 RoomViewModel roomViewModel = new RoomViewModel();
-                roomViewModel.model = new RoomData();
+                roomViewModel.model = new Zombie.RoomData();
                 roomViewModel.model.Info = roomInfoList[i];
                 roomViewModels.Add(roomViewModel);
             }
@@ -275,7 +274,7 @@ namespace VellaDor.Zombie.Controller
                             int roomID = roomInfoList[roomViewModels.IndexOf(roomViewModel)].ID;
                             // Each room's saved state is keyed by its RoomInfo ID. Info and the
                             // unlock condition then come from bundled config, not the save.
-                            roomViewModel.model = saveGame.Load<RoomData>(roomID, "RoomData");
+                            roomViewModel.model = saveGame.Load<Zombie.RoomData>(roomID, "RoomData");
                             Debugger.Log("Total blue print :" + roomViewModel.model.BluePrint.TotalBluePrint);
                             roomViewModel.model.Info = roomInfoList[roomViewModels.IndexOf(roomViewModel)];
                             roomViewModel.model.UnlockCondition = roomUnlockConditionList[roomViewModels.IndexOf(roomViewModel)];

@@ -1,11 +1,9 @@
-using strange.extensions.command.api;
 using strange.extensions.context.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.command.impl;
 
 using UnityEngine;
 using VellaDor.Zombie.Service;
-using strange.extensions.mediation.api;
 using UnityEngine.SceneManagement;
 using VellaDor.Utils;
 

@@ -1,4 +1,3 @@
-using strange.extensions.command.api;
 using strange.extensions.context.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.command.impl;
@@ -28,7 +27,7 @@ namespace VellaDor.Zombie.Controller
 		public override void Execute ()
 		{
 			if (playerModel.Detail.NoOfTap >= playerModel.Detail.NextLevelExp) {
-                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.PlayerLevelUp, false, 1f);
+                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.GameLevelUp, false, 1f);
 			    playerModel.Detail.NoOfTap = 0;
 				playerModel.Detail.Level++;
                 playerModel.Detail.NextLevelExp = ZombieMath.NextLevelExp(playerModel.Detail.Level, playerModel.OtherInfo.LifeTimeZombiesKilled, 50);

@@ -1,4 +1,3 @@
-using strange.extensions.command.api;
 using strange.extensions.context.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.command.impl;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using strange.extensions.command.api;
 using strange.extensions.context.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.command.impl;

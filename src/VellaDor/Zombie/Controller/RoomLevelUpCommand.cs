@@ -75,7 +75,7 @@ namespace VellaDor.Zombie.Controller {
                 // Milestone levels are the keys of SingleRoom, so the lookup uses the new level.
                 if (RoomAchievement.SingleRoom.ContainsKey(roomModel.Level))
                 {
-                    ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.reward_achievement);
+                    ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.GameAchievement);
                     roomModel.PreviousLevelEffected = roomModel.Level;
                     // Takes the first milestone above the new level in dictionary enumeration
                     // order, which assumes SingleRoom was filled in ascending level order. If none
@@ -122,7 +122,7 @@ namespace VellaDor.Zombie.Controller {
                     // milestone.
                     if (RoomAchievement.AllRoom.ContainsKey(minRoomLevel) && minRoomLevel == roomModel.Level) 
                     {
-                        ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.reward_achievement);
+                        ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.GameAchievement);
                         switch (RoomAchievement.AllRoom[minRoomLevel].BonusType)
                         {
                             case BonusType.LoadingTime:

@@ -6,7 +6,6 @@ using VellaDor.Zombie.Common;
 using UnityEngine;
 using System.Collections;
 using VellaDor.Utils;
-using UnityEngine.SocialPlatforms;
 using VellaDor.Big;
 
 namespace VellaDor.Zombie.Controller {
@@ -39,7 +38,7 @@ namespace VellaDor.Zombie.Controller {
             if (roomModel.UnlockCondition.BlueprintNumber <= roomModel.BluePrint.TotalBluePrint && playerModel.Detail.Gas >= roomModel.UnlockCondition.Price)
             {
                 routine.StartCoroutine(UnlockRoom());
-                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.room_build_coin);
+                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.BuildRoom);
                 // The counter stops at 9, so the delayed sound name never goes past "Room_9".
                 if (playerModel.Detail.TotalRoomUnderTenUnlocked < 9)
                 {
@@ -60,7 +59,7 @@ namespace VellaDor.Zombie.Controller {
             }
             else
             {
-                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.gas_error);
+                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.WrongTap);
                 dispatcher.Dispatch(GameEvent.NotEnoughGas);
             }
         }

@@ -1,5 +1,3 @@
-using pumpkin.events;
-using pumpkin.platformerTemplate;
 using strange.extensions.command.impl;
 using VellaDor.Zombie.UI;
 using VellaDor.Zombie.Common;

@@ -2,8 +2,6 @@
  * Collects string keys as compile-time constants, so every reader and writer spells each key the
  * same way. Changing a value means entries stored under the old key are no longer found.
  */
-using Stores;
-using Stores.Util;
 using UnityEngine;
 namespace VellaDor.Zombie.Controller
 {

@@ -1,17 +1,11 @@
-using pumpkin.events;
-using pumpkin.tweens;
-using pumpkin.util;
 using strange.extensions.command.impl;
 using VellaDor.Zombie.UI;
 using VellaDor.Zombie.Model;
 using UnityEngine;
 using VellaDor.Zombie.Service;
-using strange.extensions.dispatcher.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using VellaDor.Zombie.Common;
 using strange.extensions.context.api;
-using pumpkin.osUtils;
-using pumpkin.framework;
 using VellaDor.Utils;
 
 namespace VellaDor.Zombie.Controller{

@@ -58,7 +58,7 @@ namespace VellaDor.Zombie.Controller {
             if (playerModel.Tap.Level == 0)
             {
                 // don't give gas
-                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.gas_error, false, 0.45f);
+                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.WrongTap, false, 0.45f);
                 return;
             }
 
@@ -89,12 +89,12 @@ namespace VellaDor.Zombie.Controller {
                 anim.SetText(ZombieMath.ConvertToWackyString(profit,2));
                 anim.StartAnimate();
                 changeGasSignal.Dispatch( profit);
-                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.gas_conect, false, 0.45f);
+                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.CollectGas, false, 0.45f);
             }
             else
             {
                 // don't give gas
-                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.gas_error, false, 0.45f);
+                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.WrongTap, false, 0.45f);
             }
         }
     }

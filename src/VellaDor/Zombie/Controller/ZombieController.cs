@@ -24,7 +24,6 @@ using VellaDor.Zombie.UI;
 using strange.extensions.context.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using UnityEngine;
-using UnityEngine.UI;
 using Random = UnityEngine.Random;
 using Reward = VellaDor.Zombie.Model.Reward;
 

@@ -6,8 +6,6 @@
  */
 using System.Collections.Generic;
 using UnityEngine;
-using GoogleMobileAds.Api;
-using Vungle;
 using UnityEngine.Advertisements;
 namespace VellaDor.Zombie.Service
 {

@@ -81,10 +81,10 @@ namespace VellaDor.Zombie.Tutorial
 		IEnumerator CoffeeTimeDelay ()
 		{
 			// The wait is fixed at 15 seconds, and the loop then checks once per frame until the
-			// state is CONTROLLERPLAYING.
+			// state is Normal.
 			yield return new WaitForSeconds (15f);
 
-			while (GameGlobalState.CONTROLLERPLAYING != ServiceLocator.Get<GameGlobalState> ().currentState)
+			while (GameState.Normal != ServiceLocator.Get<GameGlobalState> ().currentState)
 				yield return null;
 
 			ServiceLocator.Get<IGameStory> ().ShowStory (StoryName.CoffeeTime);

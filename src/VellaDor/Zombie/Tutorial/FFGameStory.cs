@@ -100,7 +100,7 @@ namespace VellaDor.Zombie.Tutorial
 
         void OnBackGroundClick()
         {
-            ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.sfx_button_click, false, 0.45f);
+            ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.ClickOnButton, false, 0.45f);
             ShowNextConversationInCurrentStory();
         }
 
@@ -154,7 +154,7 @@ namespace VellaDor.Zombie.Tutorial
                 if (OnNextStory != null)
                     OnNextStory(mCurrentConversationIndex);
 
-                if (mCurrentConversationIndex == 1 && mCurrentStory.Name == StoryName.Intro)
+                if (mCurrentConversationIndex == 1 && mCurrentStory.Name == StoryName.GameIntroduction)
                 {
                     specialIcon.gameObject.SetActive(true);
                 }

@@ -32,7 +32,7 @@ namespace VellaDor.Zombie.Tutorial{
             // Waits one second and then for the idle state, so the button and effect are set up
             // only when no other game state is active.
             yield return new WaitForSeconds(1f);
-            while(ServiceLocator.Get<GameGlobalState>().currentState != GameState.GameState_Idle) yield return null;
+            while(ServiceLocator.Get<GameGlobalState>().currentState != GameState.Normal) yield return null;
             upgradeButton = ServiceLocator.Get<ButtonController>().GetButtonByStateName(ButtonState.Upgrade);
             // AddOnce, so repeated clicks do not open the shop tab again or spawn more effects.
             upgradeButton.clickSignal.AddOnce(OnUpgradeButtonClick);

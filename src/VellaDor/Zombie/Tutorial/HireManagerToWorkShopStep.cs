@@ -16,7 +16,7 @@ namespace VellaDor.Zombie.Tutorial{
             ServiceLocator.Get<RoutineRunner>().StartCoroutine(StartRoutine());
         }
         IEnumerator StartRoutine(){
-            while(ServiceLocator.Get<GameGlobalState>().currentState != GameState.GameState_Idle || ServiceLocator.Get<PopupController>().currentPopup != null) yield return null; 
+            while(ServiceLocator.Get<GameGlobalState>().currentState != GameState.Normal || ServiceLocator.Get<PopupController>().currentPopup != null) yield return null; 
             ServiceLocator.Get<IGameStory>().ShowStory(StoryName.HireManagerToWorkShop);
         }
         public TutorialStepName StepName {

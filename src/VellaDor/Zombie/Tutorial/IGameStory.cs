@@ -5,13 +5,9 @@
 using VellaDor.Zombie.Common;
 using VellaDor.Zombie.Model;
 using VellaDor.Zombie.Service;
-using Stores;
-using Stores.Util;
 using UnityEngine;
 using VellaDor.Zombie.UI;
 using System;
-using Stores.Sync;
-using DarkTonic.MasterAudio;
 
 namespace VellaDor.Zombie.Tutorial
 {

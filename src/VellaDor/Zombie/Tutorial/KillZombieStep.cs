@@ -24,7 +24,7 @@ namespace VellaDor.Zombie.Tutorial{
         IEnumerator KillZombieDelay(){
             // Gives the player 15 seconds of free play before the zombie story starts.
             yield return new WaitForSeconds(15f);
-            while(ServiceLocator.Get<GameGlobalState>().currentState != GameState.GameState_Idle) yield return null;
+            while(ServiceLocator.Get<GameGlobalState>().currentState != GameState.Normal) yield return null;
             ServiceLocator.Get<IGameStory>().ShowStory(StoryName.Zombie);
             ServiceLocator.Get<IGameStory>().OnEndMission += OnEndMission;
         }

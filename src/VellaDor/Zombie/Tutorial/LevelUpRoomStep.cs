@@ -46,7 +46,7 @@ namespace VellaDor.Zombie.Tutorial{
             blinkButton.transform.SetParent(levelUpButton.buttonObj.transform);
             blinkButton.transform.localPosition = new Vector3(0.1f,-0.1f,0);
             ServiceLocator.Get<ButtonController>().GetButtonByStateName(ButtonState.LevelUp).IsEnable = true;
-            ServiceLocator.Get<ButtonController>().OpenButton(true);
+            ServiceLocator.Get<ButtonController>().OpenAllButton(true);
             
             ServiceLocator.Get<UIHUDBottomButtonMediator>().view.transform.DOLocalMoveX(-20f,0.6f);
             ServiceLocator.Get<IGameStory>().OnEndMission -= OnEndMission;
@@ -93,7 +93,7 @@ namespace VellaDor.Zombie.Tutorial{
             var state = (GameState)payLoad.data;
             // Other states are ignored; only the return to idle ends the step and removes both
             // listeners.
-            if(state == GameState.GameState_Idle){
+            if(state == GameState.Normal){
                 ServiceLocator.Get<SignalManager>().dispatcher.RemoveListener(GameEvent.ChangeGameState,OnChangeGameState);
                 ServiceLocator.Get<SignalManager>().dispatcher.RemoveListener(GameEvent.UpdateGas,OnChangeGas);
                 GameObject.DestroyImmediate(levelUpBlinkRoomOne);

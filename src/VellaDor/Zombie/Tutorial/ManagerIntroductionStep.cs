@@ -35,7 +35,7 @@ namespace VellaDor.Zombie.Tutorial
 		IEnumerator StartRoutine()
 		{
 			// Polls every frame; the story never stacks over a popup or a non-idle state.
-			while(ServiceLocator.Get<GameGlobalState>().currentState != GameState.IDLE || ServiceLocator.Get<PopupController>().currentPopup != null)
+			while(ServiceLocator.Get<GameGlobalState>().currentState != GameState.Normal || ServiceLocator.Get<PopupController>().currentPopup != null)
 			{
 				yield return null;
 			}

@@ -52,7 +52,7 @@ namespace VellaDor.Zombie.Tutorial
 
 			// Waits after the delay until the game is idle and no popup is open, so the story
 			// never opens over another popup.
-			while(ServiceLocator.Get<GameGlobalState>().currentState != GameState.IDLE || ServiceLocator.Get<PopupController>().currentPopup != null)
+			while(ServiceLocator.Get<GameGlobalState>().currentState != GameState.Normal || ServiceLocator.Get<PopupController>().currentPopup != null)
 			{
 				yield return null;
 			}

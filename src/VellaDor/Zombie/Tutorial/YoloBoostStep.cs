@@ -48,7 +48,7 @@ namespace VellaDor.Zombie.Tutorial
 			yield return new WaitForSeconds(15f);
 
 			// Unlike other steps this waits only for the idle state, not for open popups.
-			while(ServiceLocator.Get<GameGlobalState>().currentState != GameState.IDLE)
+			while(ServiceLocator.Get<GameGlobalState>().currentState != GameState.Normal)
 			{
 				yield return null;
 			}

@@ -3,7 +3,6 @@ using VellaDor.Zombie.Event;
 using Zombie;
 using strange.extensions.mediation.impl;
 using VellaDor.Zombie.Service;
-using WellFired;
 using VellaDor.Zombie.Model;
 using VellaDor.Zombie.Views;
 using VellaDor.Zombie.Signal.Item;
@@ -22,11 +21,8 @@ using VellaDor.Zombie.UI.Util;
 using VellaDor.Zombie.Signal.Popup;
 using VellaDor.Zombie.Signal.Resources;
 using Zombie.UnicodeIcons;
-using strange.extensions.injector;
 using VellaDor.Zombie.Signal;
 using VellaDor.Globalization;
-using strange.extensions.command.api;
-using UnityEngine.SocialPlatforms;
 
 namespace VellaDor.Zombie.UI
 {

@@ -3,7 +3,6 @@ using VellaDor.Zombie.Command;
 using VellaDor.Zombie.Model;
 using strange.extensions.mediation.impl;
 using VellaDor.Zombie.UI;
-using WellFired;
 using Zombie;
 using DG.Tweening;
 using VellaDor.Views;

@@ -50,7 +50,7 @@ namespace VellaDor.Zombie.UI
 			dispatcher.Dispatch(GameEvent.RoomUINormalState);
 			dispatcher.Dispatch(GameEvent.ChangeGameState, gameState.currentState);
 
-			ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.SubtleButton, false, 1);
+			ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.ClickOnCrossButton, false, 1);
 			// previousPopup must be non-null here or this throws; leaving a moving-on popup
 			// discards that flow.
 			if (popupControler.previousPopup.Name == GamePopup.MovingOnReady || popupControler.previousPopup.Name == GamePopup.MovingOnPreperation) {
@@ -90,7 +90,7 @@ namespace VellaDor.Zombie.UI
 				// Closed before previousPopup is read, because CloseCurrentPopup moves the current
 				// popup into previousPopup.
 				popupControler.CloseCurrentPopup();
-				ServiceLocator.Get<ISoundEngine> ().PlaySFX (SoundFxName.SubtleButton, false, 1);
+				ServiceLocator.Get<ISoundEngine> ().PlaySFX (SoundFxName.ClickOnCrossButton, false, 1);
 				if (popupControler.previousPopup.Name == GamePopup.MovingOnReady || popupControler.previousPopup.Name == GamePopup.MovingOnPreperation) {
 					dispatcher.Dispatch(GameEvent.MovingOnDiscard);
 				}

@@ -1,11 +1,11 @@
 using UnityEngine;
 using strange.extensions.mediation.impl;
 using strange.extensions.command.impl;
-using UnityEngine.UI;
 using VellaDor.Zombie.Service;
 using VellaDor.Zombie.Model;
 using I2.Loc;
 using VellaDor.Zombie.Common;
+using VellaDor.Utils;
 
 namespace VellaDor.Zombie.UI
 {
@@ -35,7 +35,7 @@ namespace VellaDor.Zombie.UI
 
         void View_btnAwesome_OnClick ()
         {
-            ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.btnClick, false, 1f);
+            ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.ClickOnButton, false, 1f);
             // Room unlocking is turned back on both here and in Close, so this path dispatches
             // EnableUnlockRoom twice.
             popupController.CloseCurrentPopup(true);

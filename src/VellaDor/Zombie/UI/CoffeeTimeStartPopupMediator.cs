@@ -1,6 +1,5 @@
 using strange.extensions.mediation.impl;
 using strange.extensions.command.impl;
-using UnityEngine.UI;
 using TMPro;
 using VellaDor.Zombie.Service;
 using VellaDor.Big;
@@ -46,7 +45,7 @@ namespace VellaDor.Zombie.UI
             gameObject.SetActive(false);
 
             dispatcher.AddListener (GameEvent.CoffeTimeReady, OnCoffeeTimeReady);
-            dispatcher.AddListener (GameEvent.LoadDataSuccess, delegate {
+            dispatcher.AddListener (GameEvent.LoadDataSuccess, delegate () {
                 // Uses > 1 while CoffeeTimeMediator uses >= 1, so a remaining value of exactly 1
                 // shows as ready here.
                 if (playerData.Detail.MakingCoffeeTimeCountDown > 1) {
@@ -85,7 +84,7 @@ namespace VellaDor.Zombie.UI
                 ServiceLocator.Get<SignalManager>().changeDiamondSignal.Dispatch((long)(-ServiceLocator.Get<FFDiamondConfig>().WorkFasterDiamond));
                 ServiceLocator.Get<UICoffeeTimeEffect>().CoffeeTimeActivated();
                 ServiceLocator.Get<SignalManager>().coffeeTimeSignal.Dispatch();
-                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.purchaseDone, false, 0.45f);
+                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.SpendDiamonds, false, 0.45f);
 
             }else{
                 // Not enough diamonds: opens the diamond tab of the shop instead.

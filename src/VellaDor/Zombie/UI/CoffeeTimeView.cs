@@ -1,5 +1,4 @@
 using strange.extensions.mediation.impl;
-using UnityEngine.UI;
 using VellaDor.Zombie.Model;
 using VellaDor.Zombie.Service;
 using VellaDor.Zombie.Common;

@@ -64,7 +64,7 @@ namespace VellaDor.Zombie.UI
                 popupController.CloseCurrentPopup(true);
                 ServiceLocator.Get<SignalManager>().changeDiamondSignal.Dispatch(-ServiceLocator.Get<FFDiamondConfig>().RadioActiveYoloBoostDiamond);
                 ServiceLocator.Get<SignalManager>().fogAwayActiveSignal.Dispatch(false, ZombieGameConstant.FogAwaySecond);
-                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.Shop_2, false, 0.45f);
+                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.SpendDiamonds, false, 0.45f);
             }
             else
             {

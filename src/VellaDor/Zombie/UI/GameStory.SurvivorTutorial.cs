@@ -16,7 +16,6 @@ using UnityEngine;
 
 namespace VellaDor.Zombie.UI
 {
-    using Utility;
     /// <summary>
     /// Story tutorial overlay. A narrator slides in, text is shown, and clicks on the faded
     /// background step through the story.

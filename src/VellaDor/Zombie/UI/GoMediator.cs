@@ -10,7 +10,6 @@ using VellaDor.Zombie.UI;
 using VellaDor.Zombie;
 using VellaDor.Zombie.Common;
 
-using CrossPromotion.Common.Config;
 
 namespace VellaDor.Zombie.UI
 {

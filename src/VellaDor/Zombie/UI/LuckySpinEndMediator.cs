@@ -1,7 +1,6 @@
 using VellaDor.Big;
 using VellaDor.Utils;
 using VellaDor.Zombie.Common;
-using strange.extensions.dispatcher.api;
 using strange.extensions.mediation.impl;
 using System.Collections;
 using UnityEngine;

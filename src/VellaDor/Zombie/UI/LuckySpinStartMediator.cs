@@ -1,7 +1,6 @@
 using VellaDor.Utils;
 using VellaDor.Zombie.Common;
 using DG.Tweening;
-using strange.extensions.dispatcher.api;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 
@@ -63,7 +62,7 @@ namespace VellaDor.Zombie.UI
             // the spin.
             signalManager.changeLuckySpinSignal.Dispatch(-1);
             view.lbSpinRemain.text = "X" + playerData.Detail.LuckySpinRemain;
-            ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.InGameLevelPopup6);
+            ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.SpinWheelOfFortune);
             view.btnUseSpin.transform.DoFadeIncludeChildren(0.4f, 0.3f);
             view.spinGlow.color = new Color(1, 1, 1, 0);
             // Ten sectors of 36 degrees each; TwoLuckySpinClone is a second sector granting the

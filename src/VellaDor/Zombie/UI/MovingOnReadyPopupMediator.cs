@@ -1,8 +1,6 @@
 using System;
 using I2.Loc;
 using strange.extensions.context.impl;
-using strange.extensions.injector.api;
-using strange.extensions.mediation.api;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 using VellaDor.Big;

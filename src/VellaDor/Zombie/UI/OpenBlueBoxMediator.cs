@@ -290,7 +290,7 @@ namespace VellaDor.Zombie.UI
             isUnlockFullFX = false;
             view.bluePrintPart.transform.DOKill();
 
-            ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.OpenBluprint);
+            ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.OpenToolBox);
             var toolBoxMediator = ServiceLocator.Get<ToolBoxPopupMediator>();
             if (!isOpenAll)
             {

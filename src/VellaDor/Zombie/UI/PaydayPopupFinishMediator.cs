@@ -5,7 +5,6 @@ using VellaDor.Utils;
 using VellaDor.Zombie.Common;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.mediation.impl;
-using strange.extensions.implicitBind.api;
 
 namespace VellaDor.Zombie.UI
 {

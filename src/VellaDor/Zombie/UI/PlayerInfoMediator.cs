@@ -7,6 +7,7 @@ using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.mediation.impl;
 using System.Collections;
 using UnityEngine;
+using VellaDor.Utils;
 
 namespace VellaDor.Zombie.UI
 {
@@ -119,7 +120,7 @@ namespace VellaDor.Zombie.UI
                 });
 
                 dispatcher.AddListener(GameEvent.InGamePopupClose, () => {
-                    if (gameState.currentState == GameState.HomeScreen)
+                    if (gameState.currentState == GameState.Normal)
                     {
                         playerView.smallDiamonIcon.gameObject.SetActive(true);
                         playerView.smallSurvivorIcon.gameObject.SetActive(true);
@@ -158,7 +159,7 @@ namespace VellaDor.Zombie.UI
         private void OnChangeGameState(IEvent payload)
         {
             GameState nextState = (GameState)payload.data;
-            if (nextState == GameState.HomeScreen)
+            if (nextState == GameState.Normal)
             {
                 playerView.smallDiamonIcon.gameObject.SetActive(true);
                 playerView.smallSurvivorIcon.gameObject.SetActive(true);
@@ -206,7 +207,7 @@ namespace VellaDor.Zombie.UI
         private void OnNextStory(int nextStory)
         {
             // The fuel button appears only on the second step (index 1) of the home screen story.
-            if (ServiceLocator.Get<IGameStory>().CurrentStory.Name == StoryName.APPEARS_HOME_SCREEN && nextStory == 1)
+            if (ServiceLocator.Get<IGameStory>().CurrentStory.Name == StoryName.GameIntroduction && nextStory == 1)
             {
                 ShowGasButton();
             }

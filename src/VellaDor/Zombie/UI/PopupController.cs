@@ -3,7 +3,6 @@ using VellaDor.Utils;
 using VellaDor.Zombie.Common;
 using VellaDor.Zombie.Service;
 using strange.extensions.context.api;
-using strange.extensions.injector.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.dispatcher.eventdispatcher.impl;
 using strange.extensions.mediation.impl;
@@ -80,7 +79,7 @@ namespace VellaDor.Zombie.UI
 			currentPopup = popup;
 			currentPopup.Open();
 			
-			ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.MEOW02, false, 1f);
+			ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.Openpopups, false, 1f);
 			dispatcher.Dispatch(GameEvent.InGamePopupOpen);			
 		}
 

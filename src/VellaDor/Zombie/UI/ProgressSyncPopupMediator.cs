@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.mediation.impl;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 namespace VellaDor.Zombie.UI
 {
@@ -190,7 +189,7 @@ namespace VellaDor.Zombie.UI
         {
             // Waits until no other popup is open and the game is in NORMAL state, so the choice
             // never stacks over another popup.
-            while (popupController.currentPopup != null || (state.currentState != GameState.NORMAL))
+            while (popupController.currentPopup != null || (state.currentState != GameState.Normal))
             {
                 yield return null;
             }         

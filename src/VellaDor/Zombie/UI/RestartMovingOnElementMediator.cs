@@ -34,7 +34,7 @@ namespace VellaDor.Zombie.UI
             // Registered in the service locator so other code can reach this view without
             // injection.
             ServiceLocator.Set(view);
-            dispatcher.AddListener(GameEvent.LoadDataSuccess, delegate {
+            dispatcher.AddListener(GameEvent.LoadDataSuccess, delegate () {
                 // Only players who already unlocked moving on see the car drive in after data
                 // loads; the others keep the empty icon set above.
                 if (this.playerModel.Detail.IsMovingOnUnlocked)
@@ -102,7 +102,7 @@ namespace VellaDor.Zombie.UI
                 {
                     view.runningSource.Stop();
                 }
-                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.CarStop);
+                ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.CarStoppingHandBrake);
             });
         }
     }

@@ -30,7 +30,7 @@ namespace VellaDor.Zombie.UI
 
         public void StartMoving()
         {
-            ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.CarStart);
+            ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.CarStarting);
             // The running sound and car effects start in OnStart, after the 0.5 s delay, not at
             // call time.
             car.transform.DOLocalMoveX(-57, 5).SetDelay(0.5f).SetEase(Ease.OutSine).OnComplete(() => {
@@ -39,7 +39,7 @@ namespace VellaDor.Zombie.UI
             {
                 carFX.SetActive(true);
                 // The looping source is kept so the mediator can stop it when the car arrives.
-                runningSource = ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.CarRunning, true);
+                runningSource = ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.CarEngineRunning, true);
             });
             wheelEffect.SetActive(true);
         }

@@ -122,7 +122,7 @@ namespace VellaDor.Zombie.UI
         {
             GameState state = (GameState) payLoad.data;
 
-            if (state == GameState.FreePlay)
+            if (state == GameState.Normal)
             {
                 view.btnBluePrintInfo.gameObject.SetActive(true);
                 for (int i = 0; i < roomViewModelCollection.Count; i++)
@@ -466,7 +466,7 @@ namespace VellaDor.Zombie.UI
             unlockedRooms.Clear();
 
             ServiceLocator.Get<ISoundEngine>().CrossOutMusic(2);
-            windTreeSFX = ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.Fx_deduction);
+            windTreeSFX = ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.AmbianceWindTreesEtc);
 
             for (int i = 0; i < roomViewModelCollection.Count; i++)
             {

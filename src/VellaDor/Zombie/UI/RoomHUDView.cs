@@ -1,6 +1,5 @@
 using VellaDor.Utils;
 using UnityEngine;
-using UnityEngine.UI;
 
 using strange.extensions.mediation.impl;
 

@@ -4,14 +4,9 @@
  */
 using VellaDor.Zombie.Common;
 using UnityEngine;
-using Stores.Core;
-using Stores;
 using VellaDor.Zombie.Model;
 using VellaDor.Zombie.Tutorial;
 using System.Xml.Serialization;
-using BestHTTP.Extensions;
-using ES2;
-using UnityEngine.UI;
 namespace VellaDor.Zombie.UI
 {
     public enum ShopTabDefine : byte

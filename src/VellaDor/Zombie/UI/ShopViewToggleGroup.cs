@@ -43,9 +43,9 @@ namespace VellaDor.Zombie.UI
 		{
 			for (int i = 0; i < toggleGroup.ToggleBtns.Length; ++i)
 			{
-				// The gold tab stays hidden until the FirstTimeGetToolBox pref is set, but hiding
+				// The toolbox tab stays hidden until the FirstTimeGetToolBox pref is set, but hiding
 				// all still hides it.
-				if (ShopTabDefine.GOLD == (ShopTabDefine)i && PlayerPrefs.GetInt("FirstTimeGetToolBox", 0) == 0 && show)
+				if (ShopTabDefine.ToolBox == (ShopTabDefine)i && PlayerPrefs.GetInt("FirstTimeGetToolBox", 0) == 0 && show)
 					continue;
 				toggleGroup.ToggleBtns[i].gameObject.SetActive(show);
 			}
@@ -54,17 +54,17 @@ namespace VellaDor.Zombie.UI
 		public void ActiveDiamondShopView()
 		{
 			// Tab selection uses the enum value as index, same ordering rule as ShowTab.
-			this.toggleGroup.SelectedIndex = (int)ShopTabDefine.DIAMONDS;
+			this.toggleGroup.SelectedIndex = (int)ShopTabDefine.BuyDiamond;
 		}
 
         public void ActiveUpgradeByDiamondView()
         {
-            this.toggleGroup.SelectedIndex = (int)ShopTabDefine.TOOLBOX;
+            this.toggleGroup.SelectedIndex = (int)ShopTabDefine.ToolBox;
         }
 
 		public void ActiveGasView()
 		{
-			this.toggleGroup.SelectedIndex = (int)ShopTabDefine.GAS;
+			this.toggleGroup.SelectedIndex = (int)ShopTabDefine.GasUpgrade;
 		}
 	}
 }

@@ -5,14 +5,9 @@ using UnityEngine;
 using VellaDor.Zombie.Common;
 using VellaDor.Zombie.Model;
 using UnityEngine.SceneManagement;
-using Stores;
 using VellaDor.Zombie.Service;
 using ChartboostSDK;
-using DarkTonic.MasterAudio;
-using Stores.Sync;
 using VellaDor.Zombie.Tutorial;
-using Stores.Util;
-using UnityEngine.UI;
 
 namespace VellaDor.Zombie.UI
 {

@@ -7,7 +7,6 @@ using VellaDor.Zombie.Service;
 using VellaDor.Zombie.Model;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.context.api;
-using strange.extensions.mediation.api;
 
 namespace VellaDor.Zombie.UI
 {

@@ -8,7 +8,6 @@ using UnityEngine;
 using VellaDor.Utils;
 using VellaDor.Zombie.Common;
 using DG.Tweening;
-using VellaDor.Zombie.Debugger;
 
 namespace VellaDor.Zombie.UI
 {

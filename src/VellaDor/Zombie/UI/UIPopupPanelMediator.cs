@@ -12,7 +12,6 @@ using DG.Tweening;
 using strange.extensions.signal.impl;
 using VellaDor.Utils;
 
-using Debugger = VellaDor.Zombie.Debugger.Debugger;
 
 namespace VellaDor.Zombie.UI
 {

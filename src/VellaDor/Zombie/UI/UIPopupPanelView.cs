@@ -13,7 +13,6 @@ using VellaDor.Utils;
 using DG.Tweening;
 using UnityEngine.Purchasing;
 
-using Debugger = VellaDor.Zombie.Debugger.Debugger;
 using VellaDor.Zombie.Model;
 using VellaDor.Service;
 

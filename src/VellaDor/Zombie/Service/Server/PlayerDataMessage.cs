@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using VellaDor.Zombie.Service.Server;
-using ServiceStack.Text;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 namespace  VellaDor.Zombie.Service.Server
 {

@@ -1,4 +1,3 @@
-using P31RestKit;
 using VellaDor.HTTP;
 
 namespace VellaDor.Zombie.Service.Server

@@ -3,10 +3,7 @@ using VellaDor.Big;
 using VellaDor.HTTP;
 using VellaDor.Utils;
 using VellaDor.Zombie.Service.Server;
-using P31RestKit;
-using ServiceStack.Text;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using System.Collections.Generic;
 using System;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using P31RestKit;
 using VellaDor.Zombie;
 using VellaDor.Zombie.Service.Server;
 using VellaDor.HTTP;

@@ -1,4 +1,3 @@
-using P31RestKit;
 using VellaDor.Zombie;
 using VellaDor.Zombie.Service.Server;
 using VellaDor.HTTP;

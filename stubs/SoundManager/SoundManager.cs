@@ -1,0 +1,74 @@
+// Stand-in for the SoundManager audio plug-in: keeps the music and effect volumes and one AudioSource per sound
+// under a "SoundManager" object (there are no clips: the sounds' names say what plays).
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class SoundManager
+{
+    private static GameObject root;
+    private static AudioSource music;
+    private static readonly Dictionary<string, AudioSource> effects = new Dictionary<string, AudioSource>();
+    private static float musicVolume = 1f;
+    private static float sfxVolume = 1f;
+
+    // Plays the music of a scene's connection, looping, in place of the one before.
+    public static void PlayConnection(string connection, bool immediately, int track)
+    {
+        if (music != null) music.Stop();
+        music = Source("Music " + connection + " #" + track);
+        music.loop = true;
+        music.volume = musicVolume;
+        music.Play();
+    }
+
+    public static AudioSource GetCurrentAudioSource()
+    {
+        return music;
+    }
+
+    public static AudioSource PlaySFX(string clipName, bool loop)
+    {
+        AudioSource source = Source(clipName);
+        source.loop = loop;
+        source.volume = sfxVolume;
+        source.Play();
+        return source;
+    }
+
+    public static void StopSFXObject(AudioSource source)
+    {
+        if (source != null) source.Stop();
+    }
+
+    public static void SetVolumeMusic(float volume)
+    {
+        musicVolume = volume;
+        if (music != null) music.volume = volume;
+    }
+
+    public static void SetVolumeSFX(float volume)
+    {
+        sfxVolume = volume;
+        foreach (var source in effects.Values)
+            if (source != null && source != music) source.volume = volume;
+    }
+
+    private static AudioSource Source(string name)
+    {
+        if (root == null)
+        {
+            root = new GameObject("SoundManager");
+            Object.DontDestroyOnLoad(root);
+            effects.Clear();
+            music = null;
+        }
+        AudioSource source;
+        if (!effects.TryGetValue(name, out source) || source == null)
+        {
+            var obj = new GameObject(name);
+            obj.transform.SetParent(root.transform, false);
+            source = effects[name] = obj.AddComponent<AudioSource>();
+        }
+        return source;
+    }
+}

@@ -1,0 +1,12 @@
+// StrangeIoC stand-in: the instance provider interface.
+using System;
+
+namespace strange.framework.api
+{
+    public interface IInstanceProvider
+    {
+        T GetInstance<T>();
+
+        object GetInstance(Type key);
+    }
+}
