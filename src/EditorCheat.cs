@@ -6,13 +6,11 @@ using VellaDor.Zombie.UI;
 using UnityEngine;
 using VellaDor.Utils;
 using VellaDor.Zombie.Model;
-using VellaDor.Zombie.Structure;
 using VellaDor.Zombie.Common;
 
 using I2.Loc;
 
 
-using Zombie.Service;
 
 using strange.extensions.signal.impl;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using VellaDor.Analytic;
 using Prime31;
 
 public class FluryTest : MonoBehaviour {

@@ -8,14 +8,9 @@ using UnityEngine;
 
 using TMPro;
 using I2.Loc;
-using VellaDor.Zombie.Plugin;
 using VellaDor.Zombie.Common;
 using DG.Tweening;
-using VellaDor.Zombie.Common.Flow;
 
-using VellaDor.Zombie.Common.Extensions;
-using VellaDor.Zombie.Game;
-using VellaDor.Zombie.Platform;
 
 /// <summary>
 /// This view has no behaviour. The constructor and the Unity messages are all empty.

@@ -2,9 +2,7 @@ using UnityEngine;
 using System.Collections;
 using VellaDor.Big;
 using System.Collections.Generic;
-using VellaDor.Analytic;
 using VellaDor.HTTP;
-using VellaDor.Zombie.Utility;
 
 public class TestClick : MonoBehaviour {
 

@@ -1,9 +1,7 @@
-using VellaDor.Analytic;
 using VellaDor.HTTP;
 using VellaDor.Zombie;
 using UnityEngine;
 using VellaDor.Utils;
-using VellaDor.Zombie.Utility;
 using VellaDor.Zombie.Service.Server;
 
 public class TestData2 {

@@ -150,6 +150,7 @@ namespace UnityEngine
         public static Color red { get { return new Color(1, 0, 0); } }
         public static Color green { get { return new Color(0, 1, 0); } }
         public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f); } }
+        public static Color gray { get { return grey; } }
         public static Color yellow { get { return new Color(1, 0.92156863f, 0.015686275f); } }
 
         public static Color Lerp(Color x, Color y, float t)

@@ -94,7 +94,7 @@ namespace strange.extensions.context.impl
         }
 
         /// <summary>The context whose view is the nearest up the parent chain, else the first one alive.</summary>
-        internal static Context Find(Transform t)
+        internal static Context Find(Transform t, bool orFirst = true)
         {
             for (; t != null; t = t.parent)
             {
@@ -106,7 +106,7 @@ namespace strange.extensions.context.impl
                     }
                 }
             }
-            return contexts.Count > 0 ? contexts[0] : null;
+            return orFirst && contexts.Count > 0 ? contexts[0] : null;
         }
     }
 }

@@ -35,7 +35,7 @@ namespace strange.extensions.mediation.impl
     }
 
     /// <summary>Registers with its context when it wakes or starts: the context of the nearest ContextView up the
-    /// parent chain, else the first context alive. Registering injects it, makes its mediators and registers the
+    /// parent chain, else (only when it starts) the first context alive. Registering injects it, makes its mediators and registers the
     /// views below it, inactive ones too.</summary>
     public class View : MonoBehaviour
     {
@@ -44,7 +44,7 @@ namespace strange.extensions.mediation.impl
 
         protected virtual void Awake()
         {
-            RegisterTree(transform);
+            RegisterTree(transform, false);
         }
 
         protected virtual void Start()
@@ -79,7 +79,7 @@ namespace strange.extensions.mediation.impl
             }
         }
 
-        internal static void RegisterTree(Transform root)
+        internal static void RegisterTree(Transform root, bool orFirst = true)
         {
             foreach (View view in root.GetComponentsInChildren<View>(true))
             {
@@ -87,7 +87,7 @@ namespace strange.extensions.mediation.impl
                 {
                     continue;
                 }
-                Context context = Context.Find(view.transform);
+                Context context = Context.Find(view.transform, orFirst);
                 if (context == null)
                 {
                     return;

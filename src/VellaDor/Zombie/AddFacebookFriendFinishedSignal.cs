@@ -1,4 +1,3 @@
-using VellaDor.Mix.Model;
 using strange.extensions.signal.impl;
 using System.Collections.Generic;
 

@@ -3,7 +3,6 @@
  * also be fetched with ServiceLocator.Get<GameGlobalState>().
  */
 using VellaDor.Zombie.Model;
-using VellaDor.Zombie.Signal;
 using UnityEngine;
 using VellaDor.Utils;
 

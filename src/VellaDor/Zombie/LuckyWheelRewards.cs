@@ -1,5 +1,4 @@
 using I2.Loc;
-using VellaDor.Utils.Extension;
 using VellaDor.Zombie.Model;
 
 namespace VellaDor.Zombie

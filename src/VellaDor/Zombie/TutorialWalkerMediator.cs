@@ -12,7 +12,6 @@ using VellaDor.Zombie;
 using VellaDor.Zombie.Model;
 using VellaDor.Utils;
 using VellaDor.Zombie.Common;
-using VellaDor.Zombie.Services;
 
 namespace VellaDor.Zombie
 {

@@ -11,7 +11,6 @@ using VellaDor.Zombie.Common;
 using UnityEngine;
 using System.Collections.Generic;
 using DG.Tweening;
-using VellaDor.Zombie.Services;
 
 namespace VellaDor.Zombie
 {

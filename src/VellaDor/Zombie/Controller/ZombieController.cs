@@ -18,8 +18,6 @@ using VellaDor.Zombie.Common;
 using VellaDor.Zombie.Model;
 using VellaDor.Zombie.Model.BluePrint;
 using VellaDor.Zombie.Service;
-using VellaDor.Zombie.Signal;
-using VellaDor.Zombie.Signal.BluePrint;
 using VellaDor.Zombie.UI;
 using strange.extensions.context.api;
 using strange.extensions.dispatcher.eventdispatcher.api;

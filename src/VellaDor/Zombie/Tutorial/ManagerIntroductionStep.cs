@@ -8,7 +8,6 @@ using strange.extensions.context.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.framework.api;
 using System.Collections;
-using VellaDor.Zombie.Model.Config;
 using strange.extensions.signal.impl;
 
 namespace VellaDor.Zombie.Tutorial

@@ -8,7 +8,6 @@ using VellaDor.Big;
 using strange.extensions.context.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.framework.api;
-using VellaDor.Zombie.Model.Config;
 using DG.Tweening;
 
 namespace VellaDor.Zombie.Tutorial

@@ -10,7 +10,6 @@ using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.framework.api;
 using System.Collections.Generic;
 using System.Collections;
-using VellaDor.Zombie.Model.Config;
 using strange.extensions.signal.impl;
 
 namespace VellaDor.Zombie.Tutorial

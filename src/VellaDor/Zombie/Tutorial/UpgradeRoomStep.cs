@@ -5,7 +5,6 @@ using VellaDor.Zombie.Model;
 using VellaDor.Zombie.Common;
 using System.Collections;
 using System.Collections.Generic;
-using VellaDor.Zombie.Model.Config;
 using VellaDor.Big;
 using strange.extensions.context.api;
 using strange.extensions.dispatcher.eventdispatcher.api;

@@ -4,7 +4,6 @@ using UnityEngine;
 using VellaDor.Zombie.UI;
 using VellaDor.Zombie.Model;
 using VellaDor.Zombie.Common;
-using VellaDor.Zombie.Model.Config;
 using System.Collections.Generic;
 using System.Collections;
 

@@ -1,8 +1,5 @@
 using UnityEngine;
-using Zombie;
-using VellaDor.Globalization;
 using strange.extensions.mediation.impl;
-using VellaDor.Zombie.Event;
 using VellaDor.Zombie.Service;
 using strange.extensions.context.api;
 

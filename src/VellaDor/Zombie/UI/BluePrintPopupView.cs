@@ -1,9 +1,6 @@
 using UnityEngine;
-using VellaDor.Views;
-using VellaDor.Zombie.Command;
 using VellaDor.Zombie.Model;
 using VellaDor.Zombie.UI;
-using Zombie;
 using strange.extensions.mediation.impl;
 using strange.extensions.signal.impl;
 

@@ -1,28 +1,8 @@
 using UnityEngine;
-using VellaDor.Zombie.Event;
-using Zombie;
 using strange.extensions.mediation.impl;
 using VellaDor.Zombie.Service;
 using VellaDor.Zombie.Model;
-using VellaDor.Zombie.Views;
-using VellaDor.Zombie.Signal.Item;
-using VellaDor.Views;
-using VellaDor.Zombie.UI.ForgeSystem;
-using VellaDor.Zombie.Signal.BluePrint;
-using Zombie.Character;
 using DG.Tweening;
-using VellaDor.Zombie.Signal.Command;
-using VellaDor.Zombie.Command;
-using VellaDor.Zombie.Signal.Item.Command;
-using VellaDor.Zombie.Signal.BluePrint.Command;
-using VellaDor.Zombie.Util;
-using VellaDor.Zombie.UnicodeIcons;
-using VellaDor.Zombie.UI.Util;
-using VellaDor.Zombie.Signal.Popup;
-using VellaDor.Zombie.Signal.Resources;
-using Zombie.UnicodeIcons;
-using VellaDor.Zombie.Signal;
-using VellaDor.Globalization;
 
 namespace VellaDor.Zombie.UI
 {

@@ -1,11 +1,8 @@
 using UnityEngine;
-using VellaDor.Zombie.Command;
 using VellaDor.Zombie.Model;
 using strange.extensions.mediation.impl;
 using VellaDor.Zombie.UI;
-using Zombie;
 using DG.Tweening;
-using VellaDor.Views;
 
 namespace VellaDor.Zombie.UI
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Zombie;
 using VellaDor.Zombie.Model;
 using VellaDor.Zombie.UI;
 

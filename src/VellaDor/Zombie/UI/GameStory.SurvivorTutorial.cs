@@ -1,12 +1,8 @@
-using VellaDor.Zombie.Savefile;
 using System.Collections.Generic;
 
 using VellaDor.Utils;
 using VellaDor.Zombie.Common;
-using VellaDor.Zombie.Common.Extensions;
-using VellaDor.Zombie.Game;
 using VellaDor.Zombie.Model;
-using VellaDor.Zombie.Structure;
 
 using DG.Tweening;
 

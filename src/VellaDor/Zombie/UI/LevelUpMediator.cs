@@ -2,11 +2,9 @@ using VellaDor.Zombie.Common;
 using DG.Tweening;
 using VellaDor.Utils;
 using VellaDor.Zombie.Model;
-using VellaDor.Zombie.Structure;
 
 using I2.Loc;
 
-using Zombie.Service;
 
 
 using strange.extensions.mediation.impl;

@@ -1,0 +1,177 @@
+// The host: plays Unity's part for the game's scripts. It builds the root objects of the two scenes (only what
+// the scripts look up; the rest of the art is placeholders), runs the frame loop, and turns typed commands into
+// taps, waits and key presses. Each command's output shows what changed on screen.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using VellaDor.Zombie;
+using VellaDor.Zombie.UI;
+
+public static class Program
+{
+    const float FrameTime = 0.1f;
+
+    public static int Main(string[] args)
+    {
+        if (Environment.GetEnvironmentVariable("GAME_DATA_DIR") == null)
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.GetFullPath("savedata"));
+        if (Environment.GetEnvironmentVariable("GAME_SERVER_ROOT") == null)
+            Environment.SetEnvironmentVariable("GAME_SERVER_ROOT", "http://127.0.0.1:8888/");
+        Scenes.Register();
+        SceneManager.LoadScene("Loading");
+        Run(Console.In, Console.Out);
+        return 0;
+    }
+
+    /// <summary>Reads commands a line each until `quit` or the end of input, printing what each one changed.</summary>
+    public static void Run(TextReader input, TextWriter output)
+    {
+        var before = Screen();
+        EngineHost.Run(1f, FrameTime);
+        string line;
+        while ((line = input.ReadLine()) != null)
+        {
+            var words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0 || words[0].StartsWith("#")) continue;
+            output.WriteLine("> " + line.Trim());
+            string arg = words.Length > 1 ? words[1].Trim() : "";
+            switch (words[0])
+            {
+                case "tap":
+                    var target = Find(arg);
+                    tk2dUIItem item = null;
+                    if (target == null || !target.TryGetComponent(out item)) { output.WriteLine("no button at " + arg); break; }
+                    item.SimulateClick();
+                    EngineHost.Run(FrameTime, FrameTime);
+                    break;
+                case "wait":
+                    EngineHost.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture), FrameTime);
+                    break;
+                case "away":
+                    EngineHost.Away(double.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
+                    EngineHost.Run(1f, FrameTime);
+                    break;
+                case "key":
+                    if (arg == "escape") EngineHost.PressKey(KeyCode.Escape);
+                    EngineHost.Run(FrameTime, FrameTime);
+                    break;
+                case "screen":
+                    foreach (var pair in Screen()) output.WriteLine(pair.Key + (pair.Value == null ? "" : ": " + pair.Value));
+                    continue;
+                case "quit":
+                    EngineHost.Quit();
+                    output.WriteLine("quit");
+                    return;
+                default:
+                    output.WriteLine("commands: tap <path>, wait <seconds>, away <seconds>, key escape, screen, quit");
+                    continue;
+            }
+            var after = Screen();
+            foreach (var pair in after)
+            {
+                string old;
+                if (!before.TryGetValue(pair.Key, out old)) output.WriteLine("+ " + pair.Key + (pair.Value == null ? "" : ": " + pair.Value));
+                else if (old != pair.Value) output.WriteLine("~ " + pair.Key + ": " + pair.Value);
+            }
+            foreach (var key in before.Keys.Where(k => !after.ContainsKey(k))) output.WriteLine("- " + key);
+            before = after;
+        }
+    }
+
+    /// <summary>The renderer's stand-in: every active object by its path, with the text it shows.</summary>
+    public static SortedDictionary<string, string> Screen()
+    {
+        var screen = new SortedDictionary<string, string>(StringComparer.Ordinal);
+        foreach (var root in EngineHost.RootObjects.ToList()) Walk(root.transform, root.name, screen);
+        return screen;
+    }
+
+    static void Walk(Transform t, string path, SortedDictionary<string, string> screen)
+    {
+        if (!t.gameObject.activeSelf) return;
+        tk2dTextMesh mesh; TMPro.TMP_Text tmp; tk2dUIItem item;
+        string text = t.TryGetComponent(out mesh) ? mesh.text : t.TryGetComponent(out tmp) ? tmp.text : null;
+        if (text != null || t.TryGetComponent(out item)) screen[path] = text;
+        for (int i = 0; i < t.childCount; i++) Walk(t.GetChild(i), path + "/" + t.GetChild(i).name, screen);
+    }
+
+    /// <summary>The active object at a path of names from a root object.</summary>
+    public static GameObject Find(string path)
+    {
+        var names = path.Split('/');
+        var root = EngineHost.RootObjects.FirstOrDefault(o => o.name == names[0] && o.activeInHierarchy);
+        if (root == null) return null;
+        var t = root.transform;
+        foreach (var name in names.Skip(1))
+        {
+            t = Enumerable.Range(0, t.childCount).Select(t.GetChild).FirstOrDefault(c => c.name == name && c.gameObject.activeSelf);
+            if (t == null) return null;
+        }
+        return t.gameObject;
+    }
+}
+
+/// <summary>The scene builders: the objects of each scene that the scripts look for.</summary>
+public static class Scenes
+{
+    public static void Register()
+    {
+        EngineHost.RegisterScene("Loading", () =>
+        {
+            GameObject.CreatePlaceholder("LoadingGameRoot").AddComponent<LoadingGameRoot>();
+            GameObject.CreatePlaceholder("LoadingScene").AddComponent<LoadingScene>();
+        });
+        EngineHost.RegisterScene("MainNewUI", () =>
+        {
+            var camera = GameObject.CreatePlaceholder("MainCamera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            camera.AddComponent<tk2dCamera>();
+            // The scene's objects wake under an inactive root, so that GameRoot's context exists before any view
+            // registers with it.
+            var root = GameObject.CreatePlaceholder("GameRoot");
+            root.SetActive(false);
+            foreach (var tag in new[] { "ZombieRoot", "GasRootIcon", "RootView", "DiamondIcon" })
+            {
+                var tagged = GameObject.CreatePlaceholder(tag);
+                tagged.tag = tag;
+                tagged.transform.SetParent(root.transform);
+            }
+            foreach (var type in SceneViews)
+            {
+                var view = GameObject.CreatePlaceholder(type.Name);
+                view.transform.SetParent(root.transform);
+                view.AddComponent(type);
+            }
+            root.AddComponent<GameRoot>();
+            root.SetActive(true);
+        });
+    }
+
+    /// <summary>One placeholder object for each view and scene script that the game scene holds.</summary>
+    static readonly Type[] SceneViews =
+    {
+        // the game's scripts that look each other up
+        typeof(TutorialController), typeof(VellaDor.Zombie.Tutorial.FFGameStory), typeof(GameStory), typeof(TutorialRewards),
+        typeof(LevelUpStateInfo), typeof(UICoffeeTimeEffect), typeof(ParalaxScrollManager),
+        typeof(VellaDor.Service.IAPService), typeof(GameCommonServices),
+        // the HUD and the popups, each a view with its mediator
+        typeof(RoomHUDView), typeof(PlayerInfoView), typeof(UIHUDBottomButtonView), typeof(UIUpgradeView),
+        typeof(LevelUpView), typeof(AddFriendView), typeof(GoView), typeof(CloseButtonView),
+        typeof(UIIngameNotificationView), typeof(CommingBackPopupView), typeof(UIShopView), typeof(SpendSurvivorConfirmView),
+        typeof(UIPopupPanelView), typeof(SaleOffPopUpView), typeof(UIButtonSaleOffView), typeof(UIButtonLuckyWheelView),
+        typeof(LuckyWheelOverviewView), typeof(LuckySpinStartView), typeof(LuckySpinEndView), typeof(ToolBoxPopupView),
+        typeof(OpenBlueBoxView), typeof(OpenBlueBoxPopupView), typeof(BluePrintPopupView),
+        typeof(BluePrintUnavailablePopupView), typeof(CoffeeTimeView), typeof(CoffeeTimeStartPopupView),
+        typeof(CoffeeTimeFinishPopupView), typeof(FogAwayView), typeof(FogAwayStartPopupView),
+        typeof(FogAwayFinishPopupView), typeof(PaydayPopupStartView), typeof(PaydayPopupFinishView),
+        typeof(TripleRewardPopupView), typeof(MovingOnPreperationPopupView), typeof(MovingOnReadyPopupView),
+        typeof(MovingOnFinishedPopupView), typeof(RestartMovingOnElementView), typeof(SurvivorInfoPopupView),
+        typeof(FacebookLoginPopupView), typeof(UIFacebookCountDownView), typeof(UIFacebookExtendTimePopupView),
+        typeof(ProgressSyncPopupView), typeof(ProgressSyncSuccessPopupView), typeof(PlayerInfoPopupView),
+        typeof(RateUsPopupView), typeof(NoInternetPopupView), typeof(UIMovingOnHelperView),
+    };
+}
