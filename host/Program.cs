@@ -119,6 +119,12 @@ public static class Scenes
 {
     public static void Register()
     {
+        // The prefabs' art is missing; each is a placeholder that carries the game's component the code asks it for.
+        foreach (var path in new[] { ResourceConfig.ZombieSlow, ResourceConfig.ZombieVerySlow, ResourceConfig.ZombieFast })
+            Resources.Load<GameObject>(path).AddComponent<Walker>();
+        Resources.Load<GameObject>(ResourceConfig.ZombieFly).AddComponent<FlyPig>();
+        Resources.Load<GameObject>(ResourceConfig.ZombieTutorial).AddComponent<TutorialWalker>();
+
         EngineHost.RegisterScene("Loading", () =>
         {
             GameObject.CreatePlaceholder("LoadingGameRoot").AddComponent<LoadingGameRoot>();

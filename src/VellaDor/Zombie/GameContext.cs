@@ -40,6 +40,7 @@ namespace VellaDor.Zombie
             injectionBinder.Bind<GoogleAchievementHandler>().ToSingleton();
             injectionBinder.Bind<ZombieConfig>().ToSingleton();
             injectionBinder.Bind<RoomLevelUpAchievementConfig>().ToSingleton();
+            injectionBinder.Bind<VellaDor.Zombie.Service.Server.PlayerDataResponse>().ToSingleton();
             injectionBinder.Bind<IZombieController>().To<ZombieController>().ToSingleton();
             injectionBinder.Bind<IAdMediation>().To<AdMediation>().ToSingleton();
             injectionBinder.Bind<INotificationService>().To<NotificationService>().ToSingleton();
@@ -49,12 +50,13 @@ namespace VellaDor.Zombie
             injectionBinder.Bind<ViewVideoAdFinishedSignal>().ToSingleton();
             injectionBinder.Bind<ViewVideoAdSkippedSignal>().ToSingleton();
 
-            // Start chain: the signal manager first, then the saved game, the rooms and the game loop
+            // Start chain: the signal manager and the game loop first (the rooms' mediators take the game timer),
+            // then the saved game and the rooms
             commandBinder.Bind<StartSignal>()
                 .To<InitSignalManagerCommand>()
+                .To<StartCommand>()
                 .To<LoadDataCommand>()
                 .To<CreateRoomCommand>()
-                .To<StartCommand>()
                 .InSequence()
                 .Once();
 
