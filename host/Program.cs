@@ -44,7 +44,8 @@ public static class Program
                     var target = Find(arg);
                     tk2dUIItem item = null;
                     if (target == null || !target.TryGetComponent(out item)) { output.WriteLine("no button at " + arg); break; }
-                    item.SimulateClick();
+                    // As in Unity, an exception in a button's handler is logged and the game goes on.
+                    try { item.SimulateClick(); } catch (Exception e) { Debug.LogException(e); }
                     EngineHost.Run(FrameTime, FrameTime);
                     break;
                 case "wait":
@@ -58,6 +59,10 @@ public static class Program
                     if (arg == "escape") EngineHost.PressKey(KeyCode.Escape);
                     EngineHost.Run(FrameTime, FrameTime);
                     break;
+                case "ad":
+                    // How the rewarded videos shown from now on end: finished (the default) or skipped.
+                    UnityEngine.Advertisements.Advertisement.AdVideoOutcome = arg == "skipped" ? UnityEngine.Advertisements.ShowResult.Skipped : UnityEngine.Advertisements.ShowResult.Finished;
+                    continue;
                 case "screen":
                     foreach (var pair in Screen()) output.WriteLine(pair.Key + (pair.Value == null ? "" : ": " + pair.Value));
                     continue;
@@ -66,7 +71,7 @@ public static class Program
                     output.WriteLine("quit");
                     return;
                 default:
-                    output.WriteLine("commands: tap <path>, wait <seconds>, away <seconds>, key escape, screen, quit");
+                    output.WriteLine("commands: tap <path>, wait <seconds>, away <seconds>, key escape, ad finished|skipped, screen, quit");
                     continue;
             }
             var after = Screen();
@@ -146,11 +151,13 @@ public static class Scenes
                 tagged.tag = tag;
                 tagged.transform.SetParent(root.transform);
             }
-            foreach (var type in SceneViews)
+            foreach (var type in SceneViews.Concat(PopupViews))
             {
                 var view = GameObject.CreatePlaceholder(type.Name);
                 view.transform.SetParent(root.transform);
                 view.AddComponent(type);
+                // The popups wait hidden in the scene until they are opened.
+                view.SetActive(!PopupViews.Contains(type));
             }
             root.AddComponent<GameRoot>();
             root.SetActive(true);
@@ -164,20 +171,25 @@ public static class Scenes
         typeof(TutorialController), typeof(VellaDor.Zombie.Tutorial.FFGameStory), typeof(GameStory), typeof(TutorialRewards),
         typeof(LevelUpStateInfo), typeof(UICoffeeTimeEffect), typeof(ParalaxScrollManager),
         typeof(VellaDor.Service.IAPService), typeof(GameCommonServices),
-        // the HUD and the popups, each a view with its mediator
+        // the HUD, each a view with its mediator
         typeof(RoomHUDView), typeof(PlayerInfoView), typeof(UIHUDBottomButtonView), typeof(UIUpgradeView),
         typeof(LevelUpView), typeof(AddFriendView), typeof(GoView), typeof(CloseButtonView),
-        typeof(UIIngameNotificationView), typeof(CommingBackPopupView), typeof(UIShopView), typeof(SpendSurvivorConfirmView),
-        typeof(UIPopupPanelView), typeof(SaleOffPopUpView), typeof(UIButtonSaleOffView), typeof(UIButtonLuckyWheelView),
+        typeof(UIIngameNotificationView), typeof(UIPopupPanelView), typeof(UIButtonSaleOffView), typeof(UIButtonLuckyWheelView),
+        typeof(OpenBlueBoxView), typeof(BluePrintPopupView), typeof(CoffeeTimeView), typeof(FogAwayView),
+        typeof(RestartMovingOnElementView), typeof(UIFacebookCountDownView), typeof(UIMovingOnHelperView),
+    };
+
+    /// <summary>The popups, each a view with its mediator.</summary>
+    static readonly Type[] PopupViews =
+    {
+        typeof(CommingBackPopupView), typeof(UIShopView), typeof(SpendSurvivorConfirmView), typeof(SaleOffPopUpView),
         typeof(LuckyWheelOverviewView), typeof(LuckySpinStartView), typeof(LuckySpinEndView), typeof(ToolBoxPopupView),
-        typeof(OpenBlueBoxView), typeof(OpenBlueBoxPopupView), typeof(BluePrintPopupView),
-        typeof(BluePrintUnavailablePopupView), typeof(CoffeeTimeView), typeof(CoffeeTimeStartPopupView),
-        typeof(CoffeeTimeFinishPopupView), typeof(FogAwayView), typeof(FogAwayStartPopupView),
-        typeof(FogAwayFinishPopupView), typeof(PaydayPopupStartView), typeof(PaydayPopupFinishView),
-        typeof(TripleRewardPopupView), typeof(MovingOnPreperationPopupView), typeof(MovingOnReadyPopupView),
-        typeof(MovingOnFinishedPopupView), typeof(RestartMovingOnElementView), typeof(SurvivorInfoPopupView),
-        typeof(FacebookLoginPopupView), typeof(UIFacebookCountDownView), typeof(UIFacebookExtendTimePopupView),
+        typeof(OpenBlueBoxPopupView), typeof(BluePrintUnavailablePopupView), typeof(CoffeeTimeStartPopupView),
+        typeof(CoffeeTimeFinishPopupView), typeof(FogAwayStartPopupView), typeof(FogAwayFinishPopupView),
+        typeof(PaydayPopupStartView), typeof(PaydayPopupFinishView), typeof(TripleRewardPopupView),
+        typeof(MovingOnPreperationPopupView), typeof(MovingOnReadyPopupView), typeof(MovingOnFinishedPopupView),
+        typeof(SurvivorInfoPopupView), typeof(FacebookLoginPopupView), typeof(UIFacebookExtendTimePopupView),
         typeof(ProgressSyncPopupView), typeof(ProgressSyncSuccessPopupView), typeof(PlayerInfoPopupView),
-        typeof(RateUsPopupView), typeof(NoInternetPopupView), typeof(UIMovingOnHelperView),
+        typeof(RateUsPopupView), typeof(NoInternetPopupView),
     };
 }

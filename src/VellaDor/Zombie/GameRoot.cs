@@ -152,6 +152,26 @@ namespace VellaDor.Zombie
         {
         }
 
+        /// <summary>
+        /// Pausing saves the game; resuming hands on the seconds since the pause time that the save holds.
+        /// </summary>
+        void OnApplicationPause(bool pauseStatus)
+        {
+            if (pauseStatus)
+            {
+                ServiceLocator.Get<SignalManager>().pauseSignal.Dispatch();
+            }
+            else
+            {
+                ServiceLocator.Get<SignalManager>().resumeSingal.Dispatch((int)AlleyDateTime.GetLastSeconds(SaveGame.Instance.Load<long>("data.alley?tag=LTP")));
+            }
+        }
+
+        void OnApplicationQuit()
+        {
+            ServiceLocator.Get<SignalManager>().QuitGameSignal.Dispatch();
+        }
+
         void Update()
         {
             // Back button order: ignored during the tutorial; with no popup it only closes the
