@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using VellaDor.Zombie;
@@ -133,7 +134,8 @@ public static class Scenes
         EngineHost.RegisterScene("Loading", () =>
         {
             GameObject.CreatePlaceholder("LoadingGameRoot").AddComponent<LoadingGameRoot>();
-            GameObject.CreatePlaceholder("LoadingScene").AddComponent<LoadingScene>();
+            // The update popup waits hidden until the version check shows it.
+            GameObject.CreatePlaceholder("LoadingScene").AddComponent<LoadingScene>().updatePopup.gameObject.SetActive(false);
         });
         EngineHost.RegisterScene("MainNewUI", () =>
         {
@@ -141,10 +143,9 @@ public static class Scenes
             camera.tag = "MainCamera";
             camera.AddComponent<Camera>();
             camera.AddComponent<tk2dCamera>();
-            // The scene's objects wake under an inactive root, so that GameRoot's context exists before any view
-            // registers with it.
+            // The scene's objects wake before GameRoot (its script runs last, as the project orders it): the views then
+            // register with its context when it is made, before the game starts.
             var root = GameObject.CreatePlaceholder("GameRoot");
-            root.SetActive(false);
             foreach (var tag in new[] { "ZombieRoot", "GasRootIcon", "RootView", "DiamondIcon" })
             {
                 var tagged = GameObject.CreatePlaceholder(tag);
@@ -154,14 +155,60 @@ public static class Scenes
             foreach (var type in SceneViews.Concat(PopupViews))
             {
                 var view = GameObject.CreatePlaceholder(type.Name);
-                view.transform.SetParent(root.transform);
-                view.AddComponent(type);
                 // The popups wait hidden in the scene until they are opened.
                 view.SetActive(!PopupViews.Contains(type));
+                view.transform.SetParent(root.transform);
+                view.AddComponent(type);
             }
+            foreach (var (type, field) in Groups) Group(root.transform.Find(type.Name).GetComponent(type), field);
+            // the settings' achievements button
+            var achievements = GameObject.CreatePlaceholder("btnShowAchievement");
+            achievements.transform.SetParent(root.transform.Find("UIShopView/settings"));
+            achievements.AddComponent<UISettingsShowAchievementButton>();
+            // the buttons that call a view's handler by name (tk2d's message on click), and the survivor info button
+            SendMessageButton(root.transform.Find("UIFacebookCountDownView"), "btnExtendTime", "OnClickExtendTimeButton");
+            SendMessageButton(root.transform.Find("UIFacebookExtendTimePopupView"), "btnAwesome", "OnAwesomeButtonClick");
+            var survivorInfo = GameObject.CreatePlaceholder("btnSurvivorInfo");
+            survivorInfo.transform.SetParent(root.transform.Find("PlayerInfoView"));
+            survivorInfo.AddComponent<tk2dUIItem>();
+            survivorInfo.AddComponent<UIOpenPopup>().gamePopup = GamePopup.SurvivorInfo;
             root.AddComponent<GameRoot>();
-            root.SetActive(true);
         });
+    }
+
+    /// <summary>The views' [Serializable] groups of labels and buttons, which the placeholder rule leaves empty.</summary>
+    static readonly (Type, string)[] Groups =
+    {
+        (typeof(PlayerInfoPopupView), "stats"), (typeof(ProgressSyncPopupView), "localView"),
+        (typeof(ProgressSyncPopupView), "cloudView"), (typeof(UIShopView), "settings"),
+    };
+
+    /// <summary>Fills a view's group with a child placeholder that holds one placeholder for each of its Unity objects.</summary>
+    static void Group(Component view, string field)
+    {
+        var info = view.GetType().GetField(field);
+        var group = Activator.CreateInstance(info.FieldType);
+        var holder = GameObject.CreatePlaceholder(field);
+        holder.transform.SetParent(view.transform);
+        foreach (var member in info.FieldType.GetFields().Where(f => typeof(Component).IsAssignableFrom(f.FieldType)))
+        {
+            var child = GameObject.CreatePlaceholder(member.Name);
+            child.transform.SetParent(holder.transform);
+            member.SetValue(group, child.GetComponent(member.FieldType));
+        }
+        info.SetValue(view, group);
+    }
+
+    /// <summary>A button under the view whose click calls the named method of the view's scripts, as tk2d's message does.</summary>
+    static void SendMessageButton(Transform view, string name, string method)
+    {
+        var button = GameObject.CreatePlaceholder(name);
+        button.transform.SetParent(view);
+        button.AddComponent<tk2dUIItem>().OnClick += () =>
+        {
+            foreach (var script in view.GetComponentsInChildren<MonoBehaviour>(true).Where(s => s.transform == view))
+                script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(script, null);
+        };
     }
 
     /// <summary>One placeholder object for each view and scene script that the game scene holds.</summary>
@@ -170,13 +217,14 @@ public static class Scenes
         // the game's scripts that look each other up
         typeof(TutorialController), typeof(VellaDor.Zombie.Tutorial.FFGameStory), typeof(GameStory), typeof(TutorialRewards),
         typeof(LevelUpStateInfo), typeof(UICoffeeTimeEffect), typeof(ParalaxScrollManager),
-        typeof(VellaDor.Service.IAPService), typeof(GameCommonServices),
+        typeof(VellaDor.Service.IAPService), typeof(GameCommonServices), typeof(Vellador.Zombie.AddFriendStateInfo),
         // the HUD, each a view with its mediator
         typeof(RoomHUDView), typeof(PlayerInfoView), typeof(UIHUDBottomButtonView), typeof(UIUpgradeView),
         typeof(LevelUpView), typeof(AddFriendView), typeof(GoView), typeof(CloseButtonView),
         typeof(UIIngameNotificationView), typeof(UIPopupPanelView), typeof(UIButtonSaleOffView), typeof(UIButtonLuckyWheelView),
         typeof(OpenBlueBoxView), typeof(BluePrintPopupView), typeof(CoffeeTimeView), typeof(FogAwayView),
         typeof(RestartMovingOnElementView), typeof(UIFacebookCountDownView), typeof(UIMovingOnHelperView),
+        typeof(YoloBoostAnimation),
     };
 
     /// <summary>The popups, each a view with its mediator.</summary>
@@ -189,7 +237,7 @@ public static class Scenes
         typeof(PaydayPopupStartView), typeof(PaydayPopupFinishView), typeof(TripleRewardPopupView),
         typeof(MovingOnPreperationPopupView), typeof(MovingOnReadyPopupView), typeof(MovingOnFinishedPopupView),
         typeof(SurvivorInfoPopupView), typeof(FacebookLoginPopupView), typeof(UIFacebookExtendTimePopupView),
-        typeof(ProgressSyncPopupView), typeof(ProgressSyncSuccessPopupView), typeof(PlayerInfoPopupView),
+        typeof(ProgressSyncPopupView), typeof(ProgressSyncConfirmPopupView), typeof(ProgressSyncSuccessPopupView), typeof(PlayerInfoPopupView),
         typeof(RateUsPopupView), typeof(NoInternetPopupView),
     };
 }

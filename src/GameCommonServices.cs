@@ -1,5 +1,5 @@
 /*
- * Holds analytics identifiers and, in Start, initialises the Google and Flury analytics services
+ * Holds analytics identifiers and, in Start, initialises the Google, Flury and Adjust analytics services
  * from SignalManager with the Android IDs and false.
  */
 using VellaDor.Utils;
@@ -29,6 +29,7 @@ public class GameCommonServices : UnityEngine.MonoBehaviour
     {
         ServiceLocator.Get<SignalManager>().googleAnalytics.Init(GoogleProANDROIDID, false);
         ServiceLocator.Get<SignalManager>().fluryAnalytics.Init(FluryProANDROIDID, false);
+        ServiceLocator.Get<SignalManager>().adjustAnalytics.Init(AdjustID, false);
     }
 
 }

@@ -1,5 +1,8 @@
-// Stand-in for the device's local notifications: keeps the scheduled messages by id and prints them.
+// Stand-in for the device's local notifications: keeps the scheduled messages by id, as a device does across
+// launches (in notifications.json in the data folder), and prints them.
 using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
 using UnityEngine;
 
 public static class LocalNotification
@@ -12,11 +15,29 @@ public static class LocalNotification
         public bool repeat;
     }
 
-    public static readonly Dictionary<int, Message> Scheduled = new Dictionary<int, Message>();
+    static Dictionary<int, Message> scheduled;
+
+    static string FilePath { get { return Path.Combine(Application.persistentDataPath, "notifications.json"); } }
+
+    static Dictionary<int, Message> Scheduled
+    {
+        get
+        {
+            if (scheduled == null)
+                scheduled = File.Exists(FilePath) ? JsonConvert.DeserializeObject<Dictionary<int, Message>>(File.ReadAllText(FilePath)) : new Dictionary<int, Message>();
+            return scheduled;
+        }
+    }
+
+    static void Save()
+    {
+        File.WriteAllText(FilePath, JsonConvert.SerializeObject(Scheduled));
+    }
 
     public static void Send(int id, long delaySeconds, string title, string text, bool repeat)
     {
         Scheduled[id] = new Message { title = title, text = text, delaySeconds = delaySeconds, repeat = repeat };
+        Save();
         Debug.Log("Notification " + id + " in " + delaySeconds + " s" + (repeat ? ", repeating" : "") + ": " + title + " - " + text);
     }
 
@@ -24,6 +45,7 @@ public static class LocalNotification
     {
         if (Scheduled.Remove(id))
         {
+            Save();
             Debug.Log("Notification " + id + " cancelled");
         }
     }
@@ -35,5 +57,6 @@ public static class LocalNotification
             Debug.Log("Notifications cancelled: " + Scheduled.Count);
         }
         Scheduled.Clear();
+        Save();
     }
 }

@@ -14,6 +14,9 @@ namespace Game.Tests
         private readonly Process server;
         private readonly string root;
 
+        /// <summary>The server stand-in's address, for a test that plays another device pushing to it.</summary>
+        public string ServerRoot { get { return root; } }
+
         public HostRun(string serverOptions = "")
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);

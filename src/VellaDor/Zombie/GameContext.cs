@@ -62,7 +62,7 @@ namespace VellaDor.Zombie
 
             commandBinder.Bind<PauseSignal>().To<PauseCommand>();
             commandBinder.Bind<ResumeSignal>().To<ResumeCommand>();
-            commandBinder.Bind<QuitGameSignal>().To<QuitGameCommand>();
+            commandBinder.Bind<QuitGameSignal>().To<QuitGameCommand>().To<ExportDataToJsonCommand>();
 
             // Rooms, zombies and resources
             commandBinder.Bind<TapSignal>().To<TapCommand>().To<PlayerLevelUpCommand>();
@@ -152,6 +152,7 @@ namespace VellaDor.Zombie
             mediationBinder.Bind<UIFacebookExtendTimePopupView>().To<UIFacebookExtendTimePopupMediator>();
             mediationBinder.Bind<ProgressSyncPopupView>().To<ProgressSyncPopupMediator>();
             mediationBinder.Bind<ProgressSyncSuccessPopupView>().To<ProgressSyncSuccessPopupMediator>();
+            mediationBinder.Bind<ProgressSyncConfirmPopupView>().To<ProgressSyncConfirmPopupMediator>();
             mediationBinder.Bind<PlayerInfoPopupView>().To<PlayerInfoPopupMediator>();
             mediationBinder.Bind<RateUsPopupView>().To<RateUsPopupMediator>();
             mediationBinder.Bind<NoInternetPopupView>().To<NoInternetPopupMediator>();

@@ -51,6 +51,7 @@ namespace VellaDor.Zombie.UI
 					routineRunner.StartCoroutine (Wait ());				
 				});
            view.btnCollectNow.OnClick += View_btnCollectNow_OnClick;
+           dispatcher.AddListener (GameEvent.GameResume, OnGameResume);
 		}
 
 	    private void View_btnCollectNow_OnClick()

@@ -78,6 +78,7 @@ namespace VellaDor.Zombie.UI
                     }
 
                     CallGetPlayerDataFromSeverWithNewLogin(playerData.OtherInfo.PlayerID);
+                    PlayerPrefs.SetInt("FirstTimeLoginToGameCenter", 1);
                     break;
                 }
             }

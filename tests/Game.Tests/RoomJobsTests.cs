@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using VellaDor.Zombie;
+using VellaDor.Zombie.Model;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Jobs J2–J8 played from the host: the rooms, the HUD over them and the walking zombies.
+    public class RoomJobsTests
+    {
+        const string BuildBedroom = "tap GameRoot/RoomHUDView/RoomID_0/buildFloorUI/btnBuildFloor";
+        const string TapBedroom = "tap GameRoot/RoomHUDView/RoomID_0/roomUI";
+
+        // The first launch makes the save; the data that the finished tutorial writes (its last step, every HUD button
+        // enabled) then lets the next launch play without it.
+        internal static string PlayAfterTutorial(HostRun run, params string[] commands)
+        {
+            run.Play("wait 2", "quit");
+            string saved = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(run.DataDir, "game"));
+            try
+            {
+                SaveGame.Instance.Save("Done", "data.alley?tag=T_T_S");
+                var buttons = new ButtonEnableData();
+                buttons.UnlockAllButton();
+                SaveGame.Instance.Save(buttons, "data.alley?tag=BTN_EN");
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_DATA_DIR", saved);
+            }
+            return run.Play(commands);
+        }
+
+        static string After(string output, string command)
+        {
+            return output.Substring(output.IndexOf("> " + command, StringComparison.Ordinal));
+        }
+
+        [Fact]
+        public void BuildingTheFirstRoomShowsTheNextOneWhichNotEnoughGasLeavesLocked()
+        {
+            using (var run = new HostRun())
+            {
+                string output = run.Play("wait 2", BuildBedroom, "tap GameRoot/RoomHUDView/RoomID_1/buildFloorUI/btnBuildFloor", "wait 1", "screen", "quit");
+                Assert.Contains("- GameRoot/RoomHUDView/RoomID_0/buildFloorUI/btnBuildFloor", output);
+                Assert.Contains("+ GameRoot/RoomHUDView/RoomID_1/buildFloorUI/lbRoomPrice: 15", output);
+                string screen = After(output, "screen");
+                Assert.Contains("GameRoot/RoomHUDView/RoomID_1/buildFloorUI/btnBuildFloor", screen);
+                Assert.DoesNotContain("RoomID_2", screen);
+            }
+        }
+
+        [Fact]
+        public void ARoomFillsWhenItsCountdownEndsAndATapCollectsItsGas()
+        {
+            using (var run = new HostRun())
+            {
+                string output = run.Play("wait 2", BuildBedroom, "wait 7", TapBedroom, "quit");
+                Assert.Contains("~ GameRoot/RoomHUDView/RoomID_0/normalUI/lbGasProduction: 1", After(output, "wait 7"));
+                string collected = After(output, TapBedroom);
+                Assert.Contains("~ GameRoot/PlayerInfoView/lbGas: 1", collected);
+                Assert.Contains("~ GameRoot/RoomHUDView/RoomID_0/normalUI/lbGasProduction: ", collected);
+            }
+        }
+
+        [Fact]
+        public void TapsOnARoomLevelThePlayerUpWithDiamonds()
+        {
+            using (var run = new HostRun())
+            {
+                var commands = new List<string> { "wait 2", BuildBedroom };
+                for (int i = 0; i < 40; i++) commands.Add(TapBedroom);
+                commands.Add("quit");
+                string output = run.Play(commands.ToArray());
+                // An empty room gives no gas for a tap (the tap upgrade is bought in the shop), but each tap counts.
+                Assert.DoesNotContain("lbGas: 1", output);
+                Assert.Contains("~ GameRoot/PlayerInfoView/lbLevel: 2", output);
+                Assert.Contains("~ GameRoot/PlayerInfoView/lbDiamond: 2", output);
+            }
+        }
+
+        [Fact]
+        public void LevelingUpARoomSpendsItsPriceAndNotEnoughGasRefusesTheNext()
+        {
+            using (var run = new HostRun())
+            {
+                string output = PlayAfterTutorial(run, "wait 2", BuildBedroom, "wait 7", TapBedroom, "wait 7", TapBedroom, "wait 7", TapBedroom,
+                    "tap GameRoot/LevelUpView/btnLevelUp", "tap GameRoot/RoomHUDView/RoomID_0/levelUpUI/btnLevelUp", "wait 0.5",
+                    "tap GameRoot/RoomHUDView/RoomID_0/levelUpUI/btnLevelUp", "screen", "quit");
+                Assert.Contains("+ GameRoot/RoomHUDView/RoomID_0/levelUpUI/lbNextUpgradePrice: 3", output);
+                string leveled = After(output, "tap GameRoot/RoomHUDView/RoomID_0/levelUpUI/btnLevelUp");
+                Assert.Contains("~ GameRoot/PlayerInfoView/lbGas: 0", leveled);
+                Assert.Contains("~ GameRoot/RoomHUDView/RoomID_0/levelUpUI/lbLevel: 2", leveled);
+                Assert.Contains("GameRoot/RoomHUDView/RoomID_0/levelUpUI/lbLevel: 2", After(output, "screen"));
+            }
+        }
+
+        [Fact]
+        public void TappingWalkingZombiesKillsThem()
+        {
+            using (var run = new HostRun())
+            {
+                var commands = new List<string> { "wait 12" };
+                for (int i = 0; i < 4; i++)
+                    foreach (var kind in new[] { "VerySlow", "Slow", "Fast" })
+                        commands.Add("tap GameRoot/ZombieRoot/Zombie" + kind + "(Clone)/walkerItem");
+                commands.Add("quit");
+                string output = PlayAfterTutorial(run, commands.ToArray());
+                Assert.Contains("+ GameRoot/ZombieRoot/Zombie", After(output, "wait 12"));
+                Assert.Matches(@"- GameRoot/ZombieRoot/Zombie\w+\(Clone\)/walkerItem", After(output, "tap GameRoot/ZombieRoot"));
+            }
+        }
+
+        [Fact]
+        public void ComingBackFillsARoomThatWasAwayLongerThanItsCountdown()
+        {
+            using (var run = new HostRun())
+            {
+                string output = run.Play("wait 2", BuildBedroom, "wait 7", TapBedroom, "away 3600", "quit");
+                Assert.Contains("~ GameRoot/RoomHUDView/RoomID_0/normalUI/lbGasProduction: 1", After(output, "away 3600"));
+            }
+        }
+    }
+}

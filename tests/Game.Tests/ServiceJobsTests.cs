@@ -1,0 +1,120 @@
+using System.IO;
+using System.Net.Http;
+using System.Text;
+using Xunit;
+
+namespace Game.Tests
+{
+    // J19, J20, J22 and J25–J29: progress sync, player info, notifications, popups, effects, back key, analytics and
+    // the JSON export, through the host as a person plays them.
+    public class ServiceJobsTests
+    {
+        private const string PlayerInfo = "tap GameRoot/PlayerInfoView/btnPlayerInfo";
+
+        /// <summary>
+        /// Another device has pushed level 7 and 5000 gas for this device's player; the first launch (in the tutorial)
+        /// offers that copy, the player takes it through the confirm and success popups, and the app quits.
+        /// </summary>
+        private static string RestoreServerCopy(HostRun run)
+        {
+            Directory.CreateDirectory(Path.Combine(run.DataDir, "game"));
+            File.WriteAllText(Path.Combine(run.DataDir, "game", "device_id.txt"), "5eed0000-0000-0000-0000-000000000000");
+            string info = "{\"Detail\":{\"Gas\":5000,\"Level\":7,\"Diamond\":30,\"Survivor\":2},\"Bonus\":{},\"OtherInfo\":{},\"Car\":{},\"Tap\":{},\"RoomData\":[]}";
+            string body = "{\"userId\":\"local-5eed0000\",\"deviceId\":\"other-device\",\"data\":" + System.Text.Json.JsonSerializer.Serialize(info) + "}";
+            using (var client = new HttpClient())
+            {
+                client.PostAsync(run.ServerRoot + "playerdata", new StringContent(body, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
+            }
+            return run.Play("wait 10", "key escape", "tap GameRoot/ProgressSyncPopupView/btnCloudData",
+                "tap GameRoot/ProgressSyncConfirmPopupView/btnYes", "tap GameRoot/ProgressSyncSuccessPopupView/btnOK", "quit");
+        }
+
+        [Fact]
+        public void ProgressSyncRestoresTheServerCopyAfterConfirmThenPushesOnceAllowed()
+        {
+            using (var run = new HostRun())
+            {
+                string offer = RestoreServerCopy(run);
+                Assert.Contains("+ GameRoot/ProgressSyncPopupView/cloudView/lbGas: 5K", offer);
+                Assert.Contains("+ GameRoot/ProgressSyncPopupView/localView/lbLevel: 1", offer);
+                // The back key does nothing in the tutorial: the choice stays open.
+                int escape = offer.IndexOf("> key escape");
+                Assert.DoesNotContain("- GameRoot/ProgressSyncPopupView", offer.Substring(escape, offer.IndexOf("> tap") - escape));
+                Assert.Contains("+ GameRoot/ProgressSyncSuccessPopupView/btnOK", offer);
+                Assert.Contains("Application.Quit", offer);
+
+                string restored = run.Play("wait 25", "quit");
+                Assert.Contains("+ GameRoot/PlayerInfoView/lbLevel: 7", restored);
+                Assert.Contains("+ GameRoot/PlayerInfoView/lbGas: 5K", restored);
+                // This device fetched the copy, so the server lets it push over it.
+                Assert.Contains("Message From Server : True", restored);
+                Assert.Contains("Push data  to server succed", restored);
+                Assert.DoesNotContain("+ GameRoot/ProgressSyncPopupView", restored);
+            }
+        }
+
+        [Fact]
+        public void PlayerInfoShowsTheStatsAndTheBackKeyClosesIt()
+        {
+            using (var run = new HostRun())
+            {
+                RestoreServerCopy(run);
+                string played = run.Play("wait 3", PlayerInfo, "key escape", "key escape", "quit").Replace("\r", "");
+                Assert.Contains("+ GameRoot/PlayerInfoPopupView/stats/lbLevel: 7", played);
+                Assert.Contains("+ GameRoot/PlayerInfoPopupView/stats/lbTotalSurvivor: 2", played);
+                Assert.Contains("- GameRoot/PlayerInfoPopupView/stats/lbLevel", played);
+            }
+        }
+
+        [Fact]
+        public void CoffeeTimeShowsItsInGameNotification()
+        {
+            using (var run = new HostRun())
+            {
+                RestoreServerCopy(run);
+                string played = run.Play("wait 20", "tap GameRoot/CoffeeTimeView/btnViewAd", "tap GameRoot/CoffeeTimeStartPopupView/btnFreeCoffeeTime", "quit");
+                Assert.Contains("~ GameRoot/UIIngameNotificationView/lbMessage: TID_ACTIVE_CF", played);
+            }
+        }
+
+        [Fact]
+        public void PauseSchedulesTheRemindersAndStartAndResumeCancelThem()
+        {
+            using (var run = new HostRun())
+            {
+                string first = run.Play("wait 3", "away 60", "quit");
+                Assert.Contains("Notification 4 in 86400 s, repeating", first);
+                Assert.Contains("> away 60", first);
+                Assert.Contains("Notifications cancelled: 1", first.Substring(first.IndexOf("> away 60")));
+                // The quit's pause scheduled them again; the next start cancels them.
+                string second = run.Play("wait 3", "quit");
+                Assert.Contains("Notifications cancelled: 1", second.Substring(0, second.IndexOf("> quit")));
+            }
+        }
+
+        [Fact]
+        public void ANewerServerVersionShowsTheUpdatePopupInsteadOfTheGame()
+        {
+            using (var run = new HostRun("--latest-version 2.0"))
+            {
+                string played = run.Play("wait 3", "tap LoadingScene/updatePopup/btnAppStoreLink", "quit");
+                Assert.Contains("+ LoadingScene/updatePopup/btnAppStoreLink", played);
+                Assert.Contains("Application.OpenURL market://", played);
+                Assert.DoesNotContain("Scene 'MainNewUI' loaded", played);
+            }
+        }
+
+        [Fact]
+        public void TheAnalyticsServicesStartAndQuitExportsTheSaveAsJson()
+        {
+            using (var run = new HostRun())
+            {
+                string played = run.Play("wait 3", "quit");
+                Assert.Contains("Google Analytics: session start YOUR_GOOGLE_ANALYTICS_ANDROID_ID", played);
+                Assert.Contains("Flurry: session started with key YOUR_FLURRY_API_KEY", played);
+                Assert.Contains("Adjust: start YOUR_ADJUST_APP_TOKEN Sandbox", played);
+                Assert.Contains("\"TotalLifeTimeGas\"", played.Substring(played.IndexOf("> quit")));
+            }
+        }
+    }
+}
