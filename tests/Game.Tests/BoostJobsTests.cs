@@ -1,0 +1,117 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    // J13–J18 played from the host, by a player who has finished the tutorial (RoomJobsTests.PlayAfterTutorial).
+    public class BoostJobsTests
+    {
+        private const string FogAway = "tap GameRoot/FogAwayView/btnFogAway";
+        private const string Payday = "tap GameRoot/AddFriendStateInfo/moreTimeButton";
+
+        // The friend bonus starts: a room is built, the player signs in and invites a friend into it.
+        private static readonly string[] InviteFriend =
+        {
+            "wait 2", "tap GameRoot/RoomHUDView/RoomID_0/buildFloorUI/btnBuildFloor",
+            "tap GameRoot/AddFriendView/btnAddFriend", "tap GameRoot/FacebookLoginPopupView/btnLogin",
+            "tap GameRoot/RoomHUDView/RoomID_0/facebookUI/btnFacebook", "wait 1",
+        };
+
+        private static string[] With(string[] first, params string[] then)
+        {
+            var all = new string[first.Length + then.Length];
+            first.CopyTo(all, 0);
+            then.CopyTo(all, first.Length);
+            return all;
+        }
+
+        [Fact]
+        public void CoffeeTimeIsFreeTheFirstTimeCountsDownThirtySecondsThenFinishes()
+        {
+            using (var run = new HostRun())
+            {
+                string output = RoomJobsTests.PlayAfterTutorial(run, "wait 2", "tap GameRoot/CoffeeTimeView/btnViewAd",
+                    "tap GameRoot/CoffeeTimeStartPopupView/btnFreeCoffeeTime", "wait 31", "quit");
+                Assert.Contains("+ GameRoot/CoffeeTimeView/lbCountDown: 30", output);
+                Assert.Contains("+ GameRoot/CoffeeTimeFinishPopupView/btnAwesome", output);
+                // the five-minute wait before the next coffee time runs from the start
+                Assert.Contains("+ GameRoot/CoffeeTimeView/workFasterText: 4M 30SEC", output);
+
+                // once used, it is no longer free: a skipped video starts nothing, a finished one starts it
+                output = run.Play("wait 2", "tap GameRoot/CoffeeTimeView/btnViewAd", "ad skipped",
+                    "tap GameRoot/CoffeeTimeStartPopupView/btnActivate", "wait 1", "tap GameRoot/CoffeeTimeView/btnViewAd",
+                    "ad finished", "tap GameRoot/CoffeeTimeStartPopupView/btnActivate", "quit");
+                Assert.DoesNotContain("btnFreeCoffeeTime", output);
+                Assert.Contains("+ GameRoot/CoffeeTimeStartPopupView/btnRefillWithDiamond", output);
+                Assert.Matches("ended: Skipped\\s+Video Ads  Skipped or Failed", output);
+                Assert.Equal(1, CountOf(output, "+ GameRoot/CoffeeTimeView/lbCountDown: 30"));
+            }
+        }
+
+        [Fact]
+        public void FogAwayIsFreeOnceThenStartsOnlyByAFinishedVideo()
+        {
+            using (var run = new HostRun())
+            {
+                string output = RoomJobsTests.PlayAfterTutorial(run, "wait 2", FogAway,
+                    "tap GameRoot/FogAwayStartPopupView/btnFreeYoloBoost", "wait 1.5",
+                    "tap GameRoot/FogAwayFinishPopupView/btnAwesome",
+                    FogAway, "ad skipped", "tap GameRoot/FogAwayStartPopupView/btnViewAds",
+                    FogAway, "ad finished", "tap GameRoot/FogAwayStartPopupView/btnViewAds", "quit");
+                // forty minutes, counted down a second at a time
+                Assert.Contains("~ GameRoot/FogAwayView/fogAwayCountDown: 40M", output);
+                Assert.Contains("~ GameRoot/FogAwayView/fogAwayCountDown: 39M", output);
+                Assert.Contains("+ GameRoot/FogAwayStartPopupView/btnBuyWithDiamonds", output);
+                // the free start and the finished video each open the finish popup; the skipped one doesn't
+                Assert.Equal(2, CountOf(output, "+ GameRoot/FogAwayFinishPopupView/btnAwesome"));
+            }
+        }
+
+        [Fact]
+        public void PaydayVideoAddsTwoHoursToTheFriendBonusWhenFinishedAndNothingWhenSkipped()
+        {
+            using (var run = new HostRun())
+            {
+                string output = RoomJobsTests.PlayAfterTutorial(run, With(InviteFriend,
+                    Payday, "ad skipped", "tap GameRoot/PaydayPopupStartView/btnActivate",
+                    Payday, "ad finished", "tap GameRoot/PaydayPopupStartView/btnActivate", "quit"));
+                Assert.Contains("+ GameRoot/PaydayPopupStartView/timeText: 2D 23H 59M", output);
+                Assert.Contains("+ GameRoot/UIFacebookExtendTimePopupView/lbCountDown: 3D 1H 59M", output);
+                // the skipped video extended nothing
+                Assert.Equal(1, CountOf(output, "+ GameRoot/UIFacebookExtendTimePopupView/lbHeader: TID_PAYDAY_4"));
+            }
+        }
+
+        [Fact]
+        public void FacebookFriendInAroomStartsAThreeDayBonusThatAVideoExtends()
+        {
+            using (var run = new HostRun())
+            {
+                string output = RoomJobsTests.PlayAfterTutorial(run, With(InviteFriend,
+                    "tap GameRoot/UIFacebookCountDownView/btnExtendTime",
+                    "tap GameRoot/UIFacebookExtendTimePopupView/btnAwesome", "wait 1", "quit"));
+                Assert.Contains("Facebook: signed in as fb-local-player", output);
+                Assert.Contains("sent to fb-friend-1", output);
+                Assert.Contains("~ GameRoot/UIFacebookCountDownView/lbCountDown: 2D 23H 59M", output);
+                Assert.Contains("+ GameRoot/UIFacebookExtendTimePopupView/lbHeader: TID_PAYDAY_1", output);
+                Assert.Contains("~ GameRoot/UIFacebookCountDownView/lbCountDown: 3D 1H 59M", output);
+            }
+        }
+
+        [Fact]
+        public void SurvivorInfoShowsTheSurvivorsAndTheirProfitBonus()
+        {
+            using (var run = new HostRun())
+            {
+                string output = RoomJobsTests.PlayAfterTutorial(run, "wait 2", "tap GameRoot/PlayerInfoView/btnSurvivorInfo",
+                    "quit");
+                Assert.Contains("+ GameRoot/SurvivorInfoPopupView/lbTotalSurvivor: 0", output);
+                Assert.Contains("+ GameRoot/SurvivorInfoPopupView/lbProfitBonusPerSurvivor: 2 %", output);
+            }
+        }
+
+        private static int CountOf(string text, string part)
+        {
+            return text.Split(part).Length - 1;
+        }
+    }
+}
