@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using VellaDor.Zombie;
@@ -130,6 +131,12 @@ public static class Scenes
             Resources.Load<GameObject>(path).AddComponent<Walker>();
         Resources.Load<GameObject>(ResourceConfig.ZombieFly).AddComponent<FlyPig>();
         Resources.Load<GameObject>(ResourceConfig.ZombieTutorial).AddComponent<TutorialWalker>();
+        Resources.Load<GameObject>(ResourceConfig.ItemUpgradeTemplate).AddComponent<UIItemElementView>();
+        Resources.Load<GameObject>(ResourceConfig.IAPTemplate).AddComponent<IAPItem>();
+        // a blueprint, big and small, for each number of parts, with a slot for each part
+        foreach (int parts in new[] { 3, 4, 6, 8 })
+            foreach (var path in new[] { "BluePrint/BluePrint", "BluePrint/SmallBluePrint" })
+                Slots(Resources.Load<GameObject>(path + parts).AddComponent<BluePrintPartView>(), parts);
 
         EngineHost.RegisterScene("Loading", () =>
         {
@@ -161,6 +168,27 @@ public static class Scenes
                 view.AddComponent(type);
             }
             foreach (var (type, field) in Groups) Group(root.transform.Find(type.Name).GetComponent(type), field);
+            // the scroll areas' content, which the scripts look up by name
+            foreach (var area in root.GetComponentsInChildren<tk2dUIScrollableArea>(true)) area.contentContainer.name = "Content";
+            // the shop's tabs, in ShopTabDefine's order
+            var tabs = root.transform.Find(nameof(ShopViewToggleGroup)).GetComponent<tk2dUIToggleButtonGroup>();
+            typeof(tk2dUIToggleButtonGroup).GetField("toggleBtns", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(tabs, Enum.GetNames(typeof(ShopTabDefine)).Select(name =>
+            {
+                var tab = GameObject.CreatePlaceholder(name);
+                tab.transform.SetParent(tabs.transform);
+                tab.AddComponent<tk2dUIItem>();
+                return tab.AddComponent<tk2dUIToggleButton>();
+            }).ToArray());
+            GameObject.CreatePlaceholder("IconMove").transform.SetParent(root.transform.Find("LuckyWheelOverviewView/btnGetOneLucky"));
+            root.transform.Find(nameof(SaleOffPopUpView)).GetComponent<SaleOffPopUpView>().item.data = new IAPData();
+            // the reward popup's pictures: one for each kind of reward, clock and diamond pack; the survivor icon it flies to
+            var rewarding = root.transform.Find(nameof(RewardingPopup)).GetComponent<RewardingPopup>();
+            rewarding.rewardGameObject = Children(rewarding.popUp, "reward", 9);
+            rewarding.clock = Children(rewarding.popUp, "clock", 3);
+            rewarding.diamond = Children(rewarding.popUp, "diamond", 4);
+            GameObject.CreatePlaceholder("smallSurvivorBtn").transform.SetParent(root.transform);
+            var congrats = root.transform.Find(nameof(ToolBoxPopupView)).GetComponent<ToolBoxPopupView>().congratsObject;
+            Slots(congrats.partThree, 3); Slots(congrats.partFour, 4); Slots(congrats.partSix, 6); Slots(congrats.partEight, 8);
             // the settings' achievements button
             var achievements = GameObject.CreatePlaceholder("btnShowAchievement");
             achievements.transform.SetParent(root.transform.Find("UIShopView/settings"));
@@ -172,7 +200,13 @@ public static class Scenes
             survivorInfo.transform.SetParent(root.transform.Find("PlayerInfoView"));
             survivorInfo.AddComponent<tk2dUIItem>();
             survivorInfo.AddComponent<UIOpenPopup>().gamePopup = GamePopup.SurvivorInfo;
+            var shopView = root.transform.Find("UIShopView").GetComponent<UIShopView>();
+            UnityEngine.Object.Destroy(shopView.closeButton.gameObject);
+            shopView.closeButton = root.transform.Find("CloseButtonView").GetComponent<CloseButtonView>().closeItem;
             root.AddComponent<GameRoot>();
+            var tutorial = GameObject.CreatePlaceholder("TutorialController");
+            tutorial.transform.SetParent(root.transform);
+            tutorial.AddComponent<TutorialController>();
         });
     }
 
@@ -181,6 +215,7 @@ public static class Scenes
     {
         (typeof(PlayerInfoPopupView), "stats"), (typeof(ProgressSyncPopupView), "localView"),
         (typeof(ProgressSyncPopupView), "cloudView"), (typeof(UIShopView), "settings"),
+        (typeof(ToolBoxPopupView), "bluePrintView"), (typeof(ToolBoxPopupView), "congratsView"),
     };
 
     /// <summary>Fills a view's group with a child placeholder that holds one placeholder for each of its Unity objects.</summary>
@@ -190,13 +225,35 @@ public static class Scenes
         var group = Activator.CreateInstance(info.FieldType);
         var holder = GameObject.CreatePlaceholder(field);
         holder.transform.SetParent(view.transform);
-        foreach (var member in info.FieldType.GetFields().Where(f => typeof(Component).IsAssignableFrom(f.FieldType)))
+        foreach (var member in info.FieldType.GetFields().Where(f => typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(GameObject)))
         {
             var child = GameObject.CreatePlaceholder(member.Name);
             child.transform.SetParent(holder.transform);
-            member.SetValue(group, child.GetComponent(member.FieldType));
+            member.SetValue(group, member.FieldType == typeof(GameObject) ? child : child.GetComponent(member.FieldType));
         }
         info.SetValue(view, group);
+    }
+
+    static GameObject[] Children(GameObject parent, string name, int count)
+    {
+        return Enumerable.Range(1, count).Select(i =>
+        {
+            var child = GameObject.CreatePlaceholder(name + i);
+            child.transform.SetParent(parent.transform);
+            child.SetActive(false);
+            return child;
+        }).ToArray();
+    }
+
+    /// <summary>Gives a blueprint its part slots, slot1 to slotN, that the placeholder rule leaves empty.</summary>
+    static void Slots(BluePrintPartView blueprint, int parts)
+    {
+        blueprint.slotCollection = Enumerable.Range(1, parts).Select(i =>
+        {
+            var slot = GameObject.CreatePlaceholder("slot" + i);
+            slot.transform.SetParent(blueprint.transform);
+            return slot.AddComponent<tk2dSprite>();
+        }).ToList();
     }
 
     /// <summary>A button under the view whose click calls the named method of the view's scripts, as tk2d's message does.</summary>
@@ -215,7 +272,7 @@ public static class Scenes
     static readonly Type[] SceneViews =
     {
         // the game's scripts that look each other up
-        typeof(TutorialController), typeof(VellaDor.Zombie.Tutorial.FFGameStory), typeof(GameStory), typeof(TutorialRewards),
+        typeof(VellaDor.Zombie.Tutorial.FFGameStory), typeof(GameStory), typeof(TutorialRewards),
         typeof(LevelUpStateInfo), typeof(UICoffeeTimeEffect), typeof(ParalaxScrollManager),
         typeof(VellaDor.Service.IAPService), typeof(GameCommonServices), typeof(Vellador.Zombie.AddFriendStateInfo),
         // the HUD, each a view with its mediator
@@ -224,7 +281,7 @@ public static class Scenes
         typeof(UIIngameNotificationView), typeof(UIPopupPanelView), typeof(UIButtonSaleOffView), typeof(UIButtonLuckyWheelView),
         typeof(OpenBlueBoxView), typeof(BluePrintPopupView), typeof(CoffeeTimeView), typeof(FogAwayView),
         typeof(RestartMovingOnElementView), typeof(UIFacebookCountDownView), typeof(UIMovingOnHelperView),
-        typeof(YoloBoostAnimation),
+        typeof(YoloBoostAnimation), typeof(ShopViewToggleGroup), typeof(RewardingPopup),
     };
 
     /// <summary>The popups, each a view with its mediator.</summary>

@@ -1,0 +1,114 @@
+using System;
+using System.IO;
+using VellaDor.Big;
+using VellaDor.Zombie;
+using VellaDor.Zombie.Controller;
+using VellaDor.Zombie.Model;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Jobs J9–J12 played from the host: the shop, the in-app purchases, the lucky wheel, the blueprints and toolboxes.
+    public class ShopJobsTests
+    {
+        // Like RoomJobsTests.PlayAfterTutorial, with the player's savings set by the test in the save between the launches.
+        static string PlayWith(HostRun run, Action<PlayerData> edit, params string[] commands)
+        {
+            run.Play("wait 2", "quit");
+            string saved = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(run.DataDir, "game"));
+            try
+            {
+                SaveGame.Instance.Save("Done", SaveGameKeyManager.TUTORIAL_STEP);
+                var buttons = new ButtonEnableData();
+                buttons.UnlockAllButton();
+                SaveGame.Instance.Save(buttons, SaveGameKeyManager.BUTTON_ENABLE);
+                var player = SaveGame.Instance.Load<PlayerData>(SaveGameKeyManager.PLAYER_DATA);
+                edit(player);
+                SaveGame.Instance.Save(player, SaveGameKeyManager.PLAYER_DATA);
+                foreach (int id in player.Detail.RoomIDUlockedCollection)
+                {
+                    var room = SaveGame.Instance.Load<RoomData>(id, "RoomData");
+                    room.IsUnlocked = true;
+                    SaveGame.Instance.Save(room, id, "RoomData");
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_DATA_DIR", saved);
+            }
+            return run.Play(commands);
+        }
+
+        static void Savings(PlayerData player)
+        {
+            player.Detail.Gas = new BigDouble(6000);
+            player.Detail.Diamond = new BigDouble(40);
+            player.Detail.Toolbox = 3;
+            player.OtherInfo.FirstTimeClickOnLuckyWheelButton = false;
+        }
+
+        [Fact]
+        public void TheShopSellsForGasAndDiamondsAndRefusesWhatTheGasDoesNotCover()
+        {
+            using (var run = new HostRun())
+            {
+                string shop = "GameRoot/UIShopView/";
+                string output = PlayWith(run, Savings, "wait 2", "tap GameRoot/UIUpgradeView/upgradeItem", "wait 1",
+                    "tap " + shop + "gasCollection/Content/gasCollection_19/btnBuyItem", "wait 1",
+                    "tap " + shop + "gasCollection/Content/gasCollection_6/btnBuyItem", "wait 1",
+                    "tap " + shop + "diamondCollection/Content/diamondCollection_50/btnBuyItem", "wait 1", "quit");
+                Assert.Contains("+ " + shop + "gasCollection/Content/gasCollection_19/lbDescription: All rooms work 2x faster", output);
+                Assert.Contains("~ GameRoot/PlayerInfoView/lbGas: 1K", output);
+                // The garage's manager costs 6K: the tap changes nothing.
+                int refusedAt = output.IndexOf("> tap " + shop + "gasCollection/Content/gasCollection_6", StringComparison.Ordinal);
+                string refused = output.Substring(refusedAt, output.IndexOf("> tap " + shop + "diamondCollection", StringComparison.Ordinal) - refusedAt);
+                Assert.Contains("Item ID :Hire a manager for the Garage", refused);
+                Assert.DoesNotContain("lbGas", refused);
+                Assert.Contains("~ GameRoot/PlayerInfoView/lbDiamond: 35", output);
+                Assert.Contains("~ GameRoot/RewardingPopup/textRewarding: TID_REWARDING_DESCRIPTION_HOURSPASSED", output);
+                Assert.DoesNotContain("Exception", refused);
+            }
+        }
+
+        [Fact]
+        public void ABuyOfDiamondsFailsUnpaidAndGrantsNothing()
+        {
+            using (var run = new HostRun())
+            {
+                string output = run.Play("wait 2", "tap GameRoot/UIPopupPanelView/iapContent/Content/IAPTemplate(Clone)/btnItem", "wait 1", "quit");
+                Assert.Contains("Purchase of diamond.small failed", output);
+                Assert.DoesNotContain("~ GameRoot/PlayerInfoView/lbDiamond", output);
+            }
+        }
+
+        [Fact]
+        public void TheSpinOfTheLuckyWheelUsesTheFreeSpinAndShowsItsReward()
+        {
+            using (var run = new HostRun())
+            {
+                string output = PlayWith(run, Savings, "wait 2", "tap GameRoot/UIButtonLuckyWheelView/btnLucky", "wait 1",
+                    "tap GameRoot/LuckyWheelOverviewView/btnUseSpin", "wait 1", "tap GameRoot/LuckySpinStartView/btnUseSpin", "wait 9", "quit");
+                Assert.Contains("+ GameRoot/LuckyWheelOverviewView/lbSpineRemain: X1", output);
+                Assert.Contains("~ GameRoot/LuckySpinStartView/lbSpinRemain: X0", output);
+                Assert.Contains("+ GameRoot/LuckySpinEndView/btnAwesome", output);
+            }
+        }
+
+        [Fact]
+        public void ARoomsSmallBlueprintOpensTheBlueprintsWithTheToolboxes()
+        {
+            using (var run = new HostRun())
+            {
+                string output = PlayWith(run, player =>
+                {
+                    Savings(player);
+                    player.Detail.RoomIDUlockedCollection.AddRange(new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9 });
+                    player.OtherInfo.IsUnlocked9thRoom = true;
+                }, "wait 2", "tap GameRoot/RoomHUDView/RoomID_0/normalUI/smallBluePrint", "wait 1", "quit");
+                Assert.Contains("+ GameRoot/ToolBoxPopupView/bluePrintView/lbTotalBluePrint: 3", output);
+                Assert.Contains("+ GameRoot/ToolBoxPopupView/lbTitle: Bedroom", output);
+            }
+        }
+    }
+}
