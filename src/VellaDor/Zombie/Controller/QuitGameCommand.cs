@@ -40,9 +40,8 @@ namespace VellaDor.Zombie.Controller
 			for (int i = 0; i < roomViewModeList.Count; i++) {
                 if(playerModel.Bonus.IsCoffeeTimeActivated)
                 {
-                    // The reciprocal is truncated to a long before scaling, so a coffee duration
-                    // above 1 second scales the saved revenue by 0.
-                    roomViewModeList[i].model.CurrentRoomRevenue *= (BigDouble)(long)(1 / ZombieGameConstant.CoffeeTimeSecond);
+                    // The saved revenue is taken back out of coffee time, as its finish does.
+                    roomViewModeList[i].model.CurrentRoomRevenue *= 1 / ZombieGameConstant.CoffeTimeProfitBonus;
                 }
 				saveGame.Save (roomViewModeList [i].model, roomViewModeList [i].model.Info.ID, "RoomData");
 			}
