@@ -62,8 +62,8 @@ public static class Program
                     EngineHost.Run(FrameTime, FrameTime);
                     break;
                 case "ad":
-                    // How the rewarded videos shown from now on end: finished (the default) or skipped.
-                    UnityEngine.Advertisements.Advertisement.AdVideoOutcome = arg == "skipped" ? UnityEngine.Advertisements.ShowResult.Skipped : UnityEngine.Advertisements.ShowResult.Finished;
+                    // How the rewarded videos shown from now on end: finished (the default) or skipped; none: no video to show.
+                    UnityEngine.Advertisements.Advertisement.AdVideoOutcome = arg == "skipped" ? UnityEngine.Advertisements.ShowResult.Skipped : arg == "none" ? UnityEngine.Advertisements.ShowResult.Failed : UnityEngine.Advertisements.ShowResult.Finished;
                     continue;
                 case "screen":
                     foreach (var pair in Screen()) output.WriteLine(pair.Key + (pair.Value == null ? "" : ": " + pair.Value));
@@ -73,7 +73,7 @@ public static class Program
                     output.WriteLine("quit");
                     return;
                 default:
-                    output.WriteLine("commands: tap <path>, wait <seconds>, away <seconds>, key escape, ad finished|skipped, screen, quit");
+                    output.WriteLine("commands: tap <path>, wait <seconds>, away <seconds>, key escape, ad finished|skipped|none, screen, quit");
                     continue;
             }
             var after = Screen();
@@ -189,6 +189,10 @@ public static class Scenes
             GameObject.CreatePlaceholder("smallSurvivorBtn").transform.SetParent(root.transform);
             var congrats = root.transform.Find(nameof(ToolBoxPopupView)).GetComponent<ToolBoxPopupView>().congratsObject;
             Slots(congrats.partThree, 3); Slots(congrats.partFour, 4); Slots(congrats.partSix, 6); Slots(congrats.partEight, 8);
+            // the player level-up popup: its texts sit in the popup, which waits hidden until a level-up shows it
+            var levelUp = root.GetComponentInChildren<PlayerLevelUpPopup>();
+            foreach (var text in new[] { levelUp.textLevel, levelUp.diamondNumber, levelUp.textLevelName }) text.transform.SetParent(levelUp.levelUpPopup.transform);
+            levelUp.levelUpPopup.SetActive(false);
             // the settings' achievements button
             var achievements = GameObject.CreatePlaceholder("btnShowAchievement");
             achievements.transform.SetParent(root.transform.Find("UIShopView/settings"));
@@ -203,7 +207,13 @@ public static class Scenes
             var shopView = root.transform.Find("UIShopView").GetComponent<UIShopView>();
             UnityEngine.Object.Destroy(shopView.closeButton.gameObject);
             shopView.closeButton = root.transform.Find("CloseButtonView").GetComponent<CloseButtonView>().closeItem;
+            // The blueprint popup's mediator builds the blueprints from the loaded game: its view wakes after GameRoot,
+            // whose context has then run the start chain.
+            var toolBox = root.transform.Find(nameof(ToolBoxPopupView));
+            toolBox.SetParent(null);
             root.AddComponent<GameRoot>();
+            toolBox.SetParent(root.transform);
+            toolBox.gameObject.SetActive(true);
             var tutorial = GameObject.CreatePlaceholder("TutorialController");
             tutorial.transform.SetParent(root.transform);
             tutorial.AddComponent<TutorialController>();
@@ -273,7 +283,7 @@ public static class Scenes
     {
         // the game's scripts that look each other up
         typeof(VellaDor.Zombie.Tutorial.FFGameStory), typeof(GameStory), typeof(TutorialRewards),
-        typeof(LevelUpStateInfo), typeof(UICoffeeTimeEffect), typeof(ParalaxScrollManager),
+        typeof(LevelUpStateInfo), typeof(PlayerLevelUpPopup), typeof(UICoffeeTimeEffect), typeof(ParalaxScrollManager),
         typeof(VellaDor.Service.IAPService), typeof(GameCommonServices), typeof(Vellador.Zombie.AddFriendStateInfo),
         // the HUD, each a view with its mediator
         typeof(RoomHUDView), typeof(PlayerInfoView), typeof(UIHUDBottomButtonView), typeof(UIUpgradeView),

@@ -1,5 +1,5 @@
 // Stand-in for the Unity Ads SDK: a rewarded video "plays" from Show until the next frame, then ends as the host
-// chose in AdVideoOutcome (Finished unless told otherwise, or Skipped).
+// chose in AdVideoOutcome (Finished unless told otherwise, or Skipped); Failed stands for no video to show.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -31,7 +31,7 @@ namespace UnityEngine.Advertisements
 
         public static bool IsReady(string placementId)
         {
-            return isInitialized;
+            return isInitialized && AdVideoOutcome != ShowResult.Failed;
         }
 
         public static void Show(string placementId, ShowOptions options)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using VellaDor.Big;
 using VellaDor.Zombie;
 using VellaDor.Zombie.Model;
 using Xunit;
@@ -34,7 +35,7 @@ namespace Game.Tests
             return run.Play(commands);
         }
 
-        static string After(string output, string command)
+        internal static string After(string output, string command)
         {
             return output.Substring(output.IndexOf("> " + command, StringComparison.Ordinal));
         }
@@ -79,6 +80,37 @@ namespace Game.Tests
                 Assert.DoesNotContain("lbGas: 1", output);
                 Assert.Contains("~ GameRoot/PlayerInfoView/lbLevel: 2", output);
                 Assert.Contains("~ GameRoot/PlayerInfoView/lbDiamond: 2", output);
+                Assert.Contains("+ GameRoot/PlayerLevelUpPopup/levelUpPopup/textLevel: 2", output);
+            }
+        }
+
+        [Fact]
+        public void TheTapUpgradeBoughtInTheShopMakesEachTapOnARoomGiveGas()
+        {
+            using (var run = new HostRun())
+            {
+                string output = PlayAfterTutorial(run, "wait 2", BuildBedroom, "tap GameRoot/UIUpgradeView/upgradeItem", "wait 1",
+                    "tap GameRoot/UIShopView/diamondCollection/Content/diamondCollection_44/btnBuyItem", "wait 1",
+                    "tap GameRoot/CloseButtonView/closeItem", "wait 1", TapBedroom, "quit");
+                Assert.Contains("Item ID :Mighty finger: taps give 2x", output);
+                string tapped = After(output, TapBedroom);
+                Assert.Contains("+ GameRoot/RoomHUDView/RoomID_0/GasEffect(Clone)/textGas: 2", tapped);
+                Assert.Contains("~ GameRoot/PlayerInfoView/lbGas: 2", tapped);
+            }
+        }
+
+        [Fact]
+        public void AHiredManagerKeepsTheRoomProducingWithoutATap()
+        {
+            using (var run = new HostRun())
+            {
+                string output = ShopJobsTests.PlayWith(run, player => player.Detail.Gas = new BigDouble(30), "wait 2", BuildBedroom,
+                    "tap GameRoot/UIUpgradeView/upgradeItem", "wait 1", "tap GameRoot/UIShopView/gasCollection/Content/gasCollection_2/btnBuyItem",
+                    "wait 1", "tap GameRoot/CloseButtonView/closeItem", "wait 10", TapBedroom, "quit");
+                Assert.Contains("~ GameRoot/PlayerInfoView/lbGas: 0", output);
+                // A room without a manager stops when full (1); the manager's room goes on filling.
+                Assert.Matches(@"~ GameRoot/RoomHUDView/RoomID_0/normalUI/lbGasProduction: [2-9]\r?\n", After(output, "wait 10"));
+                Assert.Matches(@"~ GameRoot/PlayerInfoView/lbGas: [2-9]\r?\n", After(output, TapBedroom));
             }
         }
 

@@ -12,14 +12,13 @@ namespace Game.Tests
         private const string PlayerInfo = "tap GameRoot/PlayerInfoView/btnPlayerInfo";
 
         /// <summary>
-        /// Another device has pushed level 7 and 5000 gas for this device's player; the first launch (in the tutorial)
+        /// Another device has pushed a save (level 7 and 5000 gas unless given) for this device's player; the first launch (in the tutorial)
         /// offers that copy, the player takes it through the confirm and success popups, and the app quits.
         /// </summary>
-        private static string RestoreServerCopy(HostRun run)
+        internal static string RestoreServerCopy(HostRun run, string info = "{\"Detail\":{\"Gas\":5000,\"Level\":7,\"Diamond\":30,\"Survivor\":2},\"Bonus\":{},\"OtherInfo\":{},\"Car\":{},\"Tap\":{},\"RoomData\":[]}")
         {
             Directory.CreateDirectory(Path.Combine(run.DataDir, "game"));
             File.WriteAllText(Path.Combine(run.DataDir, "game", "device_id.txt"), "5eed0000-0000-0000-0000-000000000000");
-            string info = "{\"Detail\":{\"Gas\":5000,\"Level\":7,\"Diamond\":30,\"Survivor\":2},\"Bonus\":{},\"OtherInfo\":{},\"Car\":{},\"Tap\":{},\"RoomData\":[]}";
             string body = "{\"userId\":\"local-5eed0000\",\"deviceId\":\"other-device\",\"data\":" + System.Text.Json.JsonSerializer.Serialize(info) + "}";
             using (var client = new HttpClient())
             {
@@ -101,6 +100,53 @@ namespace Game.Tests
                 Assert.Contains("+ LoadingScene/updatePopup/btnAppStoreLink", played);
                 Assert.Contains("Application.OpenURL market://", played);
                 Assert.DoesNotContain("Scene 'MainNewUI' loaded", played);
+            }
+        }
+
+        [Fact]
+        public void TheSettingsTurnTheRemindersOffAndShowTheAchievements()
+        {
+            using (var run = new HostRun())
+            {
+                string settings = "tap GameRoot/UIShopView/settings/";
+                string played = RoomJobsTests.PlayAfterTutorial(run, "wait 2", "tap GameRoot/UIUpgradeView/upgradeItem", "wait 1",
+                    "tap GameRoot/ShopViewToggleGroup/Settings", settings + "btnNotification", settings + "btnShowAchievement", "quit");
+                Assert.Contains("+ GameRoot/UIShopView/settings/lbNotification", played);
+                Assert.Contains("Social.ShowAchievementsUI", played);
+                // Notifications off: neither this quit nor a later one schedules the reminders.
+                Assert.DoesNotContain("Notification 4 in", played);
+                Assert.DoesNotContain("Notification 4 in", run.Play("wait 2", "quit"));
+            }
+        }
+
+        [Fact]
+        public void TheFifthLoginOffersASaleOffPackWhichFailsUnpaid()
+        {
+            using (var run = new HostRun())
+            {
+                string played = ShopJobsTests.PlayWith(run, player => player.OtherInfo.PlayerLoginTime = 4, "wait 2",
+                    "tap GameRoot/UIButtonSaleOffView/btnSaleOff", "tap GameRoot/SaleOffPopUpView/item/btnItem", "wait 1", "quit");
+                Assert.Contains("+ GameRoot/SaleOffPopUpView/item/lbPrice: 9.99$", played);
+                Assert.Contains("Purchase of diamond.saleoff50.bestvalue failed: PaymentDeclined", played);
+                Assert.DoesNotContain("~ GameRoot/PlayerInfoView/lbDiamond", played);
+            }
+        }
+
+        [Fact]
+        public void NoVideoOpensNoInternetAndTheTwentiethLoginAsksForARating()
+        {
+            using (var run = new HostRun())
+            {
+                string played = ShopJobsTests.PlayWith(run, player => player.OtherInfo.PlayerLoginTime = 19, "wait 2", "ad none",
+                    "tap GameRoot/CoffeeTimeView/btnViewAd", "tap GameRoot/CoffeeTimeStartPopupView/btnActivate",
+                    "tap GameRoot/NoInternetPopupView/gotItButton", "wait 4", "tap GameRoot/RateUsPopupView/btnSure", "quit");
+                Assert.Contains("+ GameRoot/NoInternetPopupView/gotItButton", played);
+                Assert.Contains("- GameRoot/NoInternetPopupView/gotItButton", played);
+                Assert.Contains("+ GameRoot/RateUsPopupView/lbContaint: TID_RATEUS_CONTAINT", played);
+                Assert.Contains("Application.OpenURL market://", played);
+                // Rated: the 40th login asks no more.
+                string later = ShopJobsTests.PlayWith(run, player => player.OtherInfo.PlayerLoginTime = 39, "wait 6", "quit");
+                Assert.DoesNotContain("+ GameRoot/RateUsPopupView", later);
             }
         }
 

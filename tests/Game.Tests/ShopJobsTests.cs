@@ -12,7 +12,7 @@ namespace Game.Tests
     public class ShopJobsTests
     {
         // Like RoomJobsTests.PlayAfterTutorial, with the player's savings set by the test in the save between the launches.
-        static string PlayWith(HostRun run, Action<PlayerData> edit, params string[] commands)
+        internal static string PlayWith(HostRun run, Action<PlayerData> edit, params string[] commands)
         {
             run.Play("wait 2", "quit");
             string saved = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
@@ -57,7 +57,8 @@ namespace Game.Tests
                 string output = PlayWith(run, Savings, "wait 2", "tap GameRoot/UIUpgradeView/upgradeItem", "wait 1",
                     "tap " + shop + "gasCollection/Content/gasCollection_19/btnBuyItem", "wait 1",
                     "tap " + shop + "gasCollection/Content/gasCollection_6/btnBuyItem", "wait 1",
-                    "tap " + shop + "diamondCollection/Content/diamondCollection_50/btnBuyItem", "wait 1", "quit");
+                    "tap " + shop + "diamondCollection/Content/diamondCollection_50/btnBuyItem", "wait 1",
+                    "tap " + shop + "diamondCollection/Content/diamondCollection_52/btnBuyItem", "wait 1", "quit");
                 Assert.Contains("+ " + shop + "gasCollection/Content/gasCollection_19/lbDescription: All rooms work 2x faster", output);
                 Assert.Contains("~ GameRoot/PlayerInfoView/lbGas: 1K", output);
                 // The garage's manager costs 6K: the tap changes nothing.
@@ -66,6 +67,8 @@ namespace Game.Tests
                 Assert.Contains("Item ID :Hire a manager for the Garage", refused);
                 Assert.DoesNotContain("lbGas", refused);
                 Assert.Contains("~ GameRoot/PlayerInfoView/lbDiamond: 35", output);
+                // The week's clock costs 50 diamonds, more than the 35 left.
+                Assert.DoesNotContain("lbDiamond", output.Substring(output.IndexOf("> tap " + shop + "diamondCollection/Content/diamondCollection_52", StringComparison.Ordinal)));
                 Assert.Contains("~ GameRoot/RewardingPopup/textRewarding: TID_REWARDING_DESCRIPTION_HOURSPASSED", output);
                 Assert.DoesNotContain("Exception", refused);
             }
@@ -96,18 +99,61 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ARoomsSmallBlueprintOpensTheBlueprintsWithTheToolboxes()
+        public void ASpinPaysTheRewardItLandsOn()
+        {
+            var player = new PlayerData { Detail = new PlayerDetail(), OtherInfo = new PlayerOtherInformation() };
+            var signals = new SignalManager { changeDiamondSignal = new ChangeDiamondSignal() };
+            double diamonds = 0;
+            signals.changeDiamondSignal.AddListener(change => diamonds += BigDouble.ToDouble(change));
+            foreach (var reward in new[] { LuckyRewardType.TenDiamonds, LuckyRewardType.OneToolBox, LuckyRewardType.ThreeDiamonds, LuckyRewardType.FifteenDiamonds, LuckyRewardType.TwoLuckySpin })
+                new DoSpinCommand { rewardType = reward, signalManager = signals, playerData = player }.Execute();
+            Assert.Equal(28, diamonds);
+            Assert.Equal(1, player.Detail.Toolbox);
+            Assert.Equal(5, player.OtherInfo.TotalLuckySpinUsed);
+        }
+
+        // The player of Savings with the first nine rooms built, so the rooms show their small blueprints.
+        static string PlayWithNineRooms(HostRun run, int toolboxes, int[] bedroomParts, params string[] commands)
+        {
+            return PlayWith(run, player =>
+            {
+                Savings(player);
+                player.Detail.Toolbox = toolboxes;
+                player.Detail.RoomIDUlockedCollection.AddRange(new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9 });
+                player.OtherInfo.IsUnlocked9thRoom = true;
+                var bedroom = SaveGame.Instance.Load<RoomData>(1, "RoomData");
+                bedroom.BluePrint.Data.AddRange(bedroomParts);
+                SaveGame.Instance.Save(bedroom, 1, "RoomData");
+            }, commands);
+        }
+
+        [Fact]
+        public void AFullBlueprintUpgradesTheRoomAndThenABoxOpensForOnePart()
         {
             using (var run = new HostRun())
             {
-                string output = PlayWith(run, player =>
-                {
-                    Savings(player);
-                    player.Detail.RoomIDUlockedCollection.AddRange(new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9 });
-                    player.OtherInfo.IsUnlocked9thRoom = true;
-                }, "wait 2", "tap GameRoot/RoomHUDView/RoomID_0/normalUI/smallBluePrint", "wait 1", "quit");
-                Assert.Contains("+ GameRoot/ToolBoxPopupView/bluePrintView/lbTotalBluePrint: 3", output);
-                Assert.Contains("+ GameRoot/ToolBoxPopupView/lbTitle: Bedroom", output);
+                string popup = "GameRoot/ToolBoxPopupView/";
+                string output = PlayWithNineRooms(run, 3, new[] { 1, 2, 3 }, "wait 2", "tap GameRoot/RoomHUDView/RoomID_0/normalUI/smallBluePrint", "wait 1",
+                    "tap " + popup + "bluePrintView/btnOpenABox", "wait 1", "tap " + popup + "bluePrintView/btnOpenABox", "wait 8", "quit");
+                Assert.Contains("+ " + popup + "bluePrintView/lbUpgradeOrBuildRoom: TID_BT_BLUEPRINT_4", output);
+                Assert.Contains("~ " + popup + "lbTitle: Bedroom +1", output);
+                Assert.Contains("~ " + popup + "bluePrintView/lbTotalBluePrint: 2", output);
+                Assert.Contains("+ " + popup + "congratsObject/lbPartInfo: ", output);
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        [Fact]
+        public void TenToolboxesOrMoreOpenAllAtOnce()
+        {
+            using (var run = new HostRun())
+            {
+                string popup = "GameRoot/ToolBoxPopupView/";
+                string output = PlayWithNineRooms(run, 12, new int[0], "wait 2", "tap GameRoot/RoomHUDView/RoomID_0/normalUI/smallBluePrint", "wait 1",
+                    "tap " + popup + "bluePrintView/btnOpenABox", "wait 8", "quit");
+                Assert.Contains("+ " + popup + "bluePrintView/lbUpgradeOrBuildRoom:     TID_BT_BLUEPRINT_5", output);
+                Assert.Contains("~ " + popup + "bluePrintView/lbTotalBluePrint: 0", output);
+                Assert.Contains("+ " + popup + "congratsObject/lbtotalPart: TID_BLUEPRINT_14", output);
             }
         }
     }

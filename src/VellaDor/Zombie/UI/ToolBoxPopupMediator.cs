@@ -205,7 +205,7 @@ namespace VellaDor.Zombie.UI
 			}
 			else
 			{
-				var blueprint3 = Resources.Load<GameObject>("BluePrint/BluePrint" + room.UnlockCondition.BlueprintNumber);
+				var blueprint3 = Resources.Load<GameObject>("BluePrint/BluePrint" + (room.Info.ID < 10 ? 3 : room.UnlockCondition.BlueprintNumber));
 				var roomObject = UnityEngine.Object.Instantiate(blueprint3);
 				roomObject.transform.SetParent(view.bluePrintView.BluePrintContent.transform);
 				// A new blueprint is placed one slot past the last unlocked room, because it is
