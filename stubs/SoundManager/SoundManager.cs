@@ -1,4 +1,4 @@
-// Stand-in for the SoundManager audio plug-in: keeps the music and effect volumes and one AudioSource per sound
+// Stand-in for the SoundManager audio plug-in: keeps (and prints) the music and effect volumes and one AudioSource per sound
 // under a "SoundManager" object (there are no clips: the sounds' names say what plays).
 using System.Collections.Generic;
 using UnityEngine;
@@ -44,11 +44,13 @@ public static class SoundManager
     {
         musicVolume = volume;
         if (music != null) music.volume = volume;
+        Debug.Log("Music volume " + volume);
     }
 
     public static void SetVolumeSFX(float volume)
     {
         sfxVolume = volume;
+        Debug.Log("Sound volume " + volume);
         foreach (var source in effects.Values)
             if (source != null && source != music) source.volume = volume;
     }

@@ -110,8 +110,11 @@ namespace Game.Tests
             {
                 string settings = "tap GameRoot/UIShopView/settings/";
                 string played = RoomJobsTests.PlayAfterTutorial(run, "wait 2", "tap GameRoot/UIUpgradeView/upgradeItem", "wait 1",
-                    "tap GameRoot/ShopViewToggleGroup/Settings", settings + "btnNotification", settings + "btnShowAchievement", "quit");
+                    "tap GameRoot/ShopViewToggleGroup/Settings", settings + "btnNotification", settings + "btnShowAchievement",
+                    settings + "btnMusic", settings + "btnSoundFX", "quit");
                 Assert.Contains("+ GameRoot/UIShopView/settings/lbNotification", played);
+                Assert.Contains("Music volume 0", RoomJobsTests.After(played, settings + "btnMusic"));
+                Assert.Contains("Sound volume 0", RoomJobsTests.After(played, settings + "btnSoundFX"));
                 Assert.Contains("Social.ShowAchievementsUI", played);
                 // Notifications off: neither this quit nor a later one schedules the reminders.
                 Assert.DoesNotContain("Notification 4 in", played);
