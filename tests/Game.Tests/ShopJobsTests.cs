@@ -75,6 +75,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SpendingAThirdOfTheSurvivorsOrMoreAsksFirstAndBuysOnYes()
+        {
+            using (var run = new HostRun())
+            {
+                const string item = "tap GameRoot/UIShopView/survivorCollection/Content/survivorCollection_30/btnBuyItem";
+                string output = PlayWith(run, player => player.Detail.Survivor = new BigDouble(10), "wait 2",
+                    "tap GameRoot/UIUpgradeView/upgradeItem", "wait 1", item, "wait 1", "tap GameRoot/SpendSurvivorConfirmView/btnNo", "wait 1",
+                    item, "wait 1", "tap GameRoot/SpendSurvivorConfirmView/btnYes", "wait 1", "quit");
+                // A 5-survivor item out of 10 is a third or more: the confirm popup opens and "no" spends nothing.
+                string asked = output.Substring(output.IndexOf("> " + item, StringComparison.Ordinal), output.IndexOf("> tap GameRoot/SpendSurvivorConfirmView/btnYes", StringComparison.Ordinal) - output.IndexOf("> " + item, StringComparison.Ordinal));
+                Assert.Contains("+ GameRoot/SpendSurvivorConfirmView/", asked);
+                Assert.DoesNotContain("lbSurvivor:", asked);
+                Assert.Contains("~ GameRoot/PlayerInfoView/lbSurvivor: 5", RoomJobsTests.After(output, "tap GameRoot/SpendSurvivorConfirmView/btnYes"));
+            }
+        }
+
+        [Fact]
         public void ABuyOfDiamondsFailsUnpaidAndGrantsNothing()
         {
             using (var run = new HostRun())
