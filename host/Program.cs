@@ -101,7 +101,8 @@ public static class Program
         if (!t.gameObject.activeSelf) return;
         tk2dTextMesh mesh; TMPro.TMP_Text tmp; tk2dUIItem item;
         string text = t.TryGetComponent(out mesh) ? mesh.text : t.TryGetComponent(out tmp) ? tmp.text : null;
-        if (text != null || t.TryGetComponent(out item)) screen[path] = text;
+        // A body in motion (the yolo boost's electric effect) is seen while it moves.
+        if (text != null || t.TryGetComponent(out item) || t.TryGetComponent(out Rigidbody2D body) && body.velocity != Vector2.zero) screen[path] = text;
         for (int i = 0; i < t.childCount; i++) Walk(t.GetChild(i), path + "/" + t.GetChild(i).name, screen);
     }
 

@@ -154,6 +154,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ClosingTheFogAwayFinishPopupSendsTheYoloBoostsElectricUpThenStopsIt()
+        {
+            using (var run = new HostRun())
+            {
+                string awesome = "tap GameRoot/FogAwayFinishPopupView/btnAwesome";
+                string played = RoomJobsTests.PlayAfterTutorial(run, "wait 2", "tap GameRoot/FogAwayView/btnFogAway",
+                    "tap GameRoot/FogAwayStartPopupView/btnFreeYoloBoost", "wait 1", awesome, "wait 2", "quit");
+                Assert.DoesNotContain("GameRoot/YoloBoostAnimation/electric", played.Substring(0, played.IndexOf("> " + awesome)));
+                // No room is built: it rises for (0 + 2) * 13.5 / 40 s, then stops.
+                Assert.Contains("+ GameRoot/YoloBoostAnimation/electric", RoomJobsTests.After(played, awesome));
+                Assert.Contains("- GameRoot/YoloBoostAnimation/electric", RoomJobsTests.After(played, "wait 2"));
+            }
+        }
+
+        [Fact]
         public void TheAnalyticsServicesStartAndQuitExportsTheSaveAsJson()
         {
             using (var run = new HostRun())
