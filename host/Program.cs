@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using VellaDor.Zombie;

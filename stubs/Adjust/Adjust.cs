@@ -1,5 +1,4 @@
-// Stand-in for the Adjust SDK: keeps and prints what it is sent.
-using System.Collections.Generic;
+// Stand-in for the Adjust SDK: prints what it is sent.
 using UnityEngine;
 
 namespace com.adjust.sdk
@@ -24,13 +23,9 @@ namespace com.adjust.sdk
 
     public static class Adjust
     {
-        public static readonly List<string> Sent = new List<string>();
-
         public static void start(AdjustConfig config)
         {
-            string sent = "start " + config.appToken + " " + config.environment;
-            Sent.Add(sent);
-            Debug.Log("Adjust: " + sent);
+            Debug.Log("Adjust: start " + config.appToken + " " + config.environment);
         }
     }
 }

@@ -1,11 +1,8 @@
-// Stand-in for the Google Analytics v4 plug-in: keeps and prints the hits it is sent.
-using System.Collections.Generic;
+// Stand-in for the Google Analytics v4 plug-in: prints the hits it is sent.
 using UnityEngine;
 
 public class GoogleAnalyticsV4
 {
-    public static readonly List<string> Sent = new List<string>();
-
     private readonly string trackingCode;
     private readonly bool dryRun;
 
@@ -17,8 +14,6 @@ public class GoogleAnalyticsV4
 
     public void StartSession()
     {
-        string sent = "session start " + trackingCode + (dryRun ? " (dry run)" : "");
-        Sent.Add(sent);
-        Debug.Log("Google Analytics: " + sent);
+        Debug.Log("Google Analytics: session start " + trackingCode + (dryRun ? " (dry run)" : ""));
     }
 }

@@ -63,6 +63,5 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Invokes.Add(this, methodName, time, repeatRate); }
         public void CancelInvoke() { Invokes.Cancel(this, null); }
         public void CancelInvoke(string methodName) { Invokes.Cancel(this, methodName); }
-        public bool IsInvoking(string methodName) { return Invokes.Pending(this, methodName); }
     }
 }

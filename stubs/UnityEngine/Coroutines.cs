@@ -138,8 +138,6 @@ namespace UnityEngine
 
         internal static void Cancel(MonoBehaviour mb, string name) { entries.RemoveAll(e => e.mb == mb && (name == null || e.name == name)); }
 
-        internal static bool Pending(MonoBehaviour mb, string name) { return entries.Any(e => e.mb == mb && e.name == name); }
-
         internal static void RunDue()
         {
             foreach (Entry e in entries.Where(x => x.at <= Time.time + 1e-4f).OrderBy(x => x.at).ToArray())

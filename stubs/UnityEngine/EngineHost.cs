@@ -23,10 +23,6 @@ namespace UnityEngine
 
         public static bool HasQuit { get; private set; }
 
-        /// <summary>What Application.OpenURL and Social were asked, in order.</summary>
-        public static IReadOnlyList<string> OpenedUrls { get { return Application.openedUrls; } }
-        public static IReadOnlyList<string> SocialCalls { get { return Social.calls; } }
-
         public static IEnumerable<GameObject> RootObjects { get { return Engine.Roots(); } }
 
         public static void RegisterScene(string name, Action build) { SceneManager.builders[name] = build; }
@@ -106,7 +102,6 @@ namespace UnityEngine
             Input.down.Clear();
             PlayerPrefs.Clear();
             Resources.Clear();
-            Application.openedUrls.Clear();
             Social.Clear();
             HasQuit = false;
             startWall = DateTime.Now;

@@ -21,9 +21,7 @@ namespace UnityEngine.SceneManagement
         internal readonly SceneData data;
         internal Scene(SceneData data) { this.data = data; }
 
-        public string name { get { return data?.name; } }
         public bool isLoaded { get { return data != null && data.loaded; } }
-        public bool IsValid() { return data != null; }
     }
 
     /// <summary>LoadScene calls the builder the host registered under that name; a Single load first destroys the
@@ -94,8 +92,6 @@ namespace UnityEngine.SceneManagement
             finally { building = outer; }
             Debug.Log("Scene '" + sceneName + "' loaded");
         }
-
-        public static Scene GetActiveScene() { return new Scene(active ?? TargetScene()); }
 
         public static Scene GetSceneByName(string name) { return new Scene(loaded.FirstOrDefault(s => s.name == name)); }
 

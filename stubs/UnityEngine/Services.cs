@@ -16,7 +16,6 @@ namespace UnityEngine
     {
         public static void Log(object message) { Console.WriteLine(message); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
@@ -30,8 +29,6 @@ namespace UnityEngine
 
     public static class Application
     {
-        internal static readonly List<string> openedUrls = new List<string>();
-
         /// <summary>The setting GAME_DATA_DIR, else ./savedata; created when missing.</summary>
         public static string persistentDataPath
         {
@@ -44,18 +41,16 @@ namespace UnityEngine
         }
 
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isEditor { get { return false; } }
         public static string version { get { return "1.0"; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static int targetFrameRate { get; set; } = -1;
 
         public static void OpenURL(string url)
         {
-            openedUrls.Add(url);
             Console.WriteLine("Application.OpenURL " + url);
         }
 
-        /// <summary>Quits as the host's Quit does; the host sees EngineHost.HasQuit.</summary>
+        /// <summary>Quits as the host's Quit does; the host's own quit then does nothing more.</summary>
         public static void Quit()
         {
             Console.WriteLine("Application.Quit");
@@ -204,7 +199,7 @@ namespace UnityEngine
         public static int height { get; set; } = 1920;
     }
 
-    /// <summary>Sign-in succeeds as one local player; reports and UI calls are recorded and printed.</summary>
+    /// <summary>Sign-in succeeds as one local player; reports and UI calls are printed.</summary>
     public static class Social
     {
         class LocalUser : ILocalUser
@@ -224,20 +219,17 @@ namespace UnityEngine
         }
 
         static LocalUser user = new LocalUser();
-        internal static readonly List<string> calls = new List<string>();
 
         public static ILocalUser localUser { get { return user; } }
 
         static void Record(string call)
         {
-            calls.Add(call);
             Console.WriteLine("Social." + call);
         }
 
         internal static void Clear()
         {
             user = new LocalUser();
-            calls.Clear();
         }
 
         public static void ReportProgress(string achievementID, double progress, Action<bool> callback)

@@ -10,7 +10,6 @@ namespace strange.extensions.command.impl
     public class Command
     {
         internal bool retained;
-        internal bool failed;
         internal Action next;
 
         public InjectionBinder injectionBinder { get; set; }
@@ -40,14 +39,6 @@ namespace strange.extensions.command.impl
             {
                 go();
             }
-        }
-
-        /// <summary>Ends a sequence: the commands after this one don't run.</summary>
-        public void Fail()
-        {
-            failed = true;
-            retained = false;
-            next = null;
         }
     }
 
@@ -153,10 +144,6 @@ namespace strange.extensions.command.impl
                 if (!binding.sequence)
                 {
                     continue;
-                }
-                if (command.failed)
-                {
-                    return;
                 }
                 if (command.retained)
                 {
