@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using VellaDor.Big;
-using VellaDor.Zombie;
-using VellaDor.Zombie.Model;
 using Xunit;
 
 namespace Game.Tests
@@ -14,25 +11,10 @@ namespace Game.Tests
         const string BuildBedroom = "tap GameRoot/RoomHUDView/RoomID_0/buildFloorUI/btnBuildFloor";
         const string TapBedroom = "tap GameRoot/RoomHUDView/RoomID_0/roomUI";
 
-        // The first launch makes the save; the data that the finished tutorial writes (its last step, every HUD button
-        // enabled) then lets the next launch play without it.
+        // The second launch plays without the tutorial, the player as the first launch saved it.
         internal static string PlayAfterTutorial(HostRun run, params string[] commands)
         {
-            run.Play("wait 2", "quit");
-            string saved = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(run.DataDir, "game"));
-            try
-            {
-                SaveGame.Instance.Save("Done", "data.alley?tag=T_T_S");
-                var buttons = new ButtonEnableData();
-                buttons.UnlockAllButton();
-                SaveGame.Instance.Save(buttons, "data.alley?tag=BTN_EN");
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("GAME_DATA_DIR", saved);
-            }
-            return run.Play(commands);
+            return ShopJobsTests.PlayWith(run, player => { }, commands);
         }
 
         internal static string After(string output, string command)

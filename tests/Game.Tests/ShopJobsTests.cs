@@ -11,7 +11,8 @@ namespace Game.Tests
     // Jobs J9–J12 played from the host: the shop, the in-app purchases, the lucky wheel, the blueprints and toolboxes.
     public class ShopJobsTests
     {
-        // Like RoomJobsTests.PlayAfterTutorial, with the player's savings set by the test in the save between the launches.
+        // The first launch makes the save; the test then writes what the finished tutorial writes (its last step, every HUD
+        // button enabled) and edits the player, so the next launch plays without the tutorial.
         internal static string PlayWith(HostRun run, Action<PlayerData> edit, params string[] commands)
         {
             run.Play("wait 2", "quit");
