@@ -102,7 +102,13 @@ public static class Program
         string text = t.TryGetComponent(out mesh) ? mesh.text : t.TryGetComponent(out tmp) ? tmp.text : null;
         // A body in motion (the yolo boost's electric effect) is seen while it moves.
         if (text != null || t.TryGetComponent(out item) || t.TryGetComponent(out Rigidbody2D body) && body.velocity != Vector2.zero) screen[path] = text;
-        for (int i = 0; i < t.childCount; i++) Walk(t.GetChild(i), path + "/" + t.GetChild(i).name, screen);
+        // Several active children of one name: the second is name#2, and so on.
+        var seen = new Dictionary<string, int>();
+        foreach (var child in Enumerable.Range(0, t.childCount).Select(t.GetChild).Where(c => c.gameObject.activeSelf))
+        {
+            int n = seen[child.name] = seen.GetValueOrDefault(child.name) + 1;
+            Walk(child, path + "/" + child.name + (n > 1 ? "#" + n : ""), screen);
+        }
     }
 
     /// <summary>The active object at a path of names from a root object.</summary>
@@ -112,9 +118,12 @@ public static class Program
         var root = EngineHost.RootObjects.FirstOrDefault(o => o.name == names[0] && o.activeInHierarchy);
         if (root == null) return null;
         var t = root.transform;
-        foreach (var name in names.Skip(1))
+        foreach (var part in names.Skip(1))
         {
-            t = Enumerable.Range(0, t.childCount).Select(t.GetChild).FirstOrDefault(c => c.name == name && c.gameObject.activeSelf);
+            int hash = part.LastIndexOf('#'), n = 1;
+            string name = hash > 0 && int.TryParse(part.Substring(hash + 1), out n) ? part.Substring(0, hash) : part;
+            if (name == part) n = 1;
+            t = Enumerable.Range(0, t.childCount).Select(t.GetChild).Where(c => c.name == name && c.gameObject.activeSelf).Skip(n - 1).FirstOrDefault();
             if (t == null) return null;
         }
         return t.gameObject;
@@ -131,6 +140,7 @@ public static class Scenes
             Resources.Load<GameObject>(path).AddComponent<Walker>();
         Resources.Load<GameObject>(ResourceConfig.ZombieFly).AddComponent<FlyPig>();
         Resources.Load<GameObject>(ResourceConfig.ZombieTutorial).AddComponent<TutorialWalker>();
+        Resources.Load<GameObject>(ResourceConfig.TapEffect).AddComponent<TapEffect>();
         Resources.Load<GameObject>(ResourceConfig.ItemUpgradeTemplate).AddComponent<UIItemElementView>();
         Resources.Load<GameObject>(ResourceConfig.IAPTemplate).AddComponent<IAPItem>();
         // a blueprint, big and small, for each number of parts, with a slot for each part
@@ -205,6 +215,14 @@ public static class Scenes
             survivorInfo.AddComponent<tk2dUIItem>();
             survivorInfo.AddComponent<UIOpenPopup>().gamePopup = GamePopup.SurvivorInfo;
             var shopView = root.transform.Find("UIShopView").GetComponent<UIShopView>();
+            // The survivor confirm popup closes the shop when it opens: it sits beside the shop, hidden until then.
+            shopView.survivorConfirm.transform.SetParent(root.transform);
+            shopView.survivorConfirm.gameObject.SetActive(false);
+            // The buttons inside the panels that their mediators show and hide: the video offer, the coffee-time start.
+            var tripleReward = root.transform.Find(nameof(TripleRewardPopupView)).GetComponent<TripleRewardPopupView>();
+            tripleReward.watchAdsButton.transform.SetParent(tripleReward.StartObject.transform);
+            var coffeeTime = root.transform.Find(nameof(CoffeeTimeView)).GetComponent<CoffeeTimeView>();
+            coffeeTime.btnViewAd.transform.SetParent(coffeeTime.coffeeReady.transform);
             UnityEngine.Object.Destroy(shopView.closeButton.gameObject);
             shopView.closeButton = root.transform.Find("CloseButtonView").GetComponent<CloseButtonView>().closeItem;
             // The blueprint popup's mediator builds the blueprints from the loaded game: its view wakes after GameRoot,

@@ -1,4 +1,4 @@
-// Stand-in for the UnbiasedTime plug-in: the engine stand-in's clock (wall clock at start plus game time run or skipped).
+// Stand-in for the UnbiasedTime plug-in: the engine stand-in's clock (wall clock at start plus real time run and away, never earlier than the last run's end).
 using System;
 using UnityEngine;
 

@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine.SceneManagement;
@@ -12,14 +13,31 @@ namespace UnityEngine
     /// <summary>What the host calls to play Unity's part: scenes, frames, keys, pause, time away, quit.</summary>
     public static class EngineHost
     {
-        static DateTime startWall = DateTime.Now;
-        static double skippedSeconds;
+        static DateTime? startWall;
 
         /// <summary>Raised each frame after the Updates, before the LateUpdates.</summary>
         public static event Action AfterUpdate;
 
-        /// <summary>Wall clock at start + game time run + seconds skipped by Away.</summary>
-        public static DateTime Now { get { return startWall.AddSeconds(Time.unscaledTime + skippedSeconds); } }
+        static string ClockFile { get { return Path.Combine(Application.persistentDataPath, "clock.txt"); } }
+
+        /// <summary>The device's clock: the wall clock at start plus the real time run and away. A device's clock doesn't
+        /// go backwards, so a launch on a data folder starts no earlier than where the last run on it ended.</summary>
+        public static DateTime Now
+        {
+            get
+            {
+                if (startWall == null)
+                {
+                    DateTime wall = DateTime.Now;
+                    if (File.Exists(ClockFile) && long.TryParse(File.ReadAllText(ClockFile), out long ticks) && ticks > wall.Ticks) wall = new DateTime(ticks);
+                    startWall = wall;
+                }
+                return startWall.Value.AddSeconds(Time.realSeconds);
+            }
+        }
+
+        /// <summary>Keeps the clock's reading in the data folder, for the next launch.</summary>
+        static void SaveClock() { File.WriteAllText(ClockFile, Now.Ticks.ToString()); }
 
         public static bool HasQuit { get; private set; }
 
@@ -33,6 +51,7 @@ namespace UnityEngine
         public static void Run(float seconds, float dt = 0.1f)
         {
             for (float run = 0f; run < seconds - dt * 0.001f; run += dt) Step(Math.Min(dt, seconds - run));
+            SaveClock();
         }
 
         /// <summary>One frame: time, scene loads, due coroutines, Invokes, Starts, Updates, AfterUpdate, LateUpdates,
@@ -69,15 +88,16 @@ namespace UnityEngine
         {
             Engine.SendAll("OnApplicationPause", new object[] { true }, false);
             PlayerPrefs.Save();
+            SaveClock();
         }
 
         public static void Resume() { Engine.SendAll("OnApplicationPause", new object[] { false }, false); }
 
-        /// <summary>Pauses, moves the clock by the seconds away, resumes.</summary>
+        /// <summary>Pauses, moves the clock by the seconds away (real time goes on, game time doesn't), resumes.</summary>
         public static void Away(double seconds)
         {
             Pause();
-            skippedSeconds += seconds;
+            Time.away += seconds;
             Resume();
         }
 
@@ -104,8 +124,7 @@ namespace UnityEngine
             Resources.Clear();
             Social.Clear();
             HasQuit = false;
-            startWall = DateTime.Now;
-            skippedSeconds = 0;
+            startWall = null;
         }
     }
 
@@ -318,29 +337,31 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>The host's game clock: it moves only in EngineHost.Step.</summary>
+    /// <summary>The host's game clock: it moves only in EngineHost.Step (kept in double, so that waits end on time), and
+    /// its real time also while the app is away.</summary>
     public static class Time
     {
-        public static float time { get; private set; }
+        static double clock, gameClock;
+        internal static double away;
+        public static float time { get { return (float)gameClock; } }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
+        public static float realtimeSinceStartup { get { return (float)realSeconds; } }
+        internal static double realSeconds { get { return clock + away; } }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
 
         internal static void Advance(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
-            unscaledTime += dt;
+            clock += dt;
             deltaTime = dt * timeScale;
-            time += deltaTime;
+            gameClock += deltaTime;
         }
 
         internal static void Clear()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
+            clock = gameClock = away = 0;
+            deltaTime = 0f;
             timeScale = 1f;
             frameCount = 0;
         }

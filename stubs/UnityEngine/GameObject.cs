@@ -70,10 +70,14 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-        public Component AddComponent(Type type)
+        public Component AddComponent(Type type) { return AddComponent(type, true); }
+
+        /// <summary>On a placeholder, the new component is filled; one that the game's code adds at run time (a mediator
+        /// that the mediation binder adds) gets no references, as in Unity, only its empty lists and arrays.</summary>
+        internal Component AddComponent(Type type, bool fillReferences)
         {
             Component c = AttachSilently((Component)Engine.Create(type));
-            if (IsPlaceholder) Placeholders.Fill(c);
+            if (IsPlaceholder) Placeholders.Fill(c, fillReferences);
             if (Attached) Engine.Added(c);
             return c;
         }
@@ -145,14 +149,15 @@ namespace UnityEngine
         internal static bool Concrete(Type t) { return typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface; }
 
         /// <summary>Fills each null public or [SerializeField] field of c: Unity objects with child placeholders named after
-        /// the field, lists and arrays with empty ones.</summary>
-        internal static void Fill(Component c)
+        /// the field (when asked), lists and arrays with empty ones.</summary>
+        internal static void Fill(Component c, bool references)
         {
             foreach (FieldInfo f in Cloner.SerializedFields(c.GetType()))
             {
                 object value = f.GetValue(c);
                 Type t = f.FieldType;
                 if (value is Object o ? Object.Alive(o) : value != null) continue;
+                if (!references && typeof(Object).IsAssignableFrom(t)) continue;
                 if (t == typeof(GameObject)) f.SetValue(c, Child(c, f.Name).gameObject);
                 else if (typeof(Component).IsAssignableFrom(t))
                 {

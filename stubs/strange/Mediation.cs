@@ -1,6 +1,7 @@
 // StrangeIoC stand-in: views, mediators and the mediation binder (a view type bound to the mediators made for it).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using strange.extensions.context.api;
 using strange.extensions.context.impl;
 using strange.extensions.dispatcher.eventdispatcher.api;
@@ -156,7 +157,7 @@ namespace strange.extensions.mediation.impl
             }
             foreach (Type type in binding.mediators)
             {
-                Mediator mediator = (Mediator)view.GetComponent(type) ?? (Mediator)view.gameObject.AddComponent(type);
+                Mediator mediator = (Mediator)view.gameObject.components.FirstOrDefault(type.IsInstanceOfType) ?? (Mediator)view.gameObject.AddComponent(type, false);
                 injectionBinder.Inject(mediator, new[] { view.GetType() }, new object[] { view });
                 mediators.Add(mediator);
                 mediator.OnRegister();

@@ -29,16 +29,25 @@ namespace Game.Tests
         {
             using (var run = new HostRun())
             {
-                string output = RoomJobsTests.PlayAfterTutorial(run, "wait 2", "tap GameRoot/CoffeeTimeView/btnViewAd",
-                    "tap GameRoot/CoffeeTimeStartPopupView/btnFreeCoffeeTime", "wait 31", "quit");
+                // ten minutes into the game, where each second counted by the clock must still be a second
+                string output = RoomJobsTests.PlayAfterTutorial(run, "wait 600", "tap GameRoot/CoffeeTimeView/coffeeReady/btnViewAd",
+                    "tap GameRoot/CoffeeTimeStartPopupView/btnFreeCoffeeTime", "wait 30.5", "wait 60", "quit");
                 Assert.Contains("+ GameRoot/CoffeeTimeView/lbCountDown: 30", output);
-                Assert.Contains("+ GameRoot/CoffeeTimeFinishPopupView/btnAwesome", output);
+                // the countdown reaches 0 as the thirty seconds end
+                string finished = RoomJobsTests.After(output, "wait 30.5");
+                Assert.Contains("+ GameRoot/CoffeeTimeFinishPopupView/btnAwesome", finished);
+                Assert.Contains("- GameRoot/CoffeeTimeView/lbCountDown", finished.Substring(0, finished.IndexOf("> wait 60")));
                 // the five-minute wait before the next coffee time runs from the start
                 Assert.Contains("+ GameRoot/CoffeeTimeView/workFasterText: 4M 30SEC", output);
 
+                // the wait goes on across a relaunch, and no coffee time starts before it ends
+                output = run.Play("wait 2", "tap GameRoot/CoffeeTimeView/coffeeReady/btnViewAd", "away 300", "quit");
+                Assert.Contains("+ GameRoot/CoffeeTimeView/workFasterText: 3M 2", output);
+                Assert.Contains("no button at GameRoot/CoffeeTimeView/coffeeReady/btnViewAd", output);
+
                 // once used, it is no longer free: a skipped video starts nothing, a finished one starts it
-                output = run.Play("wait 2", "tap GameRoot/CoffeeTimeView/btnViewAd", "ad skipped",
-                    "tap GameRoot/CoffeeTimeStartPopupView/btnActivate", "wait 1", "tap GameRoot/CoffeeTimeView/btnViewAd",
+                output = run.Play("wait 2", "tap GameRoot/CoffeeTimeView/coffeeReady/btnViewAd", "ad skipped",
+                    "tap GameRoot/CoffeeTimeStartPopupView/btnActivate", "wait 1", "tap GameRoot/CoffeeTimeView/coffeeReady/btnViewAd",
                     "ad finished", "tap GameRoot/CoffeeTimeStartPopupView/btnActivate", "quit");
                 Assert.DoesNotContain("btnFreeCoffeeTime", output);
                 Assert.Contains("+ GameRoot/CoffeeTimeStartPopupView/btnRefillWithDiamond", output);

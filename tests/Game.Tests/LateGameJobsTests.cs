@@ -105,14 +105,17 @@ namespace Game.Tests
                 save["LastTimePlayed"] = DateTime.Now.AddHours(-2).Ticks;
                 const string kill = "tap GameRoot/RootView/ZombieFly(Clone)/flyPigItem";
                 string output = Play(run, save, "wait 3", "tap GameRoot/CommingBackPopupView/btnCollectNow", "wait 9", kill,
-                    "tap GameRoot/TripleRewardPopupView/watchAdsButton", "quit");
-                Assert.Contains("+ GameRoot/CommingBackPopupView/lbTotalGasWhileAway: 7.26M", output);
+                    "tap GameRoot/TripleRewardPopupView/StartObject/watchAdsButton", "tap GameRoot/TripleRewardPopupView/StartObject/watchAdsButton", "quit");
+                // two hours, and the seconds the restoring run played on the device's clock
+                Assert.Matches(@"\+ GameRoot/CommingBackPopupView/lbTotalGasWhileAway: 7\.2\dM", output);
                 Assert.Contains("+ GameRoot/RootView/ZombieFly(Clone)/flyPigItem", output);
                 // The pig drops gas, diamonds or a toolbox by chance; whichever it is, the video triples it.
                 var reward = System.Text.RegularExpressions.Regex.Match(RoomJobsTests.After(output, kill), @"\+ GameRoot/TripleRewardPopupView/rewardText: (\d+) TID_KILLFLYZOMBIE_");
                 Assert.True(reward.Success);
-                string tripled = RoomJobsTests.After(output, "tap GameRoot/TripleRewardPopupView/watchAdsButton");
+                string tripled = RoomJobsTests.After(output, "tap GameRoot/TripleRewardPopupView/StartObject/watchAdsButton");
                 Assert.Contains("~ GameRoot/TripleRewardPopupView/tripleRewardText: " + 3 * int.Parse(reward.Groups[1].Value) + " TID_KILLFLYZOMBIE_", tripled);
+                // the offer is gone once taken: it pays once
+                Assert.Contains("no button at GameRoot/TripleRewardPopupView/StartObject/watchAdsButton", tripled);
             }
         }
 

@@ -71,7 +71,7 @@ namespace Game.Tests
             using (var run = new HostRun())
             {
                 RestoreServerCopy(run);
-                string played = run.Play("wait 20", "tap GameRoot/CoffeeTimeView/btnViewAd", "tap GameRoot/CoffeeTimeStartPopupView/btnFreeCoffeeTime", "quit");
+                string played = run.Play("wait 20", "tap GameRoot/CoffeeTimeView/coffeeReady/btnViewAd", "tap GameRoot/CoffeeTimeStartPopupView/btnFreeCoffeeTime", "quit");
                 Assert.Contains("~ GameRoot/UIIngameNotificationView/lbMessage: TID_ACTIVE_CF", played);
             }
         }
@@ -141,7 +141,7 @@ namespace Game.Tests
             using (var run = new HostRun())
             {
                 string played = ShopJobsTests.PlayWith(run, player => player.OtherInfo.PlayerLoginTime = 19, "wait 2", "ad none",
-                    "tap GameRoot/CoffeeTimeView/btnViewAd", "tap GameRoot/CoffeeTimeStartPopupView/btnActivate",
+                    "tap GameRoot/CoffeeTimeView/coffeeReady/btnViewAd", "tap GameRoot/CoffeeTimeStartPopupView/btnActivate",
                     "tap GameRoot/NoInternetPopupView/gotItButton", "wait 4", "tap GameRoot/RateUsPopupView/btnSure", "quit");
                 Assert.Contains("+ GameRoot/NoInternetPopupView/gotItButton", played);
                 Assert.Contains("- GameRoot/NoInternetPopupView/gotItButton", played);

@@ -71,7 +71,7 @@ namespace Game.Tests
                 // The week's clock costs 50 diamonds, more than the 35 left.
                 Assert.DoesNotContain("lbDiamond", output.Substring(output.IndexOf("> tap " + shop + "diamondCollection/Content/diamondCollection_52", StringComparison.Ordinal)));
                 Assert.Contains("~ GameRoot/RewardingPopup/textRewarding: TID_REWARDING_DESCRIPTION_HOURSPASSED", output);
-                Assert.DoesNotContain("Exception", refused);
+                Assert.DoesNotContain("Exception", output);
             }
         }
 
@@ -83,12 +83,15 @@ namespace Game.Tests
                 const string item = "tap GameRoot/UIShopView/survivorCollection/Content/survivorCollection_30/btnBuyItem";
                 string output = PlayWith(run, player => player.Detail.Survivor = new BigDouble(10), "wait 2",
                     "tap GameRoot/UIUpgradeView/upgradeItem", "wait 1", item, "wait 1", "tap GameRoot/SpendSurvivorConfirmView/btnNo", "wait 1",
-                    item, "wait 1", "tap GameRoot/SpendSurvivorConfirmView/btnYes", "wait 1", "quit");
+                    item, "wait 1", "tap GameRoot/SpendSurvivorConfirmView/btnYes", "wait 1",
+                    "tap GameRoot/ShopViewToggleGroup/DiamondUpgrade", "tap GameRoot/UIShopView/diamondCollection/Content/diamondCollection_41/btnBuyItem", "wait 1", "quit");
                 // A 5-survivor item out of 10 is a third or more: the confirm popup opens and "no" spends nothing.
                 string asked = output.Substring(output.IndexOf("> " + item, StringComparison.Ordinal), output.IndexOf("> tap GameRoot/SpendSurvivorConfirmView/btnYes", StringComparison.Ordinal) - output.IndexOf("> " + item, StringComparison.Ordinal));
                 Assert.Contains("+ GameRoot/SpendSurvivorConfirmView/", asked);
                 Assert.DoesNotContain("lbSurvivor:", asked);
                 Assert.Contains("~ GameRoot/PlayerInfoView/lbSurvivor: 5", RoomJobsTests.After(output, "tap GameRoot/SpendSurvivorConfirmView/btnYes"));
+                // collecting the survivors without moving on asks first, in its own popup beside the shop
+                Assert.Contains("+ GameRoot/survivorConfirm/totalSurvivor: ", RoomJobsTests.After(output, "tap GameRoot/UIShopView/diamondCollection/Content/diamondCollection_41/btnBuyItem"));
             }
         }
 
@@ -97,8 +100,10 @@ namespace Game.Tests
         {
             using (var run = new HostRun())
             {
-                string output = run.Play("wait 2", "tap GameRoot/UIPopupPanelView/iapContent/Content/IAPTemplate(Clone)/btnItem", "wait 1", "quit");
-                Assert.Contains("Purchase of diamond.small failed", output);
+                const string pack = "tap GameRoot/UIPopupPanelView/iapContent/Content/IAPTemplate(Clone)";
+                string output = run.Play("wait 2", pack + "/btnItem", pack + "#2/btnItem", pack + "#3/btnItem", pack + "#4/btnItem", "wait 1", "quit");
+                foreach (var product in new[] { "small", "medium", "popular", "bestvalue" })
+                    Assert.Contains("Purchase of diamond." + product + " failed", output);
                 Assert.DoesNotContain("~ GameRoot/PlayerInfoView/lbDiamond", output);
             }
         }

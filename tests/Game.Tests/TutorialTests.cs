@@ -42,7 +42,7 @@ namespace Game.Tests
                 "tap GameRoot/UIShopView/diamondCollection/Content/diamondCollection_44/btnBuyItem", "wait 1",
                 "tap GameRoot/CloseButtonView/closeItem", "wait 17",
                 Story, "wait 1", "tap GameRoot/ZombieRoot/ZombieTutorial(Clone)/walkerItem", "wait 17",
-                Story, "wait 1", "tap GameRoot/CoffeeTimeView/btnViewAd", "wait 1",
+                Story, "wait 1", "tap GameRoot/CoffeeTimeView/coffeeReady/btnViewAd", "wait 1",
                 "tap GameRoot/CoffeeTimeStartPopupView/btnFreeCoffeeTime", "wait 32", "tap GameRoot/CoffeeTimeFinishPopupView/btnAwesome",
                 "wait 2", "quit",
             });
