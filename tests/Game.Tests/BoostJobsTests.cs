@@ -64,14 +64,55 @@ namespace Game.Tests
                 string output = RoomJobsTests.PlayAfterTutorial(run, "wait 2", FogAway,
                     "tap GameRoot/FogAwayStartPopupView/btnFreeYoloBoost", "wait 1.5",
                     "tap GameRoot/FogAwayFinishPopupView/btnAwesome",
-                    FogAway, "ad skipped", "tap GameRoot/FogAwayStartPopupView/btnViewAds",
-                    FogAway, "ad finished", "tap GameRoot/FogAwayStartPopupView/btnViewAds", "quit");
+                    FogAway, "ad skipped", "tap GameRoot/FogAwayStartPopupView/btnViewAds", "wait 100",
+                    FogAway, "ad finished", "tap GameRoot/FogAwayStartPopupView/btnViewAds", "away 2350", "wait 2", "quit");
                 // forty minutes, counted down a second at a time
                 Assert.Contains("~ GameRoot/FogAwayView/fogAwayCountDown: 40M", output);
                 Assert.Contains("~ GameRoot/FogAwayView/fogAwayCountDown: 39M", output);
                 Assert.Contains("+ GameRoot/FogAwayStartPopupView/btnBuyWithDiamonds", output);
                 // the free start and the finished video each open the finish popup; the skipped one doesn't
                 Assert.Equal(2, CountOf(output, "+ GameRoot/FogAwayFinishPopupView/btnAwesome"));
+                // the video renewed it for forty minutes from then, past the end of the free start
+                Assert.Contains("\"IsApplyFogAway\": true", RoomJobsTests.After(output, "quit"));
+            }
+        }
+
+        [Fact]
+        public void FogAwayThatRunsOutBetweenLaunchesPaysItsLastSecondsAtItsRate()
+        {
+            using (var run = new HostRun())
+            {
+                var save = LateGameJobsTests.Save(1, 0, managers: true);
+                save["Bonus"]["ProfitBonus"] = 2;
+                save["Bonus"]["IsApplyFogAway"] = true;
+                save["Bonus"]["FogAwayTimeRemain"] = 600;
+                save["LastTimePlayed"] = System.DateTime.Now.AddHours(-1).Ticks;
+                string output = LateGameJobsTests.Play(run, save, "wait 3", "quit");
+                // an hour away: 36.1K at the plain rate, and the fog's last ten minutes pay twice
+                Assert.Matches(@"\+ GameRoot/CommingBackPopupView/lbTotalGasWhileAway: 42\.\dK", output);
+            }
+        }
+
+        [Fact]
+        public void ACoffeeTimeEndsOnceWhetherItRunsOutWhileAwayOrWithTheSession()
+        {
+            using (var run = new HostRun())
+            {
+                var save = LateGameJobsTests.Save(1, 1000, managers: true);
+                save["Detail"]["SaleManOfferTime"] = 600;
+                string output = LateGameJobsTests.Play(run, save, "wait 3", "tap GameRoot/CoffeeTimeView/coffeeReady/btnViewAd",
+                    "tap GameRoot/CoffeeTimeStartPopupView/btnFreeCoffeeTime", "wait 5", "away 60", "wait 2", "quit");
+                // it ran out while away: the bedroom works at its own pace again, not at half of it
+                Assert.Contains("\"TotalLoadingTime\": 1.0,", output);
+                // the salesman's offer also went on while away
+                Assert.Matches(@"~ GameRoot/UIButtonLuckyWheelView/lbsaleManOfferCountDown: 53\d SEC", RoomJobsTests.After(output, "away 60"));
+
+                // a quit during a coffee time ends it: the next launch runs without it
+                run.Play("wait 2", "away 300", "tap GameRoot/CoffeeTimeView/coffeeReady/btnViewAd",
+                    "tap GameRoot/CoffeeTimeStartPopupView/btnActivate", "wait 5", "quit");
+                output = run.Play("wait 35", "quit");
+                Assert.Contains("\"IsCoffeeTimeActivated\": false", output);
+                Assert.Contains("\"TotalLoadingTime\": 1.0,", output);
             }
         }
 

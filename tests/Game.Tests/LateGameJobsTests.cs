@@ -10,7 +10,7 @@ namespace Game.Tests
     public class LateGameJobsTests
     {
         /// <summary>A pushed save with the first rooms built, each at a level, with or without a manager.</summary>
-        static JsonObject Save(int builtRooms, double gas, int level = 10, bool managers = false)
+        internal static JsonObject Save(int builtRooms, double gas, int level = 10, bool managers = false)
         {
             var rooms = new JsonArray();
             var ids = new JsonArray();
@@ -32,7 +32,7 @@ namespace Game.Tests
             };
         }
 
-        static string Play(HostRun run, JsonObject save, params string[] commands)
+        internal static string Play(HostRun run, JsonObject save, params string[] commands)
         {
             ServiceJobsTests.RestoreServerCopy(run, save.ToJsonString());
             return run.Play(commands);
@@ -55,6 +55,7 @@ namespace Game.Tests
                 Assert.Contains("+ GameRoot/MovingOnFinishedPopupView/lbTotalSurvivors: 1.38K", moved);
                 Assert.Contains("+ GameRoot/RoomHUDView/RoomID_1/buildFloorUI/lbRoomPrice: 15", moved);
                 Assert.Contains("- GameRoot/RoomHUDView/RoomID_1/roomUI", RoomJobsTests.After(output, "tap GameRoot/MovingOnFinishedPopupView"));
+                Assert.DoesNotContain("Exception", output);
 
                 // the next launch starts over from the first room, with the survivors kept
                 string next = run.Play("wait 3", "screen", "quit");

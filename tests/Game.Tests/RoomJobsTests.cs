@@ -55,7 +55,7 @@ namespace Game.Tests
             using (var run = new HostRun())
             {
                 var commands = new List<string> { "wait 2", BuildBedroom };
-                for (int i = 0; i < 40; i++) commands.Add(TapBedroom);
+                for (int i = 0; i < 46; i++) commands.Add(TapBedroom);
                 commands.Add("quit");
                 string output = run.Play(commands.ToArray());
                 // An empty room gives no gas for a tap (the tap upgrade is bought in the shop), but each tap counts.
@@ -63,6 +63,8 @@ namespace Game.Tests
                 Assert.Contains("~ GameRoot/PlayerInfoView/lbLevel: 2", output);
                 Assert.Contains("~ GameRoot/PlayerInfoView/lbDiamond: 2", output);
                 Assert.Contains("+ GameRoot/PlayerLevelUpPopup/levelUpPopup/textLevel: 2", output);
+                // level 1 takes 21 taps, level 2 takes 62
+                Assert.DoesNotContain("lbLevel: 3", output);
             }
         }
 

@@ -58,9 +58,12 @@ namespace Game.Tests
             using (var run = new HostRun())
             {
                 RestoreServerCopy(run);
-                string played = run.Play("wait 3", PlayerInfo, "key escape", "key escape", "quit").Replace("\r", "");
+                string played = run.Play("wait 3", PlayerInfo, "tap GameRoot/PlayerInfoPopupView/stats/btnOpenToolBox", "key escape", "key escape", "quit").Replace("\r", "");
                 Assert.Contains("+ GameRoot/PlayerInfoPopupView/stats/lbLevel: 7", played);
                 Assert.Contains("+ GameRoot/PlayerInfoPopupView/stats/lbTotalSurvivor: 2", played);
+                Assert.Contains("+ GameRoot/PlayerInfoPopupView/stats/lbTotalToolBox: 0", played);
+                // the toolbox entry opens the blueprint popup, which says they come with the ninth room
+                Assert.Contains("+ GameRoot/BluePrintUnavailablePopupView/", RoomJobsTests.After(played, "tap GameRoot/PlayerInfoPopupView/stats/btnOpenToolBox"));
                 Assert.Contains("- GameRoot/PlayerInfoPopupView/stats/lbLevel", played);
             }
         }

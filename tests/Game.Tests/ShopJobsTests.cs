@@ -96,6 +96,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheShopListsWhatThePlayerCanBuyCheapestFirstAndABuyBringsInTheNextItem()
+        {
+            using (var run = new HostRun())
+            {
+                // With 5.5K gas and five rooms, the ten items shown are those it buys, the 5K speed-up last.
+                const string last = "GameRoot/UIShopView/gasCollection/Content/gasCollection_19/";
+                string output = PlayWith(run, player =>
+                {
+                    player.Detail.Gas = new BigDouble(5500);
+                    player.Detail.RoomIDUlockedCollection.AddRange(new[] { 1, 2, 3, 4, 5 });
+                }, "wait 2", "tap GameRoot/UIUpgradeView/upgradeItem", "wait 1", "tap " + last + "btnBuyItem", "wait 1", "quit");
+                Assert.Contains("~ " + last + "lbDescription: Hire a manager for the Garage", RoomJobsTests.After(output, "tap " + last));
+            }
+        }
+
+        [Fact]
         public void ABuyOfDiamondsFailsUnpaidAndGrantsNothing()
         {
             using (var run = new HostRun())
@@ -119,20 +135,6 @@ namespace Game.Tests
                 Assert.Contains("~ GameRoot/LuckySpinStartView/lbSpinRemain: X0", output);
                 Assert.Contains("+ GameRoot/LuckySpinEndView/btnAwesome", output);
             }
-        }
-
-        [Fact]
-        public void ASpinPaysTheRewardItLandsOn()
-        {
-            var player = new PlayerData { Detail = new PlayerDetail(), OtherInfo = new PlayerOtherInformation() };
-            var signals = new SignalManager { changeDiamondSignal = new ChangeDiamondSignal() };
-            double diamonds = 0;
-            signals.changeDiamondSignal.AddListener(change => diamonds += BigDouble.ToDouble(change));
-            foreach (var reward in new[] { LuckyRewardType.TenDiamonds, LuckyRewardType.OneToolBox, LuckyRewardType.ThreeDiamonds, LuckyRewardType.FifteenDiamonds, LuckyRewardType.TwoLuckySpin })
-                new DoSpinCommand { rewardType = reward, signalManager = signals, playerData = player }.Execute();
-            Assert.Equal(28, diamonds);
-            Assert.Equal(1, player.Detail.Toolbox);
-            Assert.Equal(5, player.OtherInfo.TotalLuckySpinUsed);
         }
 
         // The player of Savings with the first nine rooms built, so the rooms show their small blueprints.

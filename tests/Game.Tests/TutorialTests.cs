@@ -31,9 +31,12 @@ namespace Game.Tests
             taps.AddRange(Enumerable.Repeat(Room(1, "levelUpUI/btnLevelUp"), 15).Concat(Enumerable.Repeat(Room(0, "levelUpUI/btnLevelUp"), 30)));
             taps.AddRange(new[] { "tap GameRoot/LevelUpView/btnLevelUp" });
             taps.AddRange(Collect(250, 2));
+            // the shop's story comes at 500 gas; the player spends some on the garden before the shop tops it up again
+            taps.AddRange(new[] { Story, "tap GameRoot/LevelUpView/btnLevelUp" });
+            taps.AddRange(Enumerable.Repeat(Room(1, "levelUpUI/btnLevelUp"), 16));
             taps.AddRange(new[]
             {
-                Story, "wait 1", "tap GameRoot/UIUpgradeView/upgradeItem", "wait 1",
+                "tap GameRoot/LevelUpView/btnLevelUp", "wait 1", "tap GameRoot/UIUpgradeView/upgradeItem", "wait 1",
                 "tap GameRoot/UIShopView/gasCollection/Content/gasCollection_2/btnBuyItem", "key escape",
                 "tap GameRoot/CloseButtonView/closeItem", "wait 17",
                 Story, "wait 1", "tap GameRoot/FogAwayView/btnFogAway", "wait 1",
@@ -66,6 +69,8 @@ namespace Game.Tests
                 string backKey = played.Substring(played.IndexOf("> key escape")).Split("\n> ")[0];
                 Assert.DoesNotContain("- GameRoot/UIShopView", backKey);
                 Assert.Contains("TID_REWARDING_DESCRIPTION_ALMIGHTYFINGER", played);
+                string shop = played.Substring(played.IndexOf("> tap GameRoot/UIUpgradeView/upgradeItem")).Split("\n> ")[0];
+                Assert.Contains("~ GameRoot/PlayerInfoView/lbGas: 500", shop);
 
                 string again = run.Play("wait 20", "tap GameRoot/AddFriendView/btnAddFriend", "wait 1", "quit");
                 Assert.DoesNotContain("Welcome to the shelter", again);

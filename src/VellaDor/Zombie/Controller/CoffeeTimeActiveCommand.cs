@@ -57,11 +57,14 @@ namespace VellaDor.Zombie.Controller
         {
             // Real seconds are used, so the boost still runs out while time is scaled or paused.
             yield return new WaitForRealSeconds(ZombieGameConstant.CoffeeTimeSecond);
+            // A coffee time that ended while the app was away has already been taken out of the
+            // unlocked auto-collecting rooms by ResumeCommand.
+            bool endedWhileAway = !playerData.Bonus.IsCoffeeTimeActivated;
             playerData.Bonus.IsCoffeeTimeActivated = false;
             for (int i = 0; i < roomViewModelCollection.Count; i++)
             {
                 // Rooms without a view are skipped and keep the boosted values.
-                if (roomViewModelCollection[i].view == null)
+                if (roomViewModelCollection[i].view == null || endedWhileAway && roomViewModelCollection[i].model.IsUnlocked && roomViewModelCollection[i].model.AutoCollectProduction)
                 {
                     continue;
                 }

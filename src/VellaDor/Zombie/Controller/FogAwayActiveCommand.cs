@@ -5,6 +5,7 @@ using VellaDor.Zombie.Common;
 using System.Collections;
 using VellaDor.Utils;
 using VellaDor.Zombie.Service;
+using UnityEngine;
 
 namespace VellaDor.Zombie.Controller
 
@@ -12,6 +13,9 @@ namespace VellaDor.Zombie.Controller
     public class FogAwayActiveCommand : Command
     {
         private int seconds;
+
+        // The running countdown, whichever command started it.
+        private static Coroutine countDown;
 
         [Inject(ContextKeys.CONTEXT_DISPATCHER)]
         public IEventDispatcher dispatcher { get; set; }
@@ -44,7 +48,7 @@ namespace VellaDor.Zombie.Controller
             {
                 playerData.Bonus.FogAwayTimeRemain = time;
                 seconds = time;
-                routineRunner.StartCoroutine(CountDown());
+                countDown = routineRunner.StartCoroutine(CountDown());
             }
             else
             {
@@ -58,15 +62,13 @@ namespace VellaDor.Zombie.Controller
                 // second time.
                 if (playerData.Bonus.IsApplyFogAway)
                 {
-                    // StopCoroutine is passed a new iterator instance, so it does not stop the
-                    // running countdown; the older countdown can end the boost early.
-                    routineRunner.StopCoroutine(CountDown());
-                    routineRunner.StartCoroutine(CountDown());
+                    routineRunner.StopCoroutine(countDown);
+                    countDown = routineRunner.StartCoroutine(CountDown());
                     dispatcher.Dispatch(GameEvent.ViewVideoFogAwayFinished);
                 }
                 else
                 {
-                    routineRunner.StartCoroutine(CountDown());
+                    countDown = routineRunner.StartCoroutine(CountDown());
                     playerData.Bonus.IsApplyFogAway = true;
                     ZombieMath.IncreaseAllProfit(ZombieGameConstant.FogAwayProfitBonus, playerData);
                     for (int i = 0; i < roomViewModels.Count; i++)

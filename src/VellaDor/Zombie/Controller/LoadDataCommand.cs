@@ -195,10 +195,6 @@ namespace VellaDor.Zombie.Controller
                                     // in the example above.
                                     int cycleTree = Mathf.FloorToInt((float)(lastIdleTime + roomViewModel.model.CurrentLoadingTime - playerData.Bonus.FogAwayTimeRemain) / roomViewModel.model.TotalLoadingTime);
                                     roomViewModel.model.CurrentRoomRevenue += cycleTree * roomViewModel.model.RoomRevenue;
-                                    // FogAwayTimeRemain is cleared inside the room loop. Only the
-                                    // first auto-collecting room gets the boosted split, and later
-                                    // rooms take the else branch.
-                                    playerData.Bonus.FogAwayTimeRemain = 0;
                                     roomViewModel.model.CurrentLoadingTime = lastIdleTime + roomViewModel.model.CurrentLoadingTime - (cycleWithFogAway + cycleTree) * roomViewModel.model.TotalLoadingTime;
                                 }
                                 else
@@ -308,7 +304,6 @@ namespace VellaDor.Zombie.Controller
                                         roomViewModel.model.CurrentRoomRevenue += cycleWithFogAway * roomViewModel.model.RoomRevenue * ZombieGameConstant.FogAwayProfitBonus;
                                         int cycleTree = Mathf.FloorToInt((float)(lastIdleTime + roomViewModel.model.CurrentLoadingTime - playerData.Bonus.FogAwayTimeRemain) / roomViewModel.model.TotalLoadingTime);
                                         roomViewModel.model.CurrentRoomRevenue += cycleTree * roomViewModel.model.RoomRevenue;
-                                        playerData.Bonus.FogAwayTimeRemain = 0;
                                         roomViewModel.model.CurrentLoadingTime = lastIdleTime + roomViewModel.model.CurrentLoadingTime - (cycleWithFogAway + cycleTree) * roomViewModel.model.TotalLoadingTime;
                                     }
                                     else
@@ -355,6 +350,9 @@ namespace VellaDor.Zombie.Controller
             {
                 FirstTimeOpenGame(roomInfoList, roomUnlockConditionList);
             }
+            // The fog that ran out while away has been paid for in the room loop.
+            if (!playerData.Bonus.IsApplyFogAway)
+                playerData.Bonus.FogAwayTimeRemain = 0;
             totalItemData.DiamondItemCollection = new ListItemData();
             totalItemData.GasItemCollection = new ListItemData();
             totalItemData.SurvivorItemCollection = new ListItemData();
@@ -552,6 +550,8 @@ namespace VellaDor.Zombie.Controller
             // reset to 0.
             if (playerData.Detail.MakingCoffeeTimeCountDown < 0 || playerData.Detail.MakingCoffeeTimeCountDown > ZombieGameConstant.CorruptionTime)
                 playerData.Detail.MakingCoffeeTimeCountDown = 0;
+            // A coffee time ends with the session: the rooms load without it, as the quit saved them.
+            playerData.Bonus.IsCoffeeTimeActivated = false;
         }
 
         private void LoadDiamondConfig()
@@ -668,7 +668,11 @@ namespace VellaDor.Zombie.Controller
             {
                 ZombieMath.IncreaseAllProfit(1f / ZombieGameConstant.FogAwayProfitBonus, playerData);
                 playerData.Bonus.IsApplyFogAway = false;
+                // The command clears the remaining time, which the room loop still pays at the fog
+                // rate before it clears it.
+                int fogAwayLeft = playerData.Bonus.FogAwayTimeRemain;
                 fogAwaySignal.Dispatch(true, 0);
+                playerData.Bonus.FogAwayTimeRemain = fogAwayLeft;
             }
             else if (playerData.Bonus.IsApplyFogAway && fogAwayRemain > 1)
             {

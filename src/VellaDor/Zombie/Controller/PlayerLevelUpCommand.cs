@@ -30,7 +30,7 @@ namespace VellaDor.Zombie.Controller
                 ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.GameLevelUp, false, 1f);
 			    playerModel.Detail.NoOfTap = 0;
 				playerModel.Detail.Level++;
-                playerModel.Detail.NextLevelExp = ZombieMath.NextLevelExp(playerModel.Detail.Level, playerModel.OtherInfo.LifeTimeZombiesKilled, 50);
+                playerModel.Detail.NextLevelExp = ZombieMath.NextLevelExp(playerModel.Detail.Level + 1, playerModel.OtherInfo.LifeTimeZombiesKilled, 50);
 
                 // Every tenth level (10, 20, ...) grants the larger diamond reward instead of the
                 // regular one.

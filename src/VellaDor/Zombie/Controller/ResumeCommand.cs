@@ -77,7 +77,7 @@ namespace VellaDor.Zombie.Controller
 
 
 				// logic for Lucky spin 
-				ProcessLuckyWheelTime ();
+				ProcessLuckOfferTime ();
 
 				// logic for coffee
 				ProcessCoffeeTime ();

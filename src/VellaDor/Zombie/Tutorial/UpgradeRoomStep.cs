@@ -88,7 +88,7 @@ namespace VellaDor.Zombie.Tutorial
 			// Tops gas up to 500 so the first item can always be bought even if gas was spent
 			// since the story.
 			if (ServiceLocator.Get<SignalManager> ().playerData.Detail.Gas < 500) {
-				ServiceLocator.Get<SignalManager> ().changeGasSignal.Dispatch(500);
+				ServiceLocator.Get<SignalManager> ().changeGasSignal.Dispatch(500 - ServiceLocator.Get<SignalManager> ().playerData.Detail.Gas);
 			}
 			// The close button is hidden until a purchase succeeds, so the player can't leave the
 			// shop mid-tutorial.

@@ -26,6 +26,7 @@ namespace VellaDor.Zombie.UI
             // Starts hidden until the popup controller calls Open.
             gameObject.SetActive(false);
             popupController.PopupDict.Add(GamePopup.PlayerInfo, this);
+            view.stats.btnOpenToolBox.OnClick += () => ServiceLocator.Get<UIShopMediator>().ShopView_statsView_btnOpenToolBox_OnClick();
         }
 
 

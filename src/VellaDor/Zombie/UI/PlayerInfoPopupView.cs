@@ -30,6 +30,7 @@ namespace VellaDor.Zombie.UI
             stats.lbSessionEarning.text = ZombieMath.ConvertToWackyString(playerModel.Detail.TotalGasSinceLastTimeReset,2);
             stats.lbLifeTimeZombiesKilled.text = ZombieMath.ConvertToWackyString(playerModel.OtherInfo.LifeTimeZombiesKilled);
             stats.lbTotalSurvivor.text =  ZombieMath.ConvertToWackyString( playerModel.Detail.Survivor,2);
+            stats.lbTotalToolBox.text = playerModel.Detail.Toolbox.ToString();
             
             stats.lbTapLevel.text = ScriptLocalization.Get("TID_TEXT_LV")+ playerModel.Tap.Level.ToString();
             stats.lbTapProfit.text = playerModel.Tap.ProfitBonus.ToString("P0");

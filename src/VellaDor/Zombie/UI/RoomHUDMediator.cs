@@ -519,11 +519,10 @@ namespace VellaDor.Zombie.UI
                         ServiceLocator.Get<RoomHUDMediator>().view.RoomScrollView.enabled = true;
                     });
 
-                    // Every room except index 0 is shifted 80 left. These entries are not
-                    // null-checked, so every view past index 0 must exist.
+                    // Every room with a view, except index 0, is shifted 80 left.
                     for (int i = 0; i < roomViewModelCollection.Count; i++)
                     {
-                        if (i > 0)
+                        if (i > 0 && roomViewModelCollection[i].view != null)
                         {
                             roomViewModelCollection[i].view.transform.localPosition -= Vector3.right * 80.0f;
                         }

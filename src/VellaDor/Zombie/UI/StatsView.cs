@@ -27,7 +27,7 @@ namespace VellaDor.Zombie.UI
         public tk2dTextMesh lbSurvivorProfitBonus;
         public tk2dTextMesh lbTotalSurvivorProfitBonus;
         /// <summary>
-        /// Button for the tool-box stats entry; nothing in this class subscribes to it.
+        /// Button for the tool-box stats entry; PlayerInfoPopupMediator subscribes to it.
         /// </summary>
         public tk2dUIItem btnOpenToolBox;
 

@@ -346,7 +346,7 @@ namespace VellaDor.Zombie.UI
                 shopView.settings.btnSync.GetComponent<tk2dBaseSprite>().SetSprite(IconName.SyncOff);
             }
         }
-		void ShopView_statsView_btnOpenToolBox_OnClick ()
+		internal void ShopView_statsView_btnOpenToolBox_OnClick ()
 		{
 			if(!playerModel.OtherInfo.IsUnlocked9thRoom)
 			{
@@ -770,10 +770,10 @@ namespace VellaDor.Zombie.UI
 			}
 			int id = lastItemID;
 			int lastItemDataIndex = itemDataCollection.FindIndex (e => e.ID == id);
-			// If the last shown item is no longer in the data list, the last view's slot is used
-			// as a fallback position.
+			// If the last shown item was the one bought, the item after it now stands at the last
+			// view's slot, so the search goes on from the slot before.
 			if (lastItemDataIndex == -1) {
-				lastItemDataIndex = itemViewCollection.Count - 1;
+				lastItemDataIndex = itemViewCollection.Count - 2;
 			}
 			if (lastItemDataIndex + 1 < itemDataCollection.Count) {
 				ItemData newItemData = itemDataCollection [lastItemDataIndex + 1];
@@ -962,8 +962,7 @@ namespace VellaDor.Zombie.UI
 				// exactly at the balance is left in place by both scans.
 				while((listItemData[end].RoomID[0] != -1  && !CheckRoomContains(listItemData[end])) || maxPrice < listItemData[end].BigPrice) {
 					end--;
-					// Stops the scan when no item qualifies, so end can become -1 and neither half
-					// is sorted.
+					// Stops the scan when no item qualifies, so end can become -1.
 					if(end == -1) {
 						break;
 					}
@@ -974,6 +973,12 @@ namespace VellaDor.Zombie.UI
 					end--;
 				}
 			}
+			// Where the scans met, the item is in neither half yet; the first half ends just
+			// before start.
+			if (start == end && (listItemData[start].RoomID[0] == -1 || CheckRoomContains(listItemData[start])) && maxPrice > listItemData[start].BigPrice) {
+				start++;
+			}
+			end = start - 1;
 			// After partitioning, each half is sorted by price on its own, so affordable items
 			// come first in ascending price, followed by locked or unaffordable ones in ascending
 			// price.
@@ -994,26 +999,22 @@ namespace VellaDor.Zombie.UI
 			int i = f;
 			int j = l;
 			BigDouble pivot = listItemData[i].BigPrice;
-			while (i < j) {
+			while (i <= j) {
 				while(i <= l && listItemData[i].BigPrice < pivot) {
 					i++;
 				}
 				while(j >= f && listItemData[j].BigPrice > pivot) {
 					j--;
 				}
-				if(i < j) {
+				if(i <= j) {
 					Swap(i, j, listItemData);
 					i++;
 					j--;
 				}
 			}
-			// Moves the pivot element from the front to the split point before each side is
-			// sorted.
-			if(j > f) {
-				Swap(f, j, listItemData);
-			}
-			if(j + 1 < l) {
-				ListItemSort(j + 1, l, listItemData);
+			// f..j now holds prices up to the pivot and i..l prices from it on.
+			if(i < l) {
+				ListItemSort(i, l, listItemData);
 			}
 			if(j > f) {
 				ListItemSort(f, j, listItemData);
