@@ -88,9 +88,6 @@ namespace GameServer
                 case "appversion" when route.Length == 1 && !post:
                     message = new JsonObject { ["latestVersion"] = latestVersion };
                     return 200;
-                case "signin" when route.Length == 1 && post:
-                    message = "Signed in";
-                    return 200;
                 case "deviceinfo" when route.Length == 1 && post:
                     string uid = (string)body["sys_uid"];
                     if (string.IsNullOrEmpty(uid))

@@ -13,7 +13,6 @@ namespace UnityEngine
         public override string name { get { return owner?.name; } set { if (owner != null) owner.name = value; } }
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
-        public bool CompareTag(string tag) { return owner.CompareTag(tag); }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public bool TryGetComponent<T>(out T component) { return owner.TryGetComponent(out component); }
@@ -60,7 +59,6 @@ namespace UnityEngine
         public void StopAllCoroutines() { Coroutines.Stop(this, c => true); }
 
         public void Invoke(string methodName, float time) { Invokes.Add(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Invokes.Add(this, methodName, time, repeatRate); }
         public void CancelInvoke() { Invokes.Cancel(this, null); }
         public void CancelInvoke(string methodName) { Invokes.Cancel(this, methodName); }
     }

@@ -11,7 +11,7 @@ namespace UnityEngine
 
         public static Camera main
         {
-            get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")); }
+            get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.CompareTag("MainCamera")); }
         }
 
         public float aspect { get { return (float)Screen.width / Screen.height; } }

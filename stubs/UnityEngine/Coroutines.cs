@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: coroutines and the things they wait on (WaitForSeconds, WaitForSecondsRealtime,
-// WaitForEndOfFrame, CustomYieldInstruction, nested coroutines, AsyncOperation, WWW with real HTTP), and Invoke.
+// Stand-in for the Unity engine: coroutines and the things they wait on (WaitForSeconds, WaitForEndOfFrame,
+// CustomYieldInstruction, nested coroutines, AsyncOperation, WWW with real HTTP), and Invoke.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,13 +16,6 @@ namespace UnityEngine
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float until;
-        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
@@ -123,7 +116,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Invoke and InvokeRepeating, on game time.</summary>
+    /// <summary>Invoke, on game time.</summary>
     static class Invokes
     {
         class Entry { internal MonoBehaviour mb; internal string name; internal float at, repeat; }

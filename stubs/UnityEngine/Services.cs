@@ -16,14 +16,10 @@ namespace UnityEngine
     {
         public static void Log(object message) { Console.WriteLine(message); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
     }
-
-    public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
@@ -40,8 +36,6 @@ namespace UnityEngine
             }
         }
 
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static string version { get { return "1.0"; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static int targetFrameRate { get; set; } = -1;
 
@@ -157,14 +151,6 @@ namespace UnityEngine
             return type.IsAbstract ? null : Placeholders.Blank(type, name);
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            string dir = Path.Combine(AppContext.BaseDirectory, "src", "Resources", path);
-            if (typeof(T) != typeof(TextAsset) || !Directory.Exists(dir)) return new T[0];
-            return Directory.GetFiles(dir).Where(f => f.EndsWith(".json") || f.EndsWith(".txt")).OrderBy(f => f, StringComparer.Ordinal)
-                .Select(f => (T)(Object)new TextAsset(File.ReadAllText(f)) { name = Path.GetFileNameWithoutExtension(f) }).ToArray();
-        }
-
         public static void UnloadAsset(Object assetToUnload) { }
     }
 
@@ -205,7 +191,6 @@ namespace UnityEngine
         class LocalUser : ILocalUser
         {
             public string id { get { return "local-" + SystemInfo.deviceUniqueIdentifier.Substring(0, 8); } }
-            public string userName { get { return "Local Player"; } }
             public bool authenticated { get; internal set; }
 
             public void Authenticate(Action<bool> callback) { Authenticate((ok, error) => callback?.Invoke(ok)); }
@@ -213,7 +198,7 @@ namespace UnityEngine
             public void Authenticate(Action<bool, string> callback)
             {
                 authenticated = true;
-                Record("Authenticate " + id + " " + userName);
+                Record("Authenticate " + id);
                 callback?.Invoke(true, null);
             }
         }
@@ -235,12 +220,6 @@ namespace UnityEngine
         public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
             Record("ReportProgress " + achievementID + " " + progress);
-            callback?.Invoke(user.authenticated);
-        }
-
-        public static void ReportScore(long score, string board, Action<bool> callback)
-        {
-            Record("ReportScore " + board + " " + score);
             callback?.Invoke(user.authenticated);
         }
 
@@ -273,7 +252,6 @@ namespace UnityEngine.SocialPlatforms
     public interface ILocalUser
     {
         string id { get; }
-        string userName { get; }
         bool authenticated { get; }
         void Authenticate(Action<bool> callback);
         void Authenticate(Action<bool, string> callback);

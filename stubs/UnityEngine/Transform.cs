@@ -1,11 +1,10 @@
 // Stand-in for the Unity engine: Transform, the hierarchy with local and world position, rotation and scale.
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         Transform parentTransform;
@@ -18,7 +17,6 @@ namespace UnityEngine
         public Transform root { get { Transform t = this; while (t.parentTransform != null) t = t.parentTransform; return t; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public Vector3 lossyScale
         {

@@ -87,11 +87,6 @@ namespace strange.extensions.injector.impl
             return binding;
         }
 
-        public void Unbind<T>(object name = null)
-        {
-            bindings.RemoveAll(b => b.keys.Contains(typeof(T)) && Equals(b.name, name));
-        }
-
         public T GetInstance<T>()
         {
             return (T)GetInstance(typeof(T), null);

@@ -79,7 +79,6 @@ public class tk2dUIScrollableArea : MonoBehaviour
 
 public class tk2dUIToggleButton : MonoBehaviour
 {
-	public bool IsOn;
 }
 
 /// <summary>Radio buttons: tapping one of ToggleBtns selects it, turns the others off and raises OnChange.</summary>
@@ -98,7 +97,6 @@ public class tk2dUIToggleButtonGroup : MonoBehaviour
 		{
 			if (value == selectedIndex) return;
 			selectedIndex = value;
-			for (int i = 0; i < toggleBtns.Length; i++) toggleBtns[i].IsOn = i == value;
 			if (OnChange != null) OnChange(this);
 		}
 	}
@@ -108,7 +106,6 @@ public class tk2dUIToggleButtonGroup : MonoBehaviour
 		for (int i = 0; i < toggleBtns.Length; i++)
 		{
 			int index = i;
-			toggleBtns[i].IsOn = i == selectedIndex;
 			tk2dUIItem item = toggleBtns[i].GetComponent<tk2dUIItem>();
 			if (item != null) item.OnClick += () => SelectedIndex = index;
 		}

@@ -2,7 +2,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // J13–J18 played from the host, by a player who has finished the tutorial (RoomJobsTests.PlayAfterTutorial).
+    // The boosts and offers played from the host (coffee time, fog away, payday, the Facebook friend bonus, survivors), by
+    // a player who has finished the tutorial (RoomJobsTests.PlayAfterTutorial) or restored a save.
     public class BoostJobsTests
     {
         private const string FogAway = "tap GameRoot/FogAwayView/btnFogAway";

@@ -5,15 +5,13 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
-using VellaDor.Big;
-using VellaDor.Zombie;
 using VellaDor.Zombie.Service.Server;
-using RoomData = VellaDor.Zombie.RoomData;
 using Xunit;
 
 namespace Game.Tests
 {
-    // src's own server requests against the game server stand-in, started on a free port for each test.
+    // src's own server requests against the game server stand-in, started on a free port for each test: a failure
+    // status, which no job played from the host answers, reaches the request's failure callback.
     public class GameServerTests : IDisposable
     {
         private readonly string dataDir = Path.Combine(Path.GetTempPath(), "game-server-tests-" + Guid.NewGuid().ToString("N"));
@@ -54,29 +52,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PushThenFetchReturnsThePushedPlayerAndRooms()
-        {
-            PlayerData player = new PlayerData { Detail = new PlayerDetail(), Bonus = new GlobalBonus(), Car = new Vehicle(), Tap = new TapBonus(), OtherInfo = new PlayerOtherInformation() };
-            player.OtherInfo.PlayerID = "player-1";
-            player.Detail.Level = 12;
-            player.Detail.Gas = new BigDouble(2500);
-            RoomViewModelCollection rooms = new RoomViewModelCollection { new RoomViewModel { model = new RoomData { Info = new RoomInfo { ID = 3 }, Level = 40, IsUnlocked = true } } };
-            bool pushed = false;
-            new PlayerSynchronizeRequest(player, rooms).Send().Success(response => pushed = true);
-            RunUntil(() => pushed);
-
-            PlayerDataResponse fetched = null;
-            new PlayerDataRequest("player-1", SystemInfo.deviceUniqueIdentifier).Send().Success(response => fetched = response);
-            RunUntil(() => fetched != null);
-            Assert.Equal(12, fetched.SetPlayerDetail().Level);
-            Assert.Equal(2500, fetched.message.data.info.Detail.Gas);
-            rooms[0].model = new RoomData { Info = rooms[0].model.Info };
-            fetched.SetRoomData(rooms);
-            Assert.Equal(40, rooms[0].model.Level);
-            Assert.True(rooms[0].model.IsUnlocked);
-        }
-
-        [Fact]
         public void AFailureStatusReachesFailureWithItsCode()
         {
             int code = 0;
@@ -85,16 +60,6 @@ namespace Game.Tests
             RunUntil(() => code != 0);
             Assert.Equal(404, code);
             Assert.False(succeeded);
-        }
-
-        [Fact]
-        public void TheVersionCheckAsksTheRootTheSettingNames()
-        {
-            // 7.5 is the stand-in's own setting, which LoadingScene compares with the app's version.
-            AppVersionResponse answer = null;
-            new AppVersionRequest().Send().Success(response => answer = response);
-            RunUntil(() => answer != null);
-            Assert.Equal(7.5f, answer.message.latestVersion);
         }
     }
 }

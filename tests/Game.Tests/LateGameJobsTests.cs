@@ -5,8 +5,8 @@ using Xunit;
 namespace Game.Tests
 {
     // The late game played from the host, by a player whose well-advanced save another device pushed to the server and
-    // who restored it (ServiceJobsTests.RestoreServerCopy): J16 moving on, J6 the 9th room and blueprints, J2 coming
-    // back with the daily double and the flying zombie, J15 triple reward, J7 achievements.
+    // who restored it (ServiceJobsTests.RestoreServerCopy): moving on, the 9th room and blueprints, coming back with the
+    // daily double and the flying zombie, the triple reward, the level-up achievements.
     public class LateGameJobsTests
     {
         /// <summary>A pushed save with the first rooms built, each at a level, with or without a manager.</summary>

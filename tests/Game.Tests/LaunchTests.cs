@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // J1 and J23: launching, and saving on pause and quit, through the host as a person plays it.
+    // Launching, and saving on pause and quit, through the host as a person plays it.
     public class LaunchTests
     {
         private const string BuildFirstRoom = "tap GameRoot/RoomHUDView/RoomID_0/buildFloorUI/btnBuildFloor";

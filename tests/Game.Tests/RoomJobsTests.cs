@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Jobs J2–J8 played from the host: the rooms, the HUD over them and the walking zombies.
+    // The rooms played from the host: building, collecting, taps, level-ups, managers, the walking zombies, coming back.
     public class RoomJobsTests
     {
         const string BuildBedroom = "tap GameRoot/RoomHUDView/RoomID_0/buildFloorUI/btnBuildFloor";

@@ -5,8 +5,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // J19, J20, J22 and J25–J29: progress sync, player info, notifications, popups, effects, back key, analytics and
-    // the JSON export, through the host as a person plays them.
+    // Progress sync, player info, notifications, settings, popups, effects, back key, analytics and the JSON export,
+    // through the host as a person plays them.
     public class ServiceJobsTests
     {
         private const string PlayerInfo = "tap GameRoot/PlayerInfoView/btnPlayerInfo";

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Jobs J9–J12 played from the host: the shop, the in-app purchases, the lucky wheel, the blueprints and toolboxes.
+    // The shop played from the host: the shop, the in-app purchases, the lucky wheel, the blueprints and toolboxes.
     public class ShopJobsTests
     {
         // The first launch makes the save; the test then writes what the finished tutorial writes (its last step, every HUD

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // J24: the first-session tutorial, played from a clean start by the taps a player makes; a relaunch skips it.
+    // The first-session tutorial, played from a clean start by the taps a player makes; a relaunch skips it.
     public class TutorialTests
     {
         private const string Story = "tap GameRoot/FFGameStory/btnBackground";

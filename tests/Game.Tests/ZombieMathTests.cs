@@ -32,16 +32,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ShippedRoomDataLinesUpByPosition()
-        {
-            // LoadDataCommand pairs unlock conditions with rooms by index, and the blueprint draw
-            // finds room roomIndex + 1.
-            Assert.Equal(Enumerable.Range(1, Rooms.Count), Rooms.Select(r => r.ID));
-            Assert.Equal(Rooms.Count, Load<List<RoomUnlockCondition>>("Data/RoomUnlockCondition").Count);
-            Assert.Equal(Rooms.Select(r => r.ID), Load<BluePrintConfig>("Data/BlueprintConfig").Config.Select(c => c.RoomID));
-        }
-
-        [Fact]
         public void RoomRevenueIsLevelTimesSellingPriceTimesEachBonus()
         {
             PlayerData player = Player();

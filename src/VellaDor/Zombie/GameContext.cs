@@ -19,6 +19,14 @@ namespace VellaDor.Zombie
         {
         }
 
+        public override void Launch()
+        {
+            // The zombie controller only answers the game's events and nothing injects it, so the context makes it
+            // before the start chain runs.
+            injectionBinder.GetInstance<IZombieController>();
+            base.Launch();
+        }
+
         protected override void mapBindings()
         {
             base.mapBindings();

@@ -25,9 +25,10 @@ namespace VellaDor.Zombie
 
         public bool FirstTimeLoginFacebookSucceed;
 
-        public bool FirstTimeClickOnAddFriendButton;
+        // A new player's first click on these buttons plays their tutorial step.
+        public bool FirstTimeClickOnAddFriendButton = true;
 
-        public bool FirstTimeClickOnLuckyWheelButton;
+        public bool FirstTimeClickOnLuckyWheelButton = true;
 
         public bool IsShowedManagerInstruction;
 

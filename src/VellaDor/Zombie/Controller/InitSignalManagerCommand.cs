@@ -29,8 +29,6 @@ namespace VellaDor.Zombie.Controller
 
         [Inject]
         public GoogleAchievementHandler googleAchievementHandler { get; set; }
-        [Inject]
-        public IZombieController zombieController { get; set; }
 
 		[Inject]
 		public IPlayerData playerData { get; set; }

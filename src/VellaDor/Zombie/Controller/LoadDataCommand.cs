@@ -472,9 +472,6 @@ namespace VellaDor.Zombie.Controller
             playerData.Tap = new TapBonus();
             if (playerData.Detail.TotalRoomIDUnlocked < 9)
                 playerData.OtherInfo.FirstTimeUnlocked9thRoom = true;
-            // A new player's first click on these buttons plays their tutorial step.
-            playerData.OtherInfo.FirstTimeClickOnAddFriendButton = true;
-            playerData.OtherInfo.FirstTimeClickOnLuckyWheelButton = true;
             // The AOG flag is written so later launches take the saved-data path.
             saveGame.Save(true, "data.alley?tag=AOG");
             saveGame.Save(playerData, "data.alley?tag=PL");

@@ -6,6 +6,7 @@ using VellaDor.Zombie.Common;
 using UnityEngine;
 using System.Collections;
 using VellaDor.Utils;
+using UnityEngine.SocialPlatforms;
 using VellaDor.Big;
 
 namespace VellaDor.Zombie.Controller {

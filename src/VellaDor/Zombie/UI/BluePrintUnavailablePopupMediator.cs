@@ -3,6 +3,7 @@ using strange.extensions.mediation.impl;
 using VellaDor.Zombie.Service;
 using VellaDor.Zombie.Model;
 using DG.Tweening;
+using UnityEngine.SocialPlatforms;
 
 namespace VellaDor.Zombie.UI
 {

@@ -62,7 +62,7 @@ namespace VellaDor.Zombie.UI
             // the spin.
             signalManager.changeLuckySpinSignal.Dispatch(-1);
             view.lbSpinRemain.text = "X" + playerData.Detail.LuckySpinRemain;
-            ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.SpinWheelOfFortune);
+            ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.InGameLevelPopup6);
             view.btnUseSpin.transform.DoFadeIncludeChildren(0.4f, 0.3f);
             view.spinGlow.color = new Color(1, 1, 1, 0);
             // Ten sectors of 36 degrees each; TwoLuckySpinClone is a second sector granting the

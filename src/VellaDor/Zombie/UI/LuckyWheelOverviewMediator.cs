@@ -58,7 +58,7 @@ namespace VellaDor.Zombie.UI
 
         void View_btnBuyWithDiamonds_OnClick()
         {
-            ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.ClickOnButton);
+            ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.tap);
             // The price check and the deduction both read LuckyWheelDiamond, so the player is
             // charged the same price that was checked.
             if (playerData.Detail.Diamond >= ServiceLocator.Get<FFDiamondConfig>().LuckyWheelDiamond)

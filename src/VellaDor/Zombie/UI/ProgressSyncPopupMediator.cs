@@ -8,6 +8,7 @@ using Newtonsoft.Json;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.mediation.impl;
 using UnityEngine;
+using UnityEngine.SocialPlatforms;
 
 namespace VellaDor.Zombie.UI
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using VellaDor.Zombie.Service.Server;
 using UnityEngine;
+using UnityEngine.SocialPlatforms;
 
 namespace  VellaDor.Zombie.Service.Server
 {

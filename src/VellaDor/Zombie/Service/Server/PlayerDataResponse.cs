@@ -4,6 +4,7 @@ using VellaDor.HTTP;
 using VellaDor.Utils;
 using VellaDor.Zombie.Service.Server;
 using UnityEngine;
+using UnityEngine.SocialPlatforms;
 using System.Collections.Generic;
 using System;
 
