@@ -120,9 +120,10 @@ public static class Program
         var t = root.transform;
         foreach (var part in names.Skip(1))
         {
-            int hash = part.LastIndexOf('#'), n = 1;
-            string name = hash > 0 && int.TryParse(part.Substring(hash + 1), out n) ? part.Substring(0, hash) : part;
-            if (name == part) n = 1;
+            // name#n: the n-th active child of that name
+            int hash = part.LastIndexOf('#'), n;
+            if (hash <= 0 || !int.TryParse(part.Substring(hash + 1), out n)) { hash = part.Length; n = 1; }
+            string name = part.Substring(0, hash);
             t = Enumerable.Range(0, t.childCount).Select(t.GetChild).Where(c => c.name == name && c.gameObject.activeSelf).Skip(n - 1).FirstOrDefault();
             if (t == null) return null;
         }

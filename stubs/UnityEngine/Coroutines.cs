@@ -119,14 +119,14 @@ namespace UnityEngine
     /// <summary>Invoke, on game time.</summary>
     static class Invokes
     {
-        class Entry { internal MonoBehaviour mb; internal string name; internal float at, repeat; }
+        class Entry { internal MonoBehaviour mb; internal string name; internal float at; }
         static readonly List<Entry> entries = new List<Entry>();
 
         internal static void Clear() { entries.Clear(); }
 
-        internal static void Add(MonoBehaviour mb, string name, float time, float repeat)
+        internal static void Add(MonoBehaviour mb, string name, float time)
         {
-            entries.Add(new Entry { mb = mb, name = name, at = Time.time + time, repeat = repeat });
+            entries.Add(new Entry { mb = mb, name = name, at = Time.time + time });
         }
 
         internal static void Cancel(MonoBehaviour mb, string name) { entries.RemoveAll(e => e.mb == mb && (name == null || e.name == name)); }
@@ -135,10 +135,7 @@ namespace UnityEngine
         {
             foreach (Entry e in entries.Where(x => x.at <= Time.time + 1e-4f).OrderBy(x => x.at).ToArray())
             {
-                if (!entries.Contains(e)) continue;
-                if (e.repeat < 0 || e.mb.destroyed) entries.Remove(e);
-                else e.at += Math.Max(e.repeat, 0.0001f);
-                if (e.mb.destroyed) continue;
+                if (!entries.Remove(e) || e.mb.destroyed) continue;
                 MethodInfo m = Engine.FindMethod(e.mb.GetType(), e.name);
                 if (m == null) Debug.LogError("Trying to Invoke method: " + e.mb.GetType().Name + "." + e.name + " couldn't be called.");
                 else Engine.Call(e.mb, m, null);
