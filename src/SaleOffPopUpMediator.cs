@@ -20,12 +20,12 @@ public class SaleOffPopUpMediator : EventMediator, IPopupView
     /// Indices 0-2 are best-value packs and 3-5 popular packs; this order must match price.
     /// </summary>
     private string [] iapID = new string[] {
-        "diamond.saleoff50.bestvalue",
-        "diamond.saleoff30.bestvalue",
-        "diamond.saleoff20.bestvalue",
-        "diamond.saleoff50.popular",
-        "diamond.saleoff30.popular",
-        "diamond.saleoff20.popular"
+        "com.vellador.finalfortress.diamond.saleoff50.bestvalue",
+        "com.vellador.finalfortress.diamond.saleoff30.bestvalue",
+        "com.vellador.finalfortress.diamond.saleoff20.bestvalue",
+        "com.vellador.finalfortress.diamond.saleoff50.popular",
+        "com.vellador.finalfortress.diamond.saleoff30.popular",
+        "com.vellador.finalfortress.diamond.saleoff20.popular"
     };
     /// <summary>
     /// Fallback prices shown until the store supplies localized ones; each index pairs with iapID.

@@ -133,7 +133,7 @@ namespace Game.Tests
                 string played = ShopJobsTests.PlayWith(run, player => player.OtherInfo.PlayerLoginTime = 4, "wait 2",
                     "tap GameRoot/UIButtonSaleOffView/btnSaleOff", "tap GameRoot/SaleOffPopUpView/item/btnItem", "wait 1", "quit");
                 Assert.Contains("+ GameRoot/SaleOffPopUpView/item/lbPrice: 9.99$", played);
-                Assert.Contains("Purchase of diamond.saleoff50.bestvalue failed: PaymentDeclined", played);
+                Assert.Contains(".diamond.saleoff50.bestvalue failed: PaymentDeclined", played);
                 Assert.DoesNotContain("~ GameRoot/PlayerInfoView/lbDiamond", played);
             }
         }
