@@ -163,7 +163,7 @@ namespace VellaDor.Zombie
             }
             else
             {
-                ServiceLocator.Get<SignalManager>().resumeSingal.Dispatch((int)AlleyDateTime.GetLastSeconds(SaveGame.Instance.Load<long>("data.alley?tag=LTP")));
+                ServiceLocator.Get<SignalManager>().resumeSingal.Dispatch((int)AlleyDateTime.GetLastSeconds(SaveGame.Instance.Load<long>(Controller.SaveGameKeyManager.LAST_TIME_PLAYED)));
             }
         }
 
