@@ -235,11 +235,7 @@ namespace DG.Tweening
 
 		public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
 		{
-			return new Tweener(null, duration, () =>
-			{
-				Color from = getter();
-				return f => setter(Tweener.Lerp(from, endValue, f));
-			});
+			return ShortcutExtensionsTk2d.Colour(null, getter, setter, endValue, duration, false);
 		}
 
 		public static Sequence Sequence() { return new Sequence(); }
@@ -274,8 +270,6 @@ namespace DG.Tweening
 	public static class TweenSettingsExtensions
 	{
 		public static T SetEase<T>(this T t, Ease ease) where T : Tween { return t.SetEase(ease, 1.70158f, 0); }
-
-		public static T SetEase<T>(this T t, Ease ease, float overshoot) where T : Tween { return t.SetEase(ease, overshoot, 0); }
 
 		/// <summary>amplitude is the Back eases' overshoot or the Elastic eases' amplitude; period (seconds, 0 for 0.3 of the duration) is the Elastic eases'.</summary>
 		public static T SetEase<T>(this T t, Ease ease, float amplitude, float period) where T : Tween

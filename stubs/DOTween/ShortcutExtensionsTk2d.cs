@@ -5,7 +5,7 @@ namespace DG.Tweening
 {
 	public static class ShortcutExtensionsTk2d
 	{
-		static Tweener Colour(object target, DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration, bool alphaOnly)
+		internal static Tweener Colour(object target, DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration, bool alphaOnly)
 		{
 			return new Tweener(target, duration, () =>
 			{

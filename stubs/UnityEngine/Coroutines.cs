@@ -166,7 +166,7 @@ namespace UnityEngine
 
     /// <summary>An HTTP request sent with HttpClient. A coroutine waiting on it holds its frame until the response is in
     /// (10 s at most), so a run takes the same frames each time.</summary>
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly Task<HttpResponseMessage> request;
@@ -214,11 +214,8 @@ namespace UnityEngine
             }
         }
         public string error { get { return isDone ? failure : null; } }
-        public byte[] bytes { get { return isDone ? body : null; } }
         public string text { get { return isDone ? System.Text.Encoding.UTF8.GetString(body) : null; } }
 
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
-
-        public void Dispose() { }
     }
 }

@@ -183,8 +183,7 @@ namespace UnityEngine
         static Transform Child(Component c, string name)
         {
             var child = new GameObject(name, true, null);
-            child.transform.SetParentSilently(c.transform, false);
-            if (c.gameObject.Attached) Engine.Attach(child);
+            child.transform.SetParent(c.transform, false);
             return child.transform;
         }
 

@@ -38,21 +38,15 @@ namespace UnityEngine
 
         public override int GetHashCode() { return GetInstanceID(); }
 
-        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null, false); }
-        public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, parent, null, false); }
-        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays) { return Cloner.Clone(original, parent, null, worldPositionStays); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, null, Tuple.Create(position, rotation), true); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Cloner.Clone(original, parent, Tuple.Create(position, rotation), true); }
+        public static Object Instantiate(Object original) { return Cloner.Clone(original, null); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, Tuple.Create(position, rotation)); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
         /// <summary>Destroys at the end of the frame (or after t seconds of game time).</summary>
         public static void Destroy(Object obj, float t = 0f) { if (Alive(obj)) Engine.QueueDestroy(obj, t); }
 
         public static void DestroyImmediate(Object obj) { if (Alive(obj)) Engine.DestroyNow(obj); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -108,7 +102,7 @@ namespace UnityEngine
                 && !t.IsGenericType && t != typeof(object);
         }
 
-        internal static Object Clone(Object original, Transform parent, Tuple<Vector3, Quaternion> place, bool worldPositionStays)
+        internal static Object Clone(Object original, Tuple<Vector3, Quaternion> place)
         {
             if (!Object.Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject sourceRoot = original as GameObject ?? (original as Component)?.gameObject;
@@ -128,17 +122,11 @@ namespace UnityEngine
                         f.SetValue(pair.Value, CopyValue(f.GetValue(c), map, 0));
                     if (c is Behaviour b) ((Behaviour)pair.Value).enabledFlag = b.enabledFlag;
                 }
-            if (parent != null) root.transform.SetParentSilently(parent, false);
-            else root.sceneData = SceneManager.TargetScene();
+            root.sceneData = SceneManager.TargetScene();
             if (place != null)
             {
                 root.transform.position = place.Item1;
                 root.transform.rotation = place.Item2;
-            }
-            else if (parent != null && worldPositionStays)
-            {
-                root.transform.position = sourceRoot.transform.position;
-                root.transform.rotation = sourceRoot.transform.rotation;
             }
             if (root.Attached) Engine.Attach(root);
             return map[original];
@@ -199,7 +187,6 @@ namespace UnityEngine
         public TextAsset() { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; }
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text ?? ""); } }
     }
 
     public class AudioClip : Object
@@ -214,8 +201,6 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public Texture2D() { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
 
     public class Sprite : Object { }

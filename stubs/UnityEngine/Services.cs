@@ -15,9 +15,7 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-        public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
     }
 
@@ -138,7 +136,7 @@ namespace UnityEngine
         public static Object Load(string path, Type type)
         {
             string name = path.Split('/').Last();
-            if (type == typeof(TextAsset) || type == typeof(Object) && TextFile(path) != null)
+            if (type == typeof(TextAsset))
             {
                 string file = TextFile(path);
                 return file == null ? null : new TextAsset(File.ReadAllText(file)) { name = name };
@@ -175,7 +173,6 @@ namespace UnityEngine
         static readonly JsonSerializerSettings settings = new JsonSerializerSettings { ContractResolver = new FieldsOnly() };
 
         public static T FromJson<T>(string json) { return JsonConvert.DeserializeObject<T>(json, settings); }
-        public static object FromJson(string json, Type type) { return JsonConvert.DeserializeObject(json, type, settings); }
         public static string ToJson(object obj, bool prettyPrint = false) { return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, settings); }
     }
 
@@ -193,13 +190,11 @@ namespace UnityEngine
             public string id { get { return "local-" + SystemInfo.deviceUniqueIdentifier.Substring(0, 8); } }
             public bool authenticated { get; internal set; }
 
-            public void Authenticate(Action<bool> callback) { Authenticate((ok, error) => callback?.Invoke(ok)); }
-
-            public void Authenticate(Action<bool, string> callback)
+            public void Authenticate(Action<bool> callback)
             {
                 authenticated = true;
                 Record("Authenticate " + id);
-                callback?.Invoke(true, null);
+                callback?.Invoke(true);
             }
         }
 
@@ -254,6 +249,5 @@ namespace UnityEngine.SocialPlatforms
         string id { get; }
         bool authenticated { get; }
         void Authenticate(Action<bool> callback);
-        void Authenticate(Action<bool, string> callback);
     }
 }

@@ -7,8 +7,6 @@ namespace strange.extensions.dispatcher.eventdispatcher.api
 {
     public interface IEvent
     {
-        object type { get; }
-
         object data { get; }
     }
 
@@ -30,13 +28,10 @@ namespace strange.extensions.dispatcher.eventdispatcher.impl
 {
     public class DispatchedEvent : IEvent
     {
-        public object type { get; private set; }
-
         public object data { get; private set; }
 
-        public DispatchedEvent(object type, object data)
+        public DispatchedEvent(object data)
         {
-            this.type = type;
             this.data = data;
         }
     }
@@ -73,7 +68,7 @@ namespace strange.extensions.dispatcher.eventdispatcher.impl
             {
                 return;
             }
-            IEvent evt = new DispatchedEvent(key, data);
+            IEvent evt = new DispatchedEvent(data);
             foreach (Delegate callback in list.ToArray())
             {
                 if (!list.Contains(callback))

@@ -36,11 +36,6 @@ namespace strange.extensions.injector.impl
             return this;
         }
 
-        public InjectionBinding To(object o)
-        {
-            return ToValue(o);
-        }
-
         public InjectionBinding ToValue(object o)
         {
             value = o;
