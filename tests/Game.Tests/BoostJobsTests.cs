@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -16,14 +17,6 @@ namespace Game.Tests
             "tap GameRoot/AddFriendView/btnAddFriend", "tap GameRoot/FacebookLoginPopupView/btnLogin",
             "tap GameRoot/RoomHUDView/RoomID_0/facebookUI/btnFacebook", "wait 1",
         };
-
-        private static string[] With(string[] first, params string[] then)
-        {
-            var all = new string[first.Length + then.Length];
-            first.CopyTo(all, 0);
-            then.CopyTo(all, first.Length);
-            return all;
-        }
 
         [Fact]
         public void CoffeeTimeIsFreeTheFirstTimeCountsDownThirtySecondsThenFinishes()
@@ -122,9 +115,9 @@ namespace Game.Tests
         {
             using (var run = new HostRun())
             {
-                string output = RoomJobsTests.PlayAfterTutorial(run, With(InviteFriend,
+                string output = RoomJobsTests.PlayAfterTutorial(run, InviteFriend.Concat(new[] {
                     Payday, "ad skipped", "tap GameRoot/PaydayPopupStartView/btnActivate",
-                    Payday, "ad finished", "tap GameRoot/PaydayPopupStartView/btnActivate", "quit"));
+                    Payday, "ad finished", "tap GameRoot/PaydayPopupStartView/btnActivate", "quit" }).ToArray());
                 Assert.Contains("+ GameRoot/PaydayPopupStartView/timeText: 2D 23H 59M", output);
                 Assert.Contains("+ GameRoot/UIFacebookExtendTimePopupView/lbCountDown: 3D 1H 59M", output);
                 // the skipped video extended nothing
@@ -137,9 +130,9 @@ namespace Game.Tests
         {
             using (var run = new HostRun())
             {
-                string output = RoomJobsTests.PlayAfterTutorial(run, With(InviteFriend,
+                string output = RoomJobsTests.PlayAfterTutorial(run, InviteFriend.Concat(new[] {
                     "tap GameRoot/UIFacebookCountDownView/btnExtendTime",
-                    "tap GameRoot/UIFacebookExtendTimePopupView/btnAwesome", "wait 1", "quit"));
+                    "tap GameRoot/UIFacebookExtendTimePopupView/btnAwesome", "wait 1", "quit" }).ToArray());
                 Assert.Contains("Facebook: signed in as fb-local-player", output);
                 Assert.Contains("sent to fb-friend-1", output);
                 Assert.Contains("~ GameRoot/UIFacebookCountDownView/lbCountDown: 2D 23H 59M", output);

@@ -87,7 +87,7 @@ namespace Game.Tests
                 string first = run.Play("wait 3", "away 60", "quit");
                 Assert.Contains("Notification 4 in 86400 s, repeating", first);
                 Assert.Contains("> away 60", first);
-                Assert.Contains("Notifications cancelled: 1", first.Substring(first.IndexOf("> away 60")));
+                Assert.Contains("Notifications cancelled: 1", RoomJobsTests.After(first, "away 60"));
                 // The quit's pause scheduled them again; the next start cancels them.
                 string second = run.Play("wait 3", "quit");
                 Assert.Contains("Notifications cancelled: 1", second.Substring(0, second.IndexOf("> quit")));
@@ -180,7 +180,7 @@ namespace Game.Tests
                 Assert.Contains("Google Analytics: session start YOUR_GOOGLE_ANALYTICS_ANDROID_ID", played);
                 Assert.Contains("Flurry: session started with key YOUR_FLURRY_API_KEY", played);
                 Assert.Contains("Adjust: start YOUR_ADJUST_APP_TOKEN Sandbox", played);
-                Assert.Contains("\"TotalLifeTimeGas\"", played.Substring(played.IndexOf("> quit")));
+                Assert.Contains("\"TotalLifeTimeGas\"", RoomJobsTests.After(played, "quit"));
             }
         }
     }

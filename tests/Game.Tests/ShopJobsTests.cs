@@ -69,7 +69,7 @@ namespace Game.Tests
                 Assert.DoesNotContain("lbGas", refused);
                 Assert.Contains("~ GameRoot/PlayerInfoView/lbDiamond: 35", output);
                 // The week's clock costs 50 diamonds, more than the 35 left.
-                Assert.DoesNotContain("lbDiamond", output.Substring(output.IndexOf("> tap " + shop + "diamondCollection/Content/diamondCollection_52", StringComparison.Ordinal)));
+                Assert.DoesNotContain("lbDiamond", RoomJobsTests.After(output, "tap " + shop + "diamondCollection/Content/diamondCollection_52"));
                 Assert.Contains("~ GameRoot/RewardingPopup/textRewarding: TID_REWARDING_DESCRIPTION_HOURSPASSED", output);
                 Assert.DoesNotContain("Exception", output);
             }

@@ -66,10 +66,10 @@ namespace Game.Tests
                     Assert.True(at >= 0, "missing, or out of order: " + story);
                 }
                 // the back key leaves the shop open while the tutorial runs; the free mighty finger is its reward
-                string backKey = played.Substring(played.IndexOf("> key escape")).Split("\n> ")[0];
+                string backKey = RoomJobsTests.After(played, "key escape").Split("\n> ")[0];
                 Assert.DoesNotContain("- GameRoot/UIShopView", backKey);
                 Assert.Contains("TID_REWARDING_DESCRIPTION_ALMIGHTYFINGER", played);
-                string shop = played.Substring(played.IndexOf("> tap GameRoot/UIUpgradeView/upgradeItem")).Split("\n> ")[0];
+                string shop = RoomJobsTests.After(played, "tap GameRoot/UIUpgradeView/upgradeItem").Split("\n> ")[0];
                 Assert.Contains("~ GameRoot/PlayerInfoView/lbGas: 500", shop);
 
                 string again = run.Play("wait 20", "tap GameRoot/AddFriendView/btnAddFriend", "wait 1", "quit");

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
-using System.Linq;
 using Newtonsoft.Json;
 using UnityEngine;
 using VellaDor.Big;
 using VellaDor.Zombie;
-using VellaDor.Zombie.Model.BluePrint;
 using Xunit;
 
 namespace Game.Tests
