@@ -26,12 +26,15 @@ public static class SoundManager
         return music;
     }
 
-    public static AudioSource PlaySFX(string clipName, bool loop)
+    // Plays an effect at its share of the effects' volume; there are no clips, so a sound that doesn't loop ends as it
+    // starts, and then its end callback runs.
+    public static AudioSource PlaySFX(string clipName, bool loop, float volume, System.Action onEnd)
     {
         AudioSource source = Source(clipName);
         source.loop = loop;
-        source.volume = sfxVolume;
+        source.volume = sfxVolume * volume;
         source.Play();
+        if (!loop && onEnd != null) onEnd();
         return source;
     }
 

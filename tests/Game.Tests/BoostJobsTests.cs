@@ -132,12 +132,17 @@ namespace Game.Tests
             {
                 string output = RoomJobsTests.PlayAfterTutorial(run, InviteFriend.Concat(new[] {
                     "tap GameRoot/UIFacebookCountDownView/btnExtendTime",
-                    "tap GameRoot/UIFacebookExtendTimePopupView/btnAwesome", "wait 1", "quit" }).ToArray());
+                    "tap GameRoot/UIFacebookExtendTimePopupView/btnAwesome", "wait 1",
+                    // the player leaves the friend view, the bonus runs out while away, and a second friend starts it again
+                    "tap GameRoot/AddFriendView/btnAddFriend", "away 270000", "wait 2", "tap GameRoot/AddFriendView/btnAddFriend",
+                    "tap GameRoot/RoomHUDView/RoomID_0/facebookUI/btnFacebook", "wait 1", "quit" }).ToArray());
                 Assert.Contains("Facebook: signed in as fb-local-player", output);
                 Assert.Contains("sent to fb-friend-1", output);
                 Assert.Contains("~ GameRoot/UIFacebookCountDownView/lbCountDown: 2D 23H 59M", output);
                 Assert.Contains("+ GameRoot/UIFacebookExtendTimePopupView/lbHeader: TID_PAYDAY_1", output);
                 Assert.Contains("~ GameRoot/UIFacebookCountDownView/lbCountDown: 3D 1H 59M", output);
+                // the friend panel counts the new bonus down
+                Assert.Contains("~ GameRoot/AddFriendStateInfo/countDown: 2D 23H 59M 59SEC", RoomJobsTests.After(output, "away 270000"));
             }
         }
 

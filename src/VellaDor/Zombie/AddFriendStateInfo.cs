@@ -73,6 +73,7 @@ namespace Vellador.Zombie
                     // StopCoroutine by string only halts coroutines started by the same string
                     // name, which is why CountDown is started with "CountDown".
                     StopCoroutine("CountDown");
+                    starting = false;
                 }
                 transform.DOLocalMoveY(58f, 0.5f).SetEase(Ease.InBack);
             }

@@ -65,9 +65,11 @@ namespace Vellador.Zombie
         }
         IEnumerator CountDown()
         {
+            starting = true;
             // Short delay before sliding in, matching the 0.6 s slide-out used on state changes.
             yield return new WaitForSeconds(0.6f);
-            transform.DOLocalMoveY(37, 0.6f).SetEase(Ease.OutBack);
+            if (ServiceLocator.Get<GameGlobalState>().currentState == GameState.Normal)
+                transform.DOLocalMoveY(37, 0.6f).SetEase(Ease.OutBack);
             _countDownTime = TimeSpan.FromSeconds(ServiceLocator.Get<SignalManager>().playerData.Bonus.FogAwayTimeRemain);
             countDown.text = preFix + ZombieMath.TimeSpanToString(_countDownTime) + postFix;
             // Loops while at least one whole second of FogAwayTimeRemain is left, re-reading it

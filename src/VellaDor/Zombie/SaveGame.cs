@@ -50,7 +50,7 @@ namespace VellaDor.Zombie
 
         public void TryToLocateAndroidSaveGame()
         {
-            string defaultPersistentPath = AndroidFilePaths.GetInternalSavePath() + "/data.alley";
+            string defaultPersistentPath = Application.persistentDataPath + "/data.alley";
             if (!File.Exists(defaultPersistentPath))
             {
                 try

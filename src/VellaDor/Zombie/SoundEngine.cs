@@ -31,19 +31,19 @@ namespace VellaDor.Zombie
 		}
 
 		public AudioSource PlaySFX(string clipName, bool loop = false, float volume = 1){
-			return SoundManager.PlaySFX(clipName, loop);
+			return SoundManager.PlaySFX(clipName, loop, volume, null);
 		}
 
 		public AudioSource PlaySFX(SoundFxName clipName, bool loop = false, float volume = 1){
-			return SoundManager.PlaySFX(clipName.ToString(), loop);
+			return SoundManager.PlaySFX(clipName.ToString(), loop, volume, null);
 		}
 
 		public AudioSource PlaySFX(SoundFxName clipName, System.Action callback, bool loop = false, float volume = 1){
-			return SoundManager.PlaySFX(clipName.ToString(), loop);
+			return SoundManager.PlaySFX(clipName.ToString(), loop, volume, callback);
 		}
 
 		public AudioSource PlaySFX(string clipName, System.Action callback, bool loop = false, float volume = 1){
-			return SoundManager.PlaySFX(clipName.ToString(), loop);
+			return SoundManager.PlaySFX(clipName.ToString(), loop, volume, callback);
 		}
 
 		public void StopSFX(AudioSource source){

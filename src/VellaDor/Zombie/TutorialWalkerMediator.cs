@@ -46,6 +46,14 @@ namespace VellaDor.Zombie
 			view.walkerItem.OnClick += OnClick;
 		}
 
+		public override void OnRemove()
+		{
+			dispatcher.RemoveListener(VellaDor.Zombie.Common.GameEvent.RoomUIAddFriendState, disableKillZombie);
+			dispatcher.RemoveListener(VellaDor.Zombie.Common.GameEvent.RoomUINormalState, enableKillZombie);
+			dispatcher.RemoveListener(VellaDor.Zombie.Common.GameEvent.RoomUILevelUpState, disableKillZombie);
+			view.walkerItem.OnClick -= OnClick;
+		}
+
 		private void OnZombieDie()
 		{
 			isDestroy = true;

@@ -365,12 +365,12 @@ namespace VellaDor.Zombie
                         // For an enum, GetHashCode gives the member's underlying integer value,
                         // which serves as the power-of-1000 index here.
                         int g = value.Substring(value.Length - 2, 2).ToEnum<PostFixShortcut>().GetHashCode();
-                        return Convert.ToDouble(value.Substring(0, value.Length - 2)) * Mathf.Pow(10, 3 * g);
+                        return Convert.ToDouble(value.Substring(0, value.Length - 2)) * Math.Pow(10, 3 * g);
                     }
                     else
                     {
                         int g = value[value.Length - 1].ToString().ToEnum<PostFixShortcut>().GetHashCode();
-                        return Convert.ToDouble(value.Substring(0, value.Length - 1)) * Mathf.Pow(10, 3 * g);
+                        return Convert.ToDouble(value.Substring(0, value.Length - 1)) * Math.Pow(10, 3 * g);
                     }
                 }
                 else
@@ -431,8 +431,9 @@ namespace VellaDor.Zombie
         /// <param name="time">Time.</param>
         public static string ShortTime(this TimeSpan time)
         {
-            // Stops at the first non-zero of hours, minutes and seconds: 1:02:30 gives "1H", and
-            // 45 seconds gives "45S".
+            // Stops at the first non-zero of days, hours, minutes and seconds: 1:02:30 gives "1H",
+            // and 45 seconds gives "45S".
+            if (time.Days > 0) return time.Days + "D";
             if (time.Hours > 0) return time.Hours + "H";
             if (time.Minutes > 0) return time.Minutes + "M";
             if (time.Seconds > 0) return time.Seconds + "S";
@@ -469,7 +470,7 @@ namespace VellaDor.Zombie
                 {
                     newValue[i + flag] = wackyLetter[i];
                 }
-                return new string(newValue);
+                return new string(newValue, 0, flag + wackyLetter.Length);
             }
             else
             {

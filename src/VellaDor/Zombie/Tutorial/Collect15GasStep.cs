@@ -14,7 +14,7 @@ namespace VellaDor.Zombie.Tutorial
 	public class Collect15GasStep : ITutorialStep
 	{
 		/// <summary>
-		/// Shared by every ready room. A later room's effect replaces the reference held here.
+		/// The effect of the room that became ready last; each room's own effect is recycled.
 		/// </summary>
 		GameObject blinkRoomFX;
 
@@ -48,10 +48,10 @@ namespace VellaDor.Zombie.Tutorial
 			blinkRoomFX.transform.SetParent (room.gameObject.transform);
 			blinkRoomFX.transform.localPosition = Vector3.zero;
 
-			// Runs once, on the next gas change, and recycles whatever object the field holds at
-			// that time.
+			// Runs once, on the next gas change, and recycles this room's own effect.
+			GameObject roomFX = blinkRoomFX;
 			ServiceLocator.Get<SignalManager> ().changeGasSignal.AddOnce ((nextGas) => {
-				ObjectPool.Recycle (blinkRoomFX);
+				ObjectPool.Recycle (roomFX);
 			});
 		}
 

@@ -52,7 +52,7 @@ namespace VellaDor.Zombie.Tutorial{
             ServiceLocator.Get<SignalManager>().dispatcher.AddListener(GameEvent.InGamePopupClose,OnInGamePopupClose);
         }
         void OnInGamePopupClose(){
-            // OnInGamePopupClose is never removed from the dispatcher here.
+            ServiceLocator.Get<SignalManager>().dispatcher.RemoveListener(GameEvent.InGamePopupClose,OnInGamePopupClose);
             ServiceLocator.Get<ShopViewToggleGroup>().ToggleGroup.OnChange -= OnGroupdChange;
             ObjectPool.Recycle(upgradeBlinkButtonFx);
             // The tab effect may already have been destroyed when the toolbox tab was selected, so

@@ -77,9 +77,9 @@ namespace VellaDor.Zombie.Tutorial
 
 		void OnUpgradeButtonClick()
 		{
-			// The shop opens on the diamond upgrade tab; the blink then guides the player to the
-			// survivor tab.
-			ServiceLocator.Get<ShopViewToggleGroup>().ShowTab(ShopTabDefine.DiamondUpgrade, true);
+			// The survivor tab is shown, even while the tutorial hides shop tabs; the blink then
+			// guides the player to it.
+			ServiceLocator.Get<ShopViewToggleGroup>().ShowTab(ShopTabDefine.SurvivorUpgrade, true);
 			survivorToggleObj = ServiceLocator.Get<ShopViewToggleGroup>().GetTabObj(ShopTabDefine.SurvivorUpgrade);
 			survivorTabBlinkFX = ObjectPool.Spawn(TutorialResourceConfig.FXSurvivorUpgradeButtonBlink);
 			survivorTabBlinkFX.transform.SetParent(survivorToggleObj.transform);
