@@ -219,11 +219,14 @@ public static class Scenes
             // The survivor confirm popup closes the shop when it opens: it sits beside the shop, hidden until then.
             shopView.survivorConfirm.transform.SetParent(root.transform);
             shopView.survivorConfirm.gameObject.SetActive(false);
-            // The buttons inside the panels that their mediators show and hide: the video offer, the coffee-time start.
+            // The buttons inside the panels that their mediators show and hide: the video offer, the coffee-time start, the
+            // moving-on Let's Go.
             var tripleReward = root.transform.Find(nameof(TripleRewardPopupView)).GetComponent<TripleRewardPopupView>();
             tripleReward.watchAdsButton.transform.SetParent(tripleReward.StartObject.transform);
             var coffeeTime = root.transform.Find(nameof(CoffeeTimeView)).GetComponent<CoffeeTimeView>();
             coffeeTime.btnViewAd.transform.SetParent(coffeeTime.coffeeReady.transform);
+            var movingOn = root.transform.Find(nameof(MovingOnPreperationPopupView)).GetComponent<MovingOnPreperationPopupView>();
+            movingOn.BtnGoToNextState.transform.SetParent(movingOn.letGo.transform);
             UnityEngine.Object.Destroy(shopView.closeButton.gameObject);
             shopView.closeButton = root.transform.Find("CloseButtonView").GetComponent<CloseButtonView>().closeItem;
             // The blueprint popup's mediator builds the blueprints from the loaded game: its view wakes after GameRoot,

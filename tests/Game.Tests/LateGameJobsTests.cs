@@ -43,11 +43,17 @@ namespace Game.Tests
         {
             using (var run = new HostRun())
             {
-                const string letsGo = "tap GameRoot/MovingOnPreperationPopupView/btnGoToNextState";
-                string output = Play(run, Save(5, 5000), "wait 3", "tap GameRoot/RoomHUDView/RoomID_5/buildFloorUI/btnBuildFloor",
-                    "wait 1", "tap GameRoot/GoView/btnGO", letsGo, "wait 12", "tap GameRoot/MovingOnFinishedPopupView/btnAwesome", "quit");
+                const string letsGo = "tap GameRoot/MovingOnPreperationPopupView/letGo/btnGoToNextState";
+                var save = Save(5, 5000);
+                // the last move was a day less a minute ago
+                save["Detail"]["LastTimeUsedMovingOn"] = DateTime.Now.AddSeconds(60 - 86400).Ticks;
+                string output = Play(run, save, "wait 3", "tap GameRoot/RoomHUDView/RoomID_5/buildFloorUI/btnBuildFloor",
+                    "wait 1", "tap GameRoot/GoView/btnGO", "wait 70", letsGo, "wait 12", "tap GameRoot/MovingOnFinishedPopupView/btnAwesome", "quit");
                 // the garage (ID 6) unlocks moving on
                 Assert.Contains("+ GameRoot/GoView/btnGO", RoomJobsTests.After(output, "tap GameRoot/RoomHUDView/RoomID_5"));
+                // Let's Go waits for the day to pass, then comes back in the open popup
+                Assert.Matches(@"\+ GameRoot/MovingOnPreperationPopupView/lbGoNowCountDown: \d+SEC", output);
+                Assert.Contains("+ GameRoot/MovingOnPreperationPopupView/letGo/btnGoToNextState", RoomJobsTests.After(output, "wait 70"));
                 Assert.Contains("+ GameRoot/MovingOnPreperationPopupView/lbTotalSurvivor: +1.38K", output);
                 string moved = RoomJobsTests.After(output, letsGo);
                 Assert.Contains("~ GameRoot/PlayerInfoView/lbGas: 0", moved);

@@ -28,6 +28,7 @@ namespace VellaDor.Zombie.UI
 
         bool isCoffeeTimeActivated;
         TimeSpan _countDownTime;
+        Coroutine makingCoffeeCountDown;
 
         public override void OnRegister()
         {
@@ -111,7 +112,10 @@ namespace VellaDor.Zombie.UI
 
         void WorkFasterMakingCoffeeCountDown()
         {
-            StartCoroutine(WorkFasterMakingCoffeeCountDownRoutine());
+            // A cooldown still running is replaced, so only one coroutine counts it down.
+            if (makingCoffeeCountDown != null)
+                StopCoroutine(makingCoffeeCountDown);
+            makingCoffeeCountDown = StartCoroutine(WorkFasterMakingCoffeeCountDownRoutine());
         }
 
         /// <summary>

@@ -46,9 +46,7 @@ namespace VellaDor.Zombie.UI
 
             dispatcher.AddListener (GameEvent.CoffeTimeReady, OnCoffeeTimeReady);
             dispatcher.AddListener (GameEvent.LoadDataSuccess, delegate () {
-                // Uses > 1 while CoffeeTimeMediator uses >= 1, so a remaining value of exactly 1
-                // shows as ready here.
-                if (playerData.Detail.MakingCoffeeTimeCountDown > 1) {
+                if (playerData.Detail.MakingCoffeeTimeCountDown >= 1) {
                     view.ShowCoffeeTimeReady (false);
                 } else {
                     view.ShowCoffeeTimeReady ();
@@ -124,7 +122,7 @@ namespace VellaDor.Zombie.UI
             }
 
             PopupController.OpenWithAnimate(transform);
-            if (playerData.Detail.MakingCoffeeTimeCountDown > 1) {
+            if (playerData.Detail.MakingCoffeeTimeCountDown >= 1) {
                 view.ShowCoffeeTimeReady (false);
                 StartCoroutine (CoffeeTimeCountDown ());
             }else{

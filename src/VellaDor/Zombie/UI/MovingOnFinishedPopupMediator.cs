@@ -44,6 +44,7 @@ namespace VellaDor.Zombie.UI
 		private void OnMovingOnFinished()
 		{
 			ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.Unlocked);
+			view.lbTotalSurvivors.text = string.Format("{0}", ZombieMath.ConvertToWackyString(playerData.Detail.Survivor, 2));
 			if (playerData.Detail.PreviousSurvivor > 0)
 			{
 				view.middleLine.gameObject.SetActive(true);
@@ -64,9 +65,7 @@ namespace VellaDor.Zombie.UI
 			}
 			else
 			{
-				// lbTotalSurvivors is only written on this branch.
 				view.middleLine.gameObject.SetActive(false);
-				view.lbTotalSurvivors.text = string.Format("{0}", ZombieMath.ConvertToWackyString(playerData.Detail.Survivor, 2));
 				view.lbPreviousSurvivorBonus.text = string.Empty;
 			}
 			view.lbTotalSurvivorsBonus.text = string.Format("{0} % {1}", ZombieMath.ConvertToWackyString((playerData.Bonus.TotalSurivorProfitBonus * 100).RoundSmall(), 2), I2.Loc.ScriptLocalization.Get("TID_MOVINGON_8"));
@@ -85,7 +84,7 @@ namespace VellaDor.Zombie.UI
 		}
 
 		/// <summary>
-		/// Resets room 0 to its pre-move layout, then removes the view of every other room, so the
+		/// Resets room 0 to its pre-move layout, then destroys the object of every other room, so the
 		/// room list keeps its models but only room 0 has a view.
 		/// </summary>
 		public void Close()
@@ -108,7 +107,7 @@ namespace VellaDor.Zombie.UI
 				if (roomViewModelCollection[i].view!=null)
 				{
 					roomViewModelCollection[i].view.gameObject.SetActive(false);
-					GameObject.DestroyImmediate(roomViewModelCollection[i].view);
+					GameObject.DestroyImmediate(roomViewModelCollection[i].view.gameObject);
 					roomViewModelCollection[i].view = null;
 				}
 			}

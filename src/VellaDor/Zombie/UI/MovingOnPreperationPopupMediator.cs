@@ -197,6 +197,7 @@ namespace VellaDor.Zombie.UI
 				_countDownTime = _countDownTime.Subtract(TimeSpan.FromSeconds(1));
 				view.lbGoNowCountDown.text = ZombieMath.TimeSpanToString(_countDownTime);
 			}
+			view.ActiveWait(false);
 		}
 
 		public void Open()

@@ -40,6 +40,11 @@ namespace VellaDor.Zombie.UI
 		public void Close(IPopupView popup)
 		{
 			popup.Close();
+			if (popup == currentPopup)
+			{
+				previousPopup = currentPopup;
+				currentPopup = null;
+			}
 			
 			// Music returns only through this path; CloseCurrentPopup does not touch music.
 			ServiceLocator.Get<ISoundEngine>().CrossInMusic(2);

@@ -40,8 +40,8 @@ namespace VellaDor.Zombie.UI
         public IGlobalGameState state { get; set; }
 
         /// <summary>
-        /// Guards against a second server fetch while one is pending; it is only reset in
-        /// OnRegister, so one fetch per registration.
+        /// Guards against a second server fetch while one is pending; it is reset in OnRegister
+        /// and when a fetch fails.
         /// </summary>
         private bool isCallingSynchrnize = false;
 
@@ -126,8 +126,7 @@ namespace VellaDor.Zombie.UI
             } 
             
             string deviceId = SystemInfo.deviceUniqueIdentifier;
-            // No failure callback is passed, so on a failed request the popup never opens and the
-            // guard flag stays set.
+            // A failed request clears the guard flag, so a later login can fetch again.
             GetPlayerDataFromServer(userId, deviceId, response =>
             {
                 ServiceLocator.Get<SignalManager>().playerDataResponse = response;
@@ -135,7 +134,7 @@ namespace VellaDor.Zombie.UI
                 // showing synchronize data popup
                 routineRunner.StartCoroutine(ShowSynchronizePopup());
 
-            });
+            }, () => isCallingSynchrnize = false);
         }
 
         private void OnNewLoginToGameService(IEvent payLoad)

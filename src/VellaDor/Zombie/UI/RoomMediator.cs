@@ -439,7 +439,7 @@ namespace VellaDor.Zombie.UI
 		{
 			// An unlocked room, or one lacking parts or gas, opens the blueprint viewer instead of
 			// building.
-			if (roomModel.BluePrint.TotalBluePrint == roomModel.UnlockCondition.BlueprintNumber && playerModel.Detail.Gas > roomModel.UnlockCondition.BigPrice && !roomModel.IsUnlocked)
+			if (roomModel.BluePrint.TotalBluePrint == roomModel.UnlockCondition.BlueprintNumber && playerModel.Detail.Gas >= roomModel.UnlockCondition.BigPrice && !roomModel.IsUnlocked)
 			{
 				OnBuildFloorClick();
 			}
@@ -537,11 +537,8 @@ namespace VellaDor.Zombie.UI
 
 		private System.Collections.IEnumerator Wait(GameObject gasScale)
 		{
-			while (true)
-			{
-				yield return new WaitForSeconds(0.5f);
-				ObjectPool.Recycle(gasScale);
-			}
+			yield return new WaitForSeconds(0.5f);
+			ObjectPool.Recycle(gasScale);
 		}
 
 		private void OnRoomClick()
@@ -677,7 +674,7 @@ namespace VellaDor.Zombie.UI
 			if (!pauseStatus && roomModel.IsUnlocked && roomModel.AutoCollectProduction)
 			{
 				view.SetGasProduction(ZombieMath.ConvertToWackyString(roomModel.CurrentRoomRevenue));
-				view.UpdatePosgressBar(roomModel.CurrentLoadingTime / roomModel.Info.BaseLoadingTime);
+				view.UpdatePosgressBar(roomModel.CurrentLoadingTime / roomModel.TotalLoadingTime);
 			}
 		}
 

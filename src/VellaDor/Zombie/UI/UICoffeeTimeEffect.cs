@@ -65,6 +65,7 @@ namespace VellaDor.Zombie.UI
             seq.Insert (15.5f, DOTween.To(()=> sprite.color, x=> sprite.color = x, Color.red, 0.4f).SetLoops (20, LoopType.Yoyo).SetEase (Ease.Flash).SetTarget(sprite).SetRecyclable (false));
 
             seq.Play ();
+            seq.SetTarget (sprite);
             seq.SetRecyclable (false);
         }
     }
