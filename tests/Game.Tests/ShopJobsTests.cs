@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using VellaDor.Big;
 using VellaDor.Zombie;
@@ -112,6 +113,32 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AToolboxBoughtWithGasEarnedInTheOpenShopIsRepricedInItsOwnSlot()
+        {
+            using (var run = new HostRun())
+            {
+                // At 490 gas the 500-gas toolbox is sorted behind five cheaper items; killed zombies then pay for it.
+                const string content = "GameRoot/UIShopView/gasCollection/Content/";
+                var commands = new List<string> { "wait 2", "tap GameRoot/UIUpgradeView/upgradeItem" };
+                foreach (var wait in new[] { "wait 12", "wait 8" })
+                {
+                    commands.Add(wait);
+                    foreach (var kind in new[] { "VerySlow", "Slow", "Slow", "Fast", "Fast", "Fast" })
+                        commands.Add("tap GameRoot/ZombieRoot/Zombie" + kind + "(Clone)/walkerItem");
+                }
+                commands.AddRange(new[] { "tap " + content + "gasCollection_1/btnBuyItem", "quit" });
+                string output = PlayWith(run, player =>
+                {
+                    player.Detail.Gas = new BigDouble(490);
+                    player.OtherInfo.IsUnlocked9thRoom = true;
+                }, commands.ToArray());
+                string bought = RoomJobsTests.After(output, "tap " + content + "gasCollection_1");
+                Assert.Contains("~ " + content + "gasCollection_1/lbPrice: 5K", bought);
+                Assert.DoesNotContain(content + "gasCollection_2/", bought);
+            }
+        }
+
+        [Fact]
         public void ABuyOfDiamondsFailsUnpaidAndGrantsNothing()
         {
             using (var run = new HostRun())
@@ -175,10 +202,14 @@ namespace Game.Tests
             {
                 string popup = "GameRoot/ToolBoxPopupView/";
                 string output = PlayWithNineRooms(run, 12, new int[0], "wait 2", "tap GameRoot/RoomHUDView/RoomID_0/normalUI/smallBluePrint", "wait 1",
-                    "tap " + popup + "bluePrintView/btnOpenABox", "wait 8", "quit");
+                    "tap " + popup + "bluePrintView/btnOpenABox", "wait 8", "key escape", "quit");
                 Assert.Contains("+ " + popup + "bluePrintView/lbUpgradeOrBuildRoom:     TID_BT_BLUEPRINT_5", output);
                 Assert.Contains("~ " + popup + "bluePrintView/lbTotalBluePrint: 0", output);
                 Assert.Contains("+ " + popup + "congratsObject/lbtotalPart: TID_BLUEPRINT_14", output);
+                // once the boxes are open, the back key closes the popup instead of skipping the opening again
+                string back = RoomJobsTests.After(output, "key escape");
+                Assert.Contains("- " + popup + "congratsObject/lbtotalPart", back);
+                Assert.DoesNotContain("Last Room ID", back);
             }
         }
     }

@@ -125,7 +125,7 @@ namespace VellaDor.Zombie.UI
             // or pending ad is active.
             if (playerData.Detail.SaleManOfferTime < 1)
                 return;
-            if (playerData.Detail.LuckySpinOfferTimeRemain > 1 || clickShowVideoAds)
+            if (playerData.Detail.LuckySpinOfferTimeRemain > 0 || clickShowVideoAds)
             {
                 return;
             }
@@ -197,8 +197,9 @@ namespace VellaDor.Zombie.UI
 
         void OnSaleManStarted()
         {
-            // Uses += without removing first, so each offer start while the popup is open adds one
-            // more handler; OnSaleManFinished and OnGetLuckySpineFinished remove only one.
+            // Removing the handler before adding it keeps it attached once, however often the
+            // popup opens during one offer.
+            view.btnGetOneLucky.OnClick -= View_btnGetOneLucky_OnClick;
             view.btnGetOneLucky.OnClick += View_btnGetOneLucky_OnClick;
             view.btnGetOneLucky.transform.DoFadeIncludeChildren(1, 0.2f, 0);
             view.offerReadyObj.SetActive(true);

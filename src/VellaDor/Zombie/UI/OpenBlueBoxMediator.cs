@@ -166,6 +166,7 @@ namespace VellaDor.Zombie.UI
             view.blueBoxSpriteAnimator.StopAndResetFrame();
             view.blueBoxUnityAnimator.SetBool("Close", true);
             view.openAllAnim.SetActive(false);
+            transform.DOKill();
             transform.DOLocalMoveY(-100f, 1.2f);
             view.background.DOKill();
             // The background is deactivated only after the fade finishes, so it does not pop out.
@@ -442,6 +443,7 @@ namespace VellaDor.Zombie.UI
                     view.background.gameObject.SetActive(false);
                 });
                 yield return new WaitForSeconds(1);
+                isOpening = false;
                 toolBoxMediator.OpenAllBluePrintBox(roomID);
 
                 transform.DOLocalMoveY(-100f, 1.2f);

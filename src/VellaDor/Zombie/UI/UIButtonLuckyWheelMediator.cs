@@ -56,14 +56,21 @@ namespace VellaDor.Zombie.UI
 
         /// <summary>
         /// Guards against a second loop, since both Start and tutorial completion can start the
-        /// routine; reset on data load so it can start again.
+        /// routine; reset on data load, where a running loop starts again on the loaded data.
         /// </summary>
         private bool mIsLuckyTimeProcessStarted = false;
+
+        private Coroutine mLuckyTimeProcess;
 
         public override void OnRegister()
         {
         	dispatcher.AddListener(GameEvent.LoadDataSuccess, ()=>{
         		mIsLuckyTimeProcessStarted = false;
+        		if (mLuckyTimeProcess != null)
+        		{
+        			StopCoroutine(mLuckyTimeProcess);
+        			mLuckyTimeProcess = StartCoroutine(LuckyTimeRoutineProcess());
+        		}
         	});
         	
             ServiceLocator.Set<UIButtonLuckyWheelMediator>(this);
@@ -178,13 +185,14 @@ namespace VellaDor.Zombie.UI
             // During the tutorial the cycle waits for OnTutorialFinished instead.
             if(!ServiceLocator.Get<TutorialController>().IsInTutorial)
             {
-            	StartCoroutine(LuckyTimeRoutineProcess());
+            	mLuckyTimeProcess = StartCoroutine(LuckyTimeRoutineProcess());
             }
         }
 
         private void OnTutorialFinished()
         {
-        	StartCoroutine(LuckyTimeRoutineProcess());
+        	if (mLuckyTimeProcess == null)
+        		mLuckyTimeProcess = StartCoroutine(LuckyTimeRoutineProcess());
         }
         
         void OnSaleManStarted()

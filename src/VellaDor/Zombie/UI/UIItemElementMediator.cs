@@ -33,6 +33,11 @@ namespace VellaDor.Zombie.UI
             ServiceLocator.Get<SignalManager>().dispatcher.AddListener(GameEvent.PermamentProfitBonus, CurrentMultiplier);
         }
 
+        public override void OnRemove()
+        {
+            ServiceLocator.Get<SignalManager>().dispatcher.RemoveListener(GameEvent.PermamentProfitBonus, CurrentMultiplier);
+        }
+
         private void OnClick()
         {
             if (view.itemData.ItemType == Model.ItemType.CollectSurvivorWithoutRestart)

@@ -38,6 +38,8 @@ namespace VellaDor.Zombie.UI
 			set;
 		}
 
+        private System.Action onVideoSkipped;
+
         public UIPopupPanelMediator() { }
 
 		public override void OnRegister()
@@ -58,13 +60,18 @@ namespace VellaDor.Zombie.UI
 			// at most once.
 			dispatcher.AddListener(GameEvent.FirstUnlocked9thRoom, GenerateBluePrintPopupSystem);
 
-            videoSkippedSignal.AddListener(delegate ()
+            videoSkippedSignal.AddListener(onVideoSkipped = delegate ()
             {
                 ServiceLocator.Get<RoomHUDMediator>().view.RoomScrollView.enabled = true;
                 OnPopupClose();
             });
 
             ServiceLocator.Set(this);
+		}
+
+		public override void OnRemove()
+		{
+			videoSkippedSignal.RemoveListener(onVideoSkipped);
 		}
 
 		/// <summary>

@@ -45,6 +45,12 @@ namespace VellaDor.Zombie.UI
 			GernerateIAPPack();
 		}
 
+		protected override void OnDestroy()
+		{
+			IAPService.OnInitializationFinished -= OnInitializationFinished;
+			base.OnDestroy();
+		}
+
 		public void GernerateIAPPack()
 		{
 			IAPItemCollection = new List<IAPItem>();
@@ -71,10 +77,9 @@ namespace VellaDor.Zombie.UI
 
 				GameObject iapObject = (GameObject)Instantiate(iapPrefab, Vector3.zero, Quaternion.identity);
 				iapObject.transform.SetParent(contentContainer);
-				// Position uses the config index, not a count of shown items, so each skipped
-				// saleoff product leaves an 18-unit gap; e.g. with product 1 skipped, products 0
-				// and 2 sit at x 0 and 36.
-				iapObject.transform.localPosition = new Vector3(iIndex * 18, -3.5f, 0);
+				// Position counts the items shown so far, so a skipped saleoff product leaves no
+				// gap; e.g. with product 1 skipped, products 0 and 2 sit at x 0 and 18.
+				iapObject.transform.localPosition = new Vector3(IAPItemCollection.Count * 18, -3.5f, 0);
 
 				var iapItem = iapObject.GetComponent<IAPItem>();
 				var itemInformation = iapItemInformation.itemCollection.Find(e => e.productID == iapConfig.products[iIndex].productID);

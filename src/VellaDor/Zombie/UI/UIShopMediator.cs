@@ -823,11 +823,11 @@ namespace VellaDor.Zombie.UI
 			case PaymentType.Gas:
 				if (itemData.ItemType == ItemType.OneBox) {
 					playerModel.OtherInfo.NumberOfOneBoxGas++;
-					// The one-box item is repriced in place and kept at slot 0, so it is never
-					// removed from the list.
+					// The one-box item is repriced in place in its own view, which the sort may
+					// have moved off slot 0, so it is never removed from the list.
 					itemData.Price =  ZombieMath.NextOneBoxGasPrice(itemData.Price);
 					itemData.BigPrice = new BigDouble (itemData.Price);
-					gasItemViewCollection [0].Init (itemData);
+					gasItemViewCollection.Find (e => e.itemData == itemData).Init (itemData);
 					ServiceLocator.Get<SignalManager> ().dispatcher.Dispatch (GameEvent.BuyOneToolBoxByGas);
 					OnUpdateGas ();
 				} else {
@@ -947,9 +947,9 @@ namespace VellaDor.Zombie.UI
 			while (start < end) 
 			{
 				// Partition pass: items the player can buy (no room lock or all rooms unlocked,
-				// and price strictly below the balance) are moved to the front, the rest to the
-				// back. An item priced exactly at the balance counts as unaffordable here.
-				while((listItemData[start].RoomID[0] == -1 || CheckRoomContains(listItemData[start])) && maxPrice > listItemData[start].BigPrice) 
+				// and price up to the balance) are moved to the front, the rest to the back. An
+				// item priced exactly at the balance is buyable, as the shop shows it.
+				while((listItemData[start].RoomID[0] == -1 || CheckRoomContains(listItemData[start])) && maxPrice >= listItemData[start].BigPrice) 
 				{
 					start++;
 					// Stops the scan when every item qualifies. The outer loop then ends because
@@ -958,8 +958,8 @@ namespace VellaDor.Zombie.UI
 						break;
 					}
 				}
-				// Strict less-than here mirrors the strict greater-than above. An item priced
-				// exactly at the balance is left in place by both scans.
+				// Strict less-than here mirrors the greater-or-equal above, so an item priced
+				// exactly at the balance stays in the front half.
 				while((listItemData[end].RoomID[0] != -1  && !CheckRoomContains(listItemData[end])) || maxPrice < listItemData[end].BigPrice) {
 					end--;
 					// Stops the scan when no item qualifies, so end can become -1.
@@ -975,7 +975,7 @@ namespace VellaDor.Zombie.UI
 			}
 			// Where the scans met, the item is in neither half yet; the first half ends just
 			// before start.
-			if (start == end && (listItemData[start].RoomID[0] == -1 || CheckRoomContains(listItemData[start])) && maxPrice > listItemData[start].BigPrice) {
+			if (start == end && (listItemData[start].RoomID[0] == -1 || CheckRoomContains(listItemData[start])) && maxPrice >= listItemData[start].BigPrice) {
 				start++;
 			}
 			end = start - 1;
