@@ -43,6 +43,8 @@ public class BluePrintPartView : MonoBehaviour
 		// was already set.
 		if(allowChangedSprite)
 			slotCollection[position - 1].SetSprite(string.Format("blueprint_floor{0:00}_part{1}", roomID, position));
+		// A fade-out still running from HideAllPart is killed, so its callback can't hide the reopened slot.
+		slotCollection[position - 1].DOKill();
 		slotCollection[position - 1].DOFade(1f, 0.5f);
 		slotCollection[position - 1].gameObject.SetActive(true);
 	}
@@ -61,8 +63,7 @@ public class BluePrintPartView : MonoBehaviour
 			int tempID = i;
 			slotCollection[i].DOFade(0f, 0.5f).OnComplete(()=>
 			{
-      			// Slots are deactivated only after the 0.5 s fade ends, so a part reopened within
-      			// that window can be switched off by this late callback.
+      			// Slots are deactivated only after the 0.5 s fade ends; OpenPart kills this fade.
       			slotCollection[tempID].gameObject.SetActive(false);
 			});
 		}

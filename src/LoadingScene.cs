@@ -70,8 +70,9 @@ public class LoadingScene : MonoBehaviour
 				{
 					// Any parse failure, and any exception from the checks below, falls through to
 					// loading the main scene, so a malformed version never blocks play.
-					float num = float.Parse(NativePlatform.Instance.GetAppVersion());
-					if (num >= response.message.latestVersion)
+					// Versions compare part by part (1.10 is after 1.9), read the same in every locale.
+					Version num = new Version(NativePlatform.Instance.GetAppVersion());
+					if (num >= new Version(response.message.latestVersion.ToString("0.0###", System.Globalization.CultureInfo.InvariantCulture)))
 					{
 						LoadMainScene();
 					}

@@ -139,10 +139,9 @@ public class RewardingPopup : MonoBehaviour
     public void GetOneToolBox(IEvent payLoad)
     {
         var boxType =(VellaDor.Zombie.GetOneToolBox) payLoad.data;
-        get1ToolBoxText.text = boxType.name;
         // Started by name so it can be stopped by name; it waits until no other popup is open
-        // before showing.
-        StartCoroutine("WhileToNormal");
+        // before showing, and sets its own box's name then.
+        StartCoroutine("WhileToNormal", boxType.name);
 
     }
     public void BuyOneToolBoxByGas(IEvent payLoad)
@@ -152,7 +151,7 @@ public class RewardingPopup : MonoBehaviour
         IEnumerator enumerator = ShowRewardingIE(102, 1);
         StartCoroutine(enumerator);
     }
-    IEnumerator WhileToNormal()
+    IEnumerator WhileToNormal(string boxName)
     {
         // Waiting a frame first lets a popup opened in the same frame register as current.
         yield return new WaitForEndOfFrame();
@@ -162,6 +161,7 @@ public class RewardingPopup : MonoBehaviour
         }
         // Set before the show so a second queued toolbox keeps waiting.
         OnRewarding = true;
+        get1ToolBoxText.text = boxName;
         IEnumerator enumerator=ShowRewardingIE(101,1);
         StartCoroutine(enumerator);
     }

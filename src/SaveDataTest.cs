@@ -11,7 +11,7 @@ public class SaveDataTest : MonoBehaviour {
 		p.Detail.Diamond = 100L;
 		ES2.Save<byte>(p.ObjectToByteArray(), "testdata.sgs?tag=byteTest");
 		PlayerData p1 = ES2.LoadArray<byte>("testdata.sgs?tag=byteTest").ByteArrayToObject<PlayerData>();
-		Debug.Log("Player Data : " + p.Detail.Diamond);
+		Debug.Log("Player Data : " + p1.Detail.Diamond);
 	}
 	
 	// Update is called once per frame

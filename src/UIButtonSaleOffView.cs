@@ -123,6 +123,12 @@ public class UIButtonSaleOffMediator : EventMediator
     {
         popupController.Open(VellaDor.Zombie.UI.GamePopup.SaleOff);
     }
+
+    public override void OnRemove()
+    {
+        ServiceLocator.Get<SignalManager>().dispatcher.RemoveListener(VellaDor.Zombie.Common.GameEvent.ChangeGameState, OnChangeGameSate);
+        ServiceLocator.Get<SignalManager>().dispatcher.RemoveListener(VellaDor.Zombie.Common.GameEvent.BuySaleOff, OnBuySaleOff);
+    }
 }
 
 

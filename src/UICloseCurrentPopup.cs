@@ -19,8 +19,7 @@ public class UICloseCurrentPopup : MonoBehaviour {
     }
 
     void Start() {
-        // The listener is added in Start but removed in OnDisable, so re-enabling the object does
-        // not add it again.
+        // Start runs once, so the listener stays until OnDestroy, across a disable and enable.
         ServiceLocator.Get<SignalManager>().dispatcher.AddListener(GameEvent.InGamePopupClose, OnPopupClose);
     }
 
@@ -87,6 +86,9 @@ public class UICloseCurrentPopup : MonoBehaviour {
         if (uiItem != null) {
             uiItem.OnClick -= UiItem_OnClick;
         }
+    }
+
+    void OnDestroy() {
         ServiceLocator.Get<SignalManager>().dispatcher.RemoveListener(GameEvent.InGamePopupClose, OnPopupClose);
     }
 }

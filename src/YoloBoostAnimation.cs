@@ -41,7 +41,14 @@ public class YoloBoostAnimation : MonoBehaviour {
         electric.SetActive(true);
         rig.velocity = new Vector2(0, boostValue);
         IEnumerator enumerator = ElectricMoveIE(time);
+        // A run still going is stopped, so its timer can't stop or hide this newer one.
+        StopAllCoroutines();
         StartCoroutine(enumerator);
+    }
+
+    void OnDestroy()
+    {
+        ServiceLocator.Get<SignalManager>().dispatcher.RemoveListener(GameEvent.YoloBoost, ElectricMove);
     }
 
     IEnumerator ElectricMoveIE(float time)

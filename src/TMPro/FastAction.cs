@@ -36,11 +36,11 @@ namespace TMPro
 
 		public void Call()
 		{
-			// Listeners added during a call are appended and reached in the same pass. A listener
-			// that removes its own node detaches it; Next then returns null and the remaining
-			// listeners are skipped for that call.
-			for (var node = delegates.First; node != null; node = node.Next)
+			// Listeners added during a call are appended and reached in the same pass. The next node
+			// is kept before each call, so a listener that removes itself still lets the rest run.
+			for (LinkedListNode<Action> node = delegates.First, next; node != null; node = node.List != null ? node.Next : next)
 			{
+				next = node.Next;
 				node.Value();
 			}
 		}
@@ -76,8 +76,9 @@ namespace TMPro
 
 		public void Call(A a)
 		{
-			for (var node = delegates.First; node != null; node = node.Next)
+			for (LinkedListNode<Action<A>> node = delegates.First, next; node != null; node = node.List != null ? node.Next : next)
 			{
+				next = node.Next;
 				node.Value(a);
 			}
 		}
@@ -113,8 +114,9 @@ namespace TMPro
 
 		public void Call(A a, B b)
 		{
-			for (var node = delegates.First; node != null; node = node.Next)
+			for (LinkedListNode<Action<A, B>> node = delegates.First, next; node != null; node = node.List != null ? node.Next : next)
 			{
+				next = node.Next;
 				var d = node.Value;
 				d(a, b);
 			}
@@ -152,8 +154,9 @@ namespace TMPro
 
 		public void Call(A a, B b, C c)
 		{
-			for (var node = delegates.First; node != null; node = node.Next)
+			for (LinkedListNode<Action<A, B, C>> node = delegates.First, next; node != null; node = node.List != null ? node.Next : next)
 			{
+				next = node.Next;
 				var d = node.Value;
 				d(a, b, c);
 			}

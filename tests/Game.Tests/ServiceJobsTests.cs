@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Text;
 using Xunit;
@@ -103,6 +104,13 @@ namespace Game.Tests
                 Assert.Contains("+ LoadingScene/updatePopup/btnAppStoreLink", played);
                 Assert.Contains("Application.OpenURL market://", played);
                 Assert.DoesNotContain("Scene 'MainNewUI' loaded", played);
+
+                // on a device whose locale groups digits with dots, its own 1.0 is still older
+                string locale = System.Environment.GetEnvironmentVariable("LC_ALL");
+                System.Environment.SetEnvironmentVariable("LC_ALL", "de_DE.UTF-8");
+                try { played = run.Play("wait 3", "quit"); }
+                finally { System.Environment.SetEnvironmentVariable("LC_ALL", locale); }
+                Assert.Contains("+ LoadingScene/updatePopup/btnAppStoreLink", played);
             }
         }
 
@@ -162,12 +170,17 @@ namespace Game.Tests
             using (var run = new HostRun())
             {
                 string awesome = "tap GameRoot/FogAwayFinishPopupView/btnAwesome";
-                string played = RoomJobsTests.PlayAfterTutorial(run, "wait 2", "tap GameRoot/FogAwayView/btnFogAway",
-                    "tap GameRoot/FogAwayStartPopupView/btnFreeYoloBoost", "wait 1", awesome, "wait 2", "quit");
+                string[] byVideo = { "tap GameRoot/FogAwayView/btnFogAway", "tap GameRoot/FogAwayStartPopupView/btnViewAds", awesome };
+                string played = RoomJobsTests.PlayAfterTutorial(run, new[] { "wait 2", "tap GameRoot/FogAwayView/btnFogAway",
+                    "tap GameRoot/FogAwayStartPopupView/btnFreeYoloBoost", "wait 1", awesome, "wait 2" }.Concat(byVideo).Concat(byVideo)
+                    .Concat(new[] { "wait 0.5", "wait 1.5", "quit" }).ToArray());
                 Assert.DoesNotContain("GameRoot/YoloBoostAnimation/electric", played.Substring(0, played.IndexOf("> " + awesome)));
                 // No room is built: it rises for (0 + 2) * 13.5 / 40 s, then stops.
                 Assert.Contains("+ GameRoot/YoloBoostAnimation/electric", RoomJobsTests.After(played, awesome));
                 Assert.Contains("- GameRoot/YoloBoostAnimation/electric", RoomJobsTests.After(played, "wait 2"));
+                // a second boost 0.3 s into the first rises its own full time: the first one's timer doesn't stop it
+                Assert.DoesNotContain("- GameRoot/YoloBoostAnimation/electric", RoomJobsTests.After(played, "wait 0.5").Split("\n> ")[0]);
+                Assert.Contains("- GameRoot/YoloBoostAnimation/electric", RoomJobsTests.After(played, "wait 1.5"));
             }
         }
 

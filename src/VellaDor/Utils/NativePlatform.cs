@@ -7,7 +7,7 @@ namespace VellaDor.Utils
     public class NativePlatform
     {
         /// <summary>
-        /// Read with float.Parse, so it stays a plain decimal number.
+        /// Read as a System.Version, so it stays numbers joined by dots.
         /// </summary>
         public const string AppVersion = "1.0";
 

@@ -21,7 +21,7 @@ namespace VellaDor.Utils
 			switch (this.dimension)
 			{
 			case StretchDimension.Width:
-				sprite.dimensions = new Vector2(sprite.dimensions.x * (extents.width / bounds.max.x), sprite.dimensions.y);
+				sprite.dimensions = new Vector2(sprite.dimensions.x * (extents.width / bounds.size.x), sprite.dimensions.y);
 				break;
 			case StretchDimension.Height:
 				// If the extents are 10 high, the bounds 5 high and dimensions.y is 100, the new
