@@ -107,6 +107,11 @@ namespace Game.Tests
                 output = run.Play("wait 35", "quit");
                 Assert.Contains("\"IsCoffeeTimeActivated\": false", output);
                 Assert.Contains("\"TotalLoadingTime\": 1.0,", output);
+
+                // a short absence during one leaves the bedroom's rate alone: it earns its own 10 after it ends
+                output = run.Play("wait 2", "away 300", "tap GameRoot/CoffeeTimeView/coffeeReady/btnViewAd",
+                    "tap GameRoot/CoffeeTimeStartPopupView/btnActivate", "away 5", "wait 30", "quit");
+                Assert.Matches(@"""RoomRevenue"": \{\s+""mantissa"": 1\.0,\s+""exponent"": 1\s", output);
             }
         }
 

@@ -48,7 +48,8 @@ namespace Game.Tests
                 // the last move was a day less a minute ago
                 save["Detail"]["LastTimeUsedMovingOn"] = DateTime.Now.AddSeconds(60 - 86400).Ticks;
                 string output = Play(run, save, "wait 3", "tap GameRoot/RoomHUDView/RoomID_5/buildFloorUI/btnBuildFloor",
-                    "wait 1", "tap GameRoot/GoView/btnGO", "wait 70", letsGo, "wait 12", "tap GameRoot/MovingOnFinishedPopupView/btnAwesome", "quit");
+                    "wait 1", "tap GameRoot/GoView/btnGO", "wait 70", letsGo, "wait 12", "tap GameRoot/MovingOnFinishedPopupView/btnAwesome", "wait 12",
+                    "tap GameRoot/CoffeeTimeView/coffeeReady/btnViewAd", "tap GameRoot/CoffeeTimeStartPopupView/btnFreeCoffeeTime", "quit");
                 // the garage (ID 6) unlocks moving on
                 Assert.Contains("+ GameRoot/GoView/btnGO", RoomJobsTests.After(output, "tap GameRoot/RoomHUDView/RoomID_5"));
                 // Let's Go waits for the day to pass, then comes back in the open popup
@@ -61,6 +62,9 @@ namespace Game.Tests
                 Assert.Contains("+ GameRoot/MovingOnFinishedPopupView/lbTotalSurvivors: 1.38K", moved);
                 Assert.Contains("+ GameRoot/RoomHUDView/RoomID_1/buildFloorUI/lbRoomPrice: 15", moved);
                 Assert.Contains("- GameRoot/RoomHUDView/RoomID_1/roomUI", RoomJobsTests.After(output, "tap GameRoot/MovingOnFinishedPopupView"));
+                // no zombie walks in while moving on; once they are back, a coffee time hides them
+                Assert.DoesNotContain("+ GameRoot/ZombieRoot/", moved.Substring(0, moved.IndexOf("> tap GameRoot/MovingOnFinishedPopupView", StringComparison.Ordinal)));
+                Assert.Contains("- GameRoot/ZombieRoot/", RoomJobsTests.After(output, "tap GameRoot/CoffeeTimeStartPopupView"));
                 Assert.DoesNotContain("Exception", output);
 
                 // the next launch starts over from the first room, with the survivors kept

@@ -301,15 +301,16 @@ namespace VellaDor.Zombie.Controller
                 // bank every full cycle the skipped time covers.
                 if (viewModel.model.AutoCollectProduction == false)
                 {
-                    if (viewModel.model.CurrentLoadingTime <= totalSeccnds)
+                    if (viewModel.model.TotalLoadingTime <= current)
                     {
                         viewModel.model.CurrentRoomRevenue = viewModel.model.RoomRevenue;
                         viewModel.model.CurrentLoadingTime = viewModel.model.TotalLoadingTime;
-                        viewModel.view.SetGasProduction(ZombieMath.ConvertToWackyString(viewModel.model.CurrentRoomRevenue, 2));
+                        if (viewModel.view != null)
+                            viewModel.view.SetGasProduction(ZombieMath.ConvertToWackyString(viewModel.model.CurrentRoomRevenue, 2));
                     }
                     else
                     {
-                        viewModel.model.CurrentLoadingTime = totalSeccnds;
+                        viewModel.model.CurrentLoadingTime = current;
                     }
                 }
                 else
@@ -318,7 +319,8 @@ namespace VellaDor.Zombie.Controller
                     // adds two batches of revenue and leaves 1300 seconds.
                     viewModel.model.CurrentRoomRevenue += viewModel.model.RoomRevenue * Mathf.Floor(current / viewModel.model.TotalLoadingTime);
                     viewModel.model.CurrentLoadingTime = current % viewModel.model.TotalLoadingTime;
-                    viewModel.view.SetGasProduction(ZombieMath.ConvertToWackyString(viewModel.model.CurrentRoomRevenue, 2));
+                    if (viewModel.view != null)
+                        viewModel.view.SetGasProduction(ZombieMath.ConvertToWackyString(viewModel.model.CurrentRoomRevenue, 2));
                 }
             }
         }

@@ -63,15 +63,16 @@ namespace VellaDor.Zombie.Controller
             playerData.Bonus.IsCoffeeTimeActivated = false;
             for (int i = 0; i < roomViewModelCollection.Count; i++)
             {
-                // Rooms without a view are skipped and keep the boosted values.
-                if (roomViewModelCollection[i].view == null || endedWhileAway && roomViewModelCollection[i].model.IsUnlocked && roomViewModelCollection[i].model.AutoCollectProduction)
+                if (endedWhileAway && roomViewModelCollection[i].model.IsUnlocked && roomViewModelCollection[i].model.AutoCollectProduction)
                 {
                     continue;
                 }
                 roomViewModelCollection[i].model.CurrentRoomRevenue *= 1 / ZombieGameConstant.CoffeTimeProfitBonus;
                 roomViewModelCollection[i].model.RoomRevenue *= 1 / ZombieGameConstant.CoffeTimeProfitBonus;
                 roomViewModelCollection[i].model.TotalLoadingTime *= ZombieGameConstant.CoffeTimeProfitBonus;
-                roomViewModelCollection[i].view.SetGasProduction(ZombieMath.ConvertToWackyString(roomViewModelCollection[i].model.CurrentRoomRevenue,2));
+                // Rooms without a view are divided back too; only the label needs one.
+                if (roomViewModelCollection[i].view != null)
+                    roomViewModelCollection[i].view.SetGasProduction(ZombieMath.ConvertToWackyString(roomViewModelCollection[i].model.CurrentRoomRevenue,2));
             }
             dispatcher.Dispatch(GameEvent.CoffeeTimeFinished);
             playerData.Bonus.CoffeeTimeGasProduced = 0;

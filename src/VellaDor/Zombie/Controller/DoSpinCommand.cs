@@ -82,20 +82,17 @@ namespace VellaDor.Zombie.Controller
         public void PlusUpgrade()
         {
         }
-        /// <summary>
-        /// The cap test uses FogAwayTimeRemain, but the value written is FacebookTimeRemain.
-        /// </summary>
         public void PlusFogAway(int seconds)
         {
             // If current plus added time would exceed FogAwaySecond, the written value is set to
             // FogAwaySecond.
             if (TimeSpan.FromSeconds(playerData.Bonus.FogAwayTimeRemain + seconds).TotalSeconds > ZombieGameConstant.FogAwaySecond)
             {
-                playerData.Bonus.FacebookTimeRemain = ZombieGameConstant.FogAwaySecond;
+                playerData.Bonus.FogAwayTimeRemain = ZombieGameConstant.FogAwaySecond;
             }
             else
             {
-                playerData.Bonus.FacebookTimeRemain += seconds;
+                playerData.Bonus.FogAwayTimeRemain += seconds;
             }
         }
         public void SuperCoffeeTime()

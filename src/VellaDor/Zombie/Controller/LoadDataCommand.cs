@@ -461,10 +461,9 @@ namespace VellaDor.Zombie.Controller
                 roomViewModel.model.TotalLoadingTime = roomViewModel.model.Info.BaseLoadingTime;
                 saveGame.Save(roomViewModel.model, roomID, "RoomData");
             }
-            // NextLevelExp is computed from the Level that is current before it is set to 1.
+            playerData.Detail.Level = 1;
             playerData.Detail.NextLevelExp = ZombieMath.NextLevelExp(playerData.Detail.Level + 1, 0, 50);
 
-            playerData.Detail.Level = 1;
             // OtherInfo is replaced here, which discards any values written into it earlier in
             // this method.
             playerData.OtherInfo = new PlayerOtherInformation();

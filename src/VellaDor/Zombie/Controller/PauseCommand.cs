@@ -38,8 +38,8 @@ namespace VellaDor.Zombie.Controller
 
 		/// <summary>
 		/// Saves the pause timestamp, the player and every room, then schedules reminders if
-		/// notifications are on. All exceptions are swallowed, so a failure part way through leaves
-		/// a partial save.
+		/// notifications are on. An exception is logged, and a failure part way through leaves a
+		/// partial save.
 		/// </summary>
 		public override void Execute ()
 		{
@@ -81,7 +81,7 @@ namespace VellaDor.Zombie.Controller
                 }
             }
             catch (Exception e) {
-                
+                Debugger.LogError ("Pause : " + e.Message);
             }
         }
 

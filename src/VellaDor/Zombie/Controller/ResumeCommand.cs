@@ -129,6 +129,10 @@ namespace VellaDor.Zombie.Controller
 								roomViewModelList [i].model.CurrentRoomRevenue = roomViewModelList [i].model.RoomRevenue * ZombieGameConstant.FogAwayProfitBonus;
 								roomViewModelList [i].model.CurrentLoadingTime = roomViewModelList [i].model.TotalLoadingTime;
 
+							} else if (lastTimePlayed + roomViewModelList [i].model.CurrentLoadingTime >= roomViewModelList [i].model.TotalLoadingTime) {
+								// The fog's seconds did not fill it, but the whole absence did: one plain batch.
+								roomViewModelList [i].model.CurrentRoomRevenue = roomViewModelList [i].model.RoomRevenue;
+								roomViewModelList [i].model.CurrentLoadingTime = roomViewModelList [i].model.TotalLoadingTime;
 							} else {
 								roomViewModelList [i].model.CurrentLoadingTime += lastTimePlayed;
 							}
@@ -164,7 +168,7 @@ namespace VellaDor.Zombie.Controller
 				dispatcher.Dispatch (GameEvent.GameResume, lastTimePlayed);
             }
 			catch (Exception e) {
-                
+				Debugger.LogError ("Resume : " + e.Message);
 			}
 		}
 
@@ -196,6 +200,9 @@ namespace VellaDor.Zombie.Controller
 
 		void ProcessFacebookTime ()
 		{
+			// A friend bonus that already ended was reset by its own countdown.
+			if (!playerData.Bonus.IsFacebookFriendsActivated)
+				return;
 			playerData.Bonus.FacebookTimeRemain -= lastTimePlayed;
 
 			if (playerData.Bonus.FacebookTimeRemain < 0) {

@@ -87,7 +87,7 @@ namespace VellaDor.Zombie.Controller {
             {
                 effectManager.roomUnlockFX.SetActive(false);
             }
-            effectManager.roomUnlockFX = ObjectPool.Spawn(ResourceConfig.FXRoomBuilding, roomView.transform);
+            GameObject unlockFX = effectManager.roomUnlockFX = ObjectPool.Spawn(ResourceConfig.FXRoomBuilding, roomView.transform);
             effectManager.roomUnlockFX.transform.localPosition = Vector3.zero;
             roomModel.IsUnlocked = true;
             roomModel.CurrentLoadingTime = 0;
@@ -99,9 +99,8 @@ namespace VellaDor.Zombie.Controller {
             roomView.InitEventWhenUnlockRoomSuccess();
             roomUnlockSuccessSignal.Dispatch(roomView, roomModel);
             yield return new WaitForSeconds(4f);
-            // Recycles whatever effect the field holds after four seconds, which is a newer one if
-            // another room was unlocked meanwhile.
-            ObjectPool.Recycle(effectManager.roomUnlockFX);
+            // Recycles this unlock's own effect after four seconds, even if a newer one is showing.
+            ObjectPool.Recycle(unlockFX);
         }
     }
 }

@@ -242,8 +242,7 @@ namespace VellaDor.Zombie.Controller
 		/// <summary>
 		/// Two seconds after the MovingOnFinish popup closes it clears isMovingOn, waits for
 		/// popups, resumes spawning and, if zombies are hidden, repositions and shows them two
-		/// seconds later. isHidingZombie stays true here, so a later change to Normal can still run
-		/// ShowAllZombie.
+		/// seconds later.
 		/// </summary>
 		private IEnumerator WaitToReGenerateZombie()
 		{
@@ -257,6 +256,7 @@ namespace VellaDor.Zombie.Controller
 			
 			if(!isHidingZombie)
 				yield break;
+			isHidingZombie = false;
 
 			for (int k = 0; k < zombiesOnScreen.Count; k++)
 			{
@@ -417,7 +417,7 @@ namespace VellaDor.Zombie.Controller
 
 		private void OnMovingOnStart()
 		{
-			isStopped = false;
+			isStopped = true;
 		}
 
 		private void OnKilledZombie(IEvent payLoad)
@@ -634,10 +634,10 @@ namespace VellaDor.Zombie.Controller
 
 		IEnumerator RemoveFlyPig(GameObject obj)
 		{
-			// When FlyingZombieTimeOnScreen ends, the object held in flyZombieObj at that moment
-			// is destroyed.
+			// When FlyingZombieTimeOnScreen ends, this pig leaves the list and is destroyed.
 			yield return new WaitForRealSeconds(zombieData.FlyingZombieTimeOnScreen);
-			UnityEngine.Object.Destroy(flyZombieObj);
+			zombiesOnScreen.RemoveAll(e => e.obj == obj);
+			UnityEngine.Object.Destroy(obj);
 		}
 		private void CreateWalker(ZombieData data)
 		{
