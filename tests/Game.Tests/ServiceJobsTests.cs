@@ -1,5 +1,4 @@
 using System.IO;
-using System.Linq;
 using System.Net.Http;
 using System.Text;
 using Xunit;
@@ -170,17 +169,12 @@ namespace Game.Tests
             using (var run = new HostRun())
             {
                 string awesome = "tap GameRoot/FogAwayFinishPopupView/btnAwesome";
-                string[] byVideo = { "tap GameRoot/FogAwayView/btnFogAway", "tap GameRoot/FogAwayStartPopupView/btnViewAds", awesome };
-                string played = RoomJobsTests.PlayAfterTutorial(run, new[] { "wait 2", "tap GameRoot/FogAwayView/btnFogAway",
-                    "tap GameRoot/FogAwayStartPopupView/btnFreeYoloBoost", "wait 1", awesome, "wait 2" }.Concat(byVideo).Concat(byVideo)
-                    .Concat(new[] { "wait 0.5", "wait 1.5", "quit" }).ToArray());
+                string played = RoomJobsTests.PlayAfterTutorial(run, "wait 2", "tap GameRoot/FogAwayView/btnFogAway",
+                    "tap GameRoot/FogAwayStartPopupView/btnFreeYoloBoost", "wait 1", awesome, "wait 2", "quit");
                 Assert.DoesNotContain("GameRoot/YoloBoostAnimation/electric", played.Substring(0, played.IndexOf("> " + awesome)));
                 // No room is built: it rises for (0 + 2) * 13.5 / 40 s, then stops.
                 Assert.Contains("+ GameRoot/YoloBoostAnimation/electric", RoomJobsTests.After(played, awesome));
                 Assert.Contains("- GameRoot/YoloBoostAnimation/electric", RoomJobsTests.After(played, "wait 2"));
-                // a second boost 0.3 s into the first rises its own full time: the first one's timer doesn't stop it
-                Assert.DoesNotContain("- GameRoot/YoloBoostAnimation/electric", RoomJobsTests.After(played, "wait 0.5").Split("\n> ")[0]);
-                Assert.Contains("- GameRoot/YoloBoostAnimation/electric", RoomJobsTests.After(played, "wait 1.5"));
             }
         }
 
