@@ -39,12 +39,11 @@ namespace VellaDor.Zombie.UI
 
 		public void Close(IPopupView popup)
 		{
-			popup.Close();
+			// The current popup closes through CloseCurrentPopup, which also clears it; the event follows below.
 			if (popup == currentPopup)
-			{
-				previousPopup = currentPopup;
-				currentPopup = null;
-			}
+				CloseCurrentPopup(false);
+			else
+				popup.Close();
 			
 			// Music returns only through this path; CloseCurrentPopup does not touch music.
 			ServiceLocator.Get<ISoundEngine>().CrossInMusic(2);
