@@ -117,10 +117,11 @@ namespace Game.Tests
         {
             using (var run = new HostRun())
             {
-                // At 490 gas the 500-gas toolbox is sorted behind five cheaper items; killed zombies then pay for it.
+                // At 490 gas the 500-gas toolbox is sorted behind five cheaper items; killed zombies then pay for it. A kill drops
+                // gas at random (70 or 80 in 100), so four rounds of kills make sure that some gas drops.
                 const string content = "GameRoot/UIShopView/gasCollection/Content/";
                 var commands = new List<string> { "wait 2", "tap GameRoot/UIUpgradeView/upgradeItem" };
-                foreach (var wait in new[] { "wait 12", "wait 8" })
+                foreach (var wait in new[] { "wait 12", "wait 8", "wait 8", "wait 8" })
                 {
                     commands.Add(wait);
                     foreach (var kind in new[] { "VerySlow", "Slow", "Slow", "Fast", "Fast", "Fast" })
