@@ -126,7 +126,7 @@ namespace Game.Tests
                 commands.Add("quit");
                 string output = PlayAfterTutorial(run, commands.ToArray());
                 Assert.Contains("+ GameRoot/ZombieRoot/Zombie", After(output, "wait 12"));
-                Assert.Matches(@"- GameRoot/ZombieRoot/Zombie\w+\(Clone\)/walkerItem", After(output, "tap GameRoot/ZombieRoot"));
+                Assert.Matches(@"- GameRoot/ZombieRoot/Zombie\w+\(Clone\)(#\d+)?/walkerItem", After(output, "tap GameRoot/ZombieRoot"));
             }
         }
 
