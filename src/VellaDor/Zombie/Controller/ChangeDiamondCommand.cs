@@ -23,7 +23,7 @@ namespace VellaDor.Zombie.Controller
         public IPlayerData playerModel { get; set; }
 
         [Inject]
-        public BigDouble nextValue { get; set; }
+        public BigDouble amount { get; set; }
 
         [Inject]
         public IRoutineRunner routineRunner { get; set; }
@@ -32,18 +32,18 @@ namespace VellaDor.Zombie.Controller
         {
             // The result is passed through RoundSmall(200) so the stored balance matches the value
             // shown.
-            playerModel.Detail.Diamond += nextValue.RoundSmall(200);
+            playerModel.Detail.Diamond += amount.RoundSmall(200);
 
             dispatcher.Dispatch(GameEvent.UpdateDiamond);
 
-            if (nextValue < 0)
+            if (amount < 0)
             {
                 routineRunner.StartCoroutine(SpawnEffect(ObjectPool.Spawn(ResourceConfig.FXSpendDiamond)));
             }
-            if (nextValue < 0)
+            if (amount < 0)
             {
-                // nextValue is negative here, so subtracting it adds the amount spent.
-                playerModel.OtherInfo.TotalDiamondsSpent -= nextValue;
+                // amount is negative here, so subtracting it adds the amount spent.
+                playerModel.OtherInfo.TotalDiamondsSpent -= amount;
             }
         }
 

@@ -25,26 +25,26 @@ namespace VellaDor.Zombie.Controller
         public IPlayerData playerModel { get; set; }
 
         [Inject]
-        public BigDouble nextValue { get; set; }
+        public BigDouble amount { get; set; }
 
         [Inject]
         public IRoutineRunner routineRunner { get; set; }
 
         public override void Execute()
         {
-            if (nextValue > 0)
+            if (amount > 0)
             {
                 if (playerModel.Bonus.IsCoffeeTimeActivated)
                 {
-                    playerModel.Bonus.CoffeeTimeGasProduced += nextValue;
+                    playerModel.Bonus.CoffeeTimeGasProduced += amount;
                 }
 
-                playerModel.Detail.TotalLifeTimeGas += nextValue;
-                playerModel.Detail.TotalGasSinceLastTimeReset += nextValue;
-                playerModel.Detail.SessionGasEarning += nextValue;
+                playerModel.Detail.TotalLifeTimeGas += amount;
+                playerModel.Detail.TotalGasSinceLastTimeReset += amount;
+                playerModel.Detail.SessionGasEarning += amount;
             }
 
-            playerModel.Detail.Gas += nextValue;
+            playerModel.Detail.Gas += amount;
             // Rounded after adding so small leftovers from big-number arithmetic do not build up.
             playerModel.Detail.Gas = playerModel.Detail.Gas.RoundSmall(200);
 

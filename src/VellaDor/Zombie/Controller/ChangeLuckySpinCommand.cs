@@ -18,20 +18,20 @@ namespace VellaDor.Zombie.Controller
         public IPlayerData playerModel { get; set; }
 
         [Inject]
-        public int nextValue { get; set; }
+        public int amount { get; set; }
 
         public override void Execute()
         {
-            playerModel.Detail.LuckySpinRemain += nextValue;
+            playerModel.Detail.LuckySpinRemain += amount;
 
-            if (nextValue > 0)
+            if (amount > 0)
             {
-                playerModel.Detail.LuckSpineCummutative += nextValue;
+                playerModel.Detail.LuckSpineCummutative += amount;
             }
-            if (nextValue < 0)
+            if (amount < 0)
             {
                 // Negated so the used total grows by a positive count.
-                playerModel.OtherInfo.TotalLuckySpinUsed += -nextValue;
+                playerModel.OtherInfo.TotalLuckySpinUsed += -amount;
             }
 
             dispatcher.Dispatch(GameEvent.UpdateLuckySpin);

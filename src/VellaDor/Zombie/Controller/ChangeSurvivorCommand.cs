@@ -17,7 +17,7 @@ namespace VellaDor.Zombie.Controller
         public IEventDispatcher dispatcher { get; set; }
 
         [Inject]
-        public BigDouble nextValue { get; set; }
+        public BigDouble amount { get; set; }
 
         [Inject]
         public IPlayerData playerModel { get; set; }
@@ -34,7 +34,7 @@ namespace VellaDor.Zombie.Controller
         /// </summary>
         public override void Execute()
         {
-			if (nextValue>0)
+			if (amount>0)
 			{
 				// Previous is captured before the add so listeners can animate from the old count
 				// to the new one.
@@ -43,21 +43,21 @@ namespace VellaDor.Zombie.Controller
 				{
 					// The lifetime statistic is a double; if the BigDouble text cannot be parsed,
 					// the statistic is skipped but the survivors are still added.
-					playerModel.OtherInfo.TotalSurvivorSinceGameStarted += double.Parse(nextValue.ToString());
+					playerModel.OtherInfo.TotalSurvivorSinceGameStarted += double.Parse(amount.ToString());
 				}
 				catch (Exception) {}
-				playerModel.Detail.Survivor += nextValue;
+				playerModel.Detail.Survivor += amount;
 			}
             else
             {
 				routineRunner.StartCoroutine(SpawnEffect(ObjectPool.Spawn(ResourceConfig.FXSpendSurvivor)));
 
-				playerModel.Detail.Survivor += nextValue;
+				playerModel.Detail.Survivor += amount;
 				try
 				{
-					// nextValue is negative or zero here, so subtracting it increases the used
+					// amount is negative or zero here, so subtracting it increases the used
 					// total; for example, -30 adds 30.
-					playerModel.OtherInfo.TotalSurvivorUsed -= double.Parse(nextValue.ToString());
+					playerModel.OtherInfo.TotalSurvivorUsed -= double.Parse(amount.ToString());
 				}
 				catch (Exception) {}
 				// After spending, previous is set equal to the current count, so there is no gap
