@@ -22,7 +22,7 @@ namespace VellaDor.Zombie.Controller {
         }
 
         [Inject]
-        public RoomMediator roomView {
+        public RoomMediator roomMediator {
             get;
             set;
         }
@@ -66,10 +66,10 @@ namespace VellaDor.Zombie.Controller {
             BigDouble price = roomModel.NextUpgradePrice;
             if ( price <= playerModel.Detail.Gas)
             {
-                roomView.view.levelUpUI.sprite.SetInteger("state", 1);
-                roomView.view.levelUpUI.levelupArrow.Play();
-                roomView.view.levelUpUI.icon_Gb.SetActive(true);
-                roomView.view.levelUpUI.icon_GbAr.SetActive(false);
+                roomMediator.view.levelUpUI.sprite.SetInteger("state", 1);
+                roomMediator.view.levelUpUI.levelupArrow.Play();
+                roomMediator.view.levelUpUI.icon_Gb.SetActive(true);
+                roomMediator.view.levelUpUI.icon_GbAr.SetActive(false);
                 
                 roomModel.Level += 1;
                 // Milestone levels are the keys of SingleRoom, so the lookup uses the new level.
@@ -98,10 +98,10 @@ namespace VellaDor.Zombie.Controller {
                             roomModel.ProfitBonus *= RoomAchievement.SingleRoom[roomModel.Level].BonusValue;
                             break;
                     }
-                    roomView.showParticle();
+                    roomMediator.showParticle();
                     // The message looks up NextLevelEffected in SingleRoom, so the last milestone
                     // must still map to a key that exists or this throws.
-                    roomView.view.ShowRoomLevelUpMessage(string.Format(I2.Loc.ScriptLocalization.Get("TID_LEVELUP_10"), roomModel.NextLevelEffected) + I2.Loc.ScriptLocalization.Get(RoomAchievement.SingleRoom[roomModel.NextLevelEffected].Message));
+                    roomMediator.view.ShowRoomLevelUpMessage(string.Format(I2.Loc.ScriptLocalization.Get("TID_LEVELUP_10"), roomModel.NextLevelEffected) + I2.Loc.ScriptLocalization.Get(RoomAchievement.SingleRoom[roomModel.NextLevelEffected].Message));
                 }
                 // All rooms unlocked
                 if (roomViewModelCollection.Find(e => e.model.IsUnlocked == false) == null)
@@ -159,18 +159,18 @@ namespace VellaDor.Zombie.Controller {
                 roomModel.NextUpgradePrice = ZombieMath.RoomNextLevelUpgradePrice(roomModel);
                 roomModel.TotalLoadingTime = ZombieMath.TotalRoomLoadingTime(roomModel, playerModel);
                 roomModel.RoomRevenue = ZombieMath.RoomRevenue(roomModel, playerModel);
-                roomView.view.SetLevelUpView(roomModel);
-                roomView.view.SetNextUpgradePrice(ZombieMath.ConvertToWackyString(roomModel.NextUpgradePrice.RoundSmall(200), 2));
+                roomMediator.view.SetLevelUpView(roomModel);
+                roomMediator.view.SetNextUpgradePrice(ZombieMath.ConvertToWackyString(roomModel.NextUpgradePrice.RoundSmall(200), 2));
                 // Gas is taken last, as the negated price read before the level change.
                 changeGas.Dispatch(-price);
                 
             }
             else
             {
-                roomView.view.levelUpUI.sprite.SetInteger("state", 0);
-                roomView.view.levelUpUI.levelupArrow.Stop();
-                roomView.view.levelUpUI.icon_Gb.SetActive(false);
-                roomView.view.levelUpUI.icon_GbAr.SetActive(true);
+                roomMediator.view.levelUpUI.sprite.SetInteger("state", 0);
+                roomMediator.view.levelUpUI.levelupArrow.Stop();
+                roomMediator.view.levelUpUI.icon_Gb.SetActive(false);
+                roomMediator.view.levelUpUI.icon_GbAr.SetActive(true);
                 Debugger.Log("---stop");
                 
             }

@@ -16,7 +16,7 @@ namespace VellaDor.Zombie.Controller {
     /// </summary>
     public class RoomUnlockCommand : Command {
 
-        [Inject] public RoomMediator roomView { get; set; }
+        [Inject] public RoomMediator roomMediator { get; set; }
         [Inject] public IRoomData roomModel { get; set; }
         [Inject] public IPlayerData playerModel { get; set; }
         [Inject(ContextKeys.CONTEXT_DISPATCHER)] public IEventDispatcher dispatcher { get; set; }
@@ -45,14 +45,14 @@ namespace VellaDor.Zombie.Controller {
                 {
                     playerModel.Detail.TotalRoomUnderTenUnlocked++;
                 }
-                playerModel.Detail.RoomIDUlockedCollection.Add(roomView.roomModel.Info.ID);
+                playerModel.Detail.RoomIDUlockedCollection.Add(roomMediator.roomModel.Info.ID);
                 // The sound plays two real seconds later, so it is unaffected by time scale and
                 // reads the counter after the increment above.
                 routine.StartCoroutine(EndBuildRoomSoundSFX());
                 dispatcher.Dispatch(GameEvent.UnlockRoomSuccess);
                 // Rooms with ID 10 or more are later upgraded with blueprints, so the blueprints
                 // spent here are cleared.
-                if (roomView.roomModel.Info.ID >= 10)
+                if (roomMediator.roomModel.Info.ID >= 10)
                 {
                     roomModel.IsAbleToBuildWithBluePrint = true;
                     roomModel.BluePrint.Reset();
@@ -87,7 +87,7 @@ namespace VellaDor.Zombie.Controller {
             {
                 effectManager.roomUnlockFX.SetActive(false);
             }
-            GameObject unlockFX = effectManager.roomUnlockFX = ObjectPool.Spawn(ResourceConfig.FXRoomBuilding, roomView.transform);
+            GameObject unlockFX = effectManager.roomUnlockFX = ObjectPool.Spawn(ResourceConfig.FXRoomBuilding, roomMediator.transform);
             effectManager.roomUnlockFX.transform.localPosition = Vector3.zero;
             roomModel.IsUnlocked = true;
             roomModel.CurrentLoadingTime = 0;
@@ -96,8 +96,8 @@ namespace VellaDor.Zombie.Controller {
             // 3.
             roomModel.TotalLoadingTime = roomModel.Info.BaseLoadingTime * roomModel.LoadingTimeBonus * playerModel.Bonus.LoadingTimeBonus;
             roomModel.RoomRevenue = ZombieMath.RoomRevenue(roomModel, playerModel);
-            roomView.InitEventWhenUnlockRoomSuccess();
-            roomUnlockSuccessSignal.Dispatch(roomView, roomModel);
+            roomMediator.InitEventWhenUnlockRoomSuccess();
+            roomUnlockSuccessSignal.Dispatch(roomMediator, roomModel);
             yield return new WaitForSeconds(4f);
             // Recycles this unlock's own effect after four seconds, even if a newer one is showing.
             ObjectPool.Recycle(unlockFX);

@@ -13,7 +13,7 @@ namespace VellaDor.Zombie.Controller {
     public class RoomUnlockSuccessComand : Command {
 
         [Inject]
-        public RoomMediator view{get;set;}
+        public RoomMediator roomMediator{get;set;}
 
         [Inject]
         public IRoomData model {get;set;}

@@ -15,7 +15,7 @@ namespace VellaDor.Zombie.Controller {
     public class TapCommand : Command {
         
         [Inject]
-        public RoomMediator view {
+        public RoomMediator roomMediator {
             get;
             set;
         }
@@ -81,8 +81,8 @@ namespace VellaDor.Zombie.Controller {
                 GameObject gasObject = ObjectPool.Spawn(ResourceConfig.GasEffect);
                 // The effect spawns 3 units above the touch point, and the z offset of 10 sets the
                 // depth in front of the camera.
-                gasObject.transform.position = Camera.main.ScreenToWorldPoint(view.view.roomUI.Touch.position) + new Vector3(0, 3, 10);
-                gasObject.transform.SetParent(view.transform);
+                gasObject.transform.position = Camera.main.ScreenToWorldPoint(roomMediator.view.roomUI.Touch.position) + new Vector3(0, 3, 10);
+                gasObject.transform.SetParent(roomMediator.transform);
 
                 GasEffect anim = gasObject.GetComponent<GasEffect>();
                 anim.SetIcon(IconName.Gas);
