@@ -24,7 +24,6 @@ namespace VellaDor.Zombie.Controller {
         [Inject] public IGlobalGameState gameGlobalState { get; set; }
         [Inject] public GetLuckySpinSignal getLuckySpinSignal { get; set; }
         [Inject] public IPlayerData playerData { get; set; }
-        [Inject] public IPlayerData playeData { get; set; }
         
         [Inject] public ToolboxBonusSignal toolBoxBonusSignal { get; set; }
         [Inject] public RoomViewModelCollection roomViewModelCollection { get; set; }
@@ -37,7 +36,7 @@ namespace VellaDor.Zombie.Controller {
         public override void Execute() {
             // Every finished video also has a 50% toolbox chance, whatever the zone.
             toolBoxBonusSignal.Dispatch(I2.Loc.ScriptLocalization.Get("TID_TOOLBOXRW_4"),50);
-            playeData.OtherInfo.WatchingAdsTimes++;
+            playerData.OtherInfo.WatchingAdsTimes++;
             // A zone without a case only gets the toolbox roll and the watch count.
             switch (adProvider.currentZonePlay)
             {
