@@ -285,7 +285,7 @@ namespace VellaDor.Zombie.Controller
         void ApplyMoveClock(ItemData data)
         {
             // ItemValue is in hours; for example 2 becomes 7200 seconds.
-            int totalSeccnds = (int)data.ItemValue * 60 * 60;
+            int totalSeconds = (int)data.ItemValue * 60 * 60;
 
             for (int i = 0; i < roomViewModelCollection.Count; i++)
             {
@@ -295,7 +295,7 @@ namespace VellaDor.Zombie.Controller
                 }
 
                 RoomViewModel viewModel = roomViewModelCollection[i];
-                float current = totalSeccnds + viewModel.model.CurrentLoadingTime;
+                float current = totalSeconds + viewModel.model.CurrentLoadingTime;
 
                 // Rooms without auto-collect hold at most one finished batch; auto-collect rooms
                 // bank every full cycle the skipped time covers.

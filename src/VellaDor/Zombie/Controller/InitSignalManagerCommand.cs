@@ -25,7 +25,7 @@ namespace VellaDor.Zombie.Controller
         public ButtonController buttonController { get; set; }
 
         [Inject]
-        public ChangeDiamondSignal changeDiamonSignal { get; set; }
+        public ChangeDiamondSignal changeDiamondSignal { get; set; }
 
         [Inject]
         public GoogleAchievementHandler googleAchievementHandler { get; set; }
@@ -60,7 +60,7 @@ namespace VellaDor.Zombie.Controller
 			}
 			// Diamonds are granted before listeners hear of the purchase, so they see the updated
 			// balance.
-			changeDiamonSignal.Dispatch((BigDouble)(double)product.coin);
+			changeDiamondSignal.Dispatch((BigDouble)(double)product.coin);
 			dispatcher.Dispatch(GameEvent.IAPService, product);
 			if (product.saleoff) {
 				dispatcher.Dispatch (GameEvent.BuySaleOff);

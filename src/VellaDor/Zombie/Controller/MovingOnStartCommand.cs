@@ -51,10 +51,10 @@ namespace VellaDor.Zombie.Controller
 
 			// Survivors are computed before the gas and room counters below are zeroed, because
 			// the count depends on the progress that is about to be cleared.
-			var totalSurivor = ZombieMath.NumberOfSurvivorCanBeCollected(playerModel);
+			var totalSurvivor = ZombieMath.NumberOfSurvivorCanBeCollected(playerModel);
 
-			playerModel.Detail.PreviousSurvivorFromLastTimeRestart += totalSurivor;
-			changeSurvivorSignal.Dispatch (totalSurivor);
+			playerModel.Detail.PreviousSurvivorFromLastTimeRestart += totalSurvivor;
+			changeSurvivorSignal.Dispatch (totalSurvivor);
             playerModel.Detail.TotalGasSinceLastTimeReset = 0;
             playerModel.Detail.TotalRoomUnderTenUnlocked = 0;
 

@@ -18,7 +18,7 @@ namespace VellaDor.Zombie.Controller
         IRoomData firstLockedRoom = null;
 
         [Inject]
-        public RoomViewModelCollection roomViewModeCollection { get; set; }
+        public RoomViewModelCollection roomViewModelCollection { get; set; }
 
         [Inject]
         public IPlayerData playerModel { get; set; }
@@ -59,19 +59,19 @@ namespace VellaDor.Zombie.Controller
                 alleyDateTime.SetLastTimeRemain ();
                 UnityEngine.Debug.Log("last pause time :" + alleyDateTime.Now().Ticks);
                 AlleyDateTime.WriteTimestamp (alleyDateTime.Now());
-                for (int i = 0; i < roomViewModeCollection.Count; i++) {
-                    if (roomViewModeCollection [i].model.IsUnlocked) {
-                        if (roomViewModeCollection [i].model.AutoCollectProduction) {
-                            roomCollectionWithAutoProduction.Add (roomViewModeCollection [i].model);
+                for (int i = 0; i < roomViewModelCollection.Count; i++) {
+                    if (roomViewModelCollection [i].model.IsUnlocked) {
+                        if (roomViewModelCollection [i].model.AutoCollectProduction) {
+                            roomCollectionWithAutoProduction.Add (roomViewModelCollection [i].model);
                         } else {
-                            roomCollectionWithoutAutoProduction.Add (roomViewModeCollection [i].model);
+                            roomCollectionWithoutAutoProduction.Add (roomViewModelCollection [i].model);
                         }
                     } else {
                         // Keeps only the first locked room in list order.
-                        firstLockedRoom = firstLockedRoom ?? roomViewModeCollection [i].model;
+                        firstLockedRoom = firstLockedRoom ?? roomViewModelCollection [i].model;
                     }
 
-                    saveGame.Save (roomViewModeCollection [i].model, roomViewModeCollection [i].model.Info.ID, "RoomData");
+                    saveGame.Save (roomViewModelCollection [i].model, roomViewModelCollection [i].model.Info.ID, "RoomData");
                 }
 
                 ServiceLocator.Get<ButtonEnableData>().Save();

@@ -29,7 +29,7 @@ namespace VellaDor.Zombie.Controller
         public IPlayerData playerModel { get; set; }
 
         [Inject]
-        public RoomViewModelCollection roomViewModeList{ get; set; }
+        public RoomViewModelCollection roomViewModelList{ get; set; }
 
         // Execute the command
         public override void Execute ()
@@ -37,13 +37,13 @@ namespace VellaDor.Zombie.Controller
             saveGame.Save (alleyDateTime.Now().Ticks, "data.alley?tag=LTP");
             saveGame.Save (playerModel, "data.alley?tag=PL");
 
-			for (int i = 0; i < roomViewModeList.Count; i++) {
+			for (int i = 0; i < roomViewModelList.Count; i++) {
                 if(playerModel.Bonus.IsCoffeeTimeActivated)
                 {
                     // The saved revenue is taken back out of coffee time, as its finish does.
-                    roomViewModeList[i].model.CurrentRoomRevenue *= 1 / ZombieGameConstant.CoffeTimeProfitBonus;
+                    roomViewModelList[i].model.CurrentRoomRevenue *= 1 / ZombieGameConstant.CoffeTimeProfitBonus;
                 }
-				saveGame.Save (roomViewModeList [i].model, roomViewModeList [i].model.Info.ID, "RoomData");
+				saveGame.Save (roomViewModelList [i].model, roomViewModelList [i].model.Info.ID, "RoomData");
 			}
 		}
 	}
