@@ -193,9 +193,9 @@ namespace VellaDor.Zombie.Controller
                                     // idle time, minus the boosted span. The leftover after both
                                     // counts becomes the new CurrentLoadingTime: 104 - 9*10 = 14
                                     // in the example above.
-                                    int cycleTree = Mathf.FloorToInt((float)(lastIdleTime + roomViewModel.model.CurrentLoadingTime - playerData.Bonus.FogAwayTimeRemain) / roomViewModel.model.TotalLoadingTime);
-                                    roomViewModel.model.CurrentRoomRevenue += cycleTree * roomViewModel.model.RoomRevenue;
-                                    roomViewModel.model.CurrentLoadingTime = lastIdleTime + roomViewModel.model.CurrentLoadingTime - (cycleWithFogAway + cycleTree) * roomViewModel.model.TotalLoadingTime;
+                                    int cycleWithoutFogAway = Mathf.FloorToInt((float)(lastIdleTime + roomViewModel.model.CurrentLoadingTime - playerData.Bonus.FogAwayTimeRemain) / roomViewModel.model.TotalLoadingTime);
+                                    roomViewModel.model.CurrentRoomRevenue += cycleWithoutFogAway * roomViewModel.model.RoomRevenue;
+                                    roomViewModel.model.CurrentLoadingTime = lastIdleTime + roomViewModel.model.CurrentLoadingTime - (cycleWithFogAway + cycleWithoutFogAway) * roomViewModel.model.TotalLoadingTime;
                                 }
                                 else
                                 {
@@ -235,15 +235,15 @@ namespace VellaDor.Zombie.Controller
                     {
                         // Any exception while reading or using the local save, such as a missing
                         // or corrupt entry, drops into the catch and starts a fresh game.
-                        PlayerData tempPlayerData = saveGame.Load<PlayerData>("data.alley?tag=PL");
+                        PlayerData savedPlayerData = saveGame.Load<PlayerData>("data.alley?tag=PL");
                         long lastPlayTime = saveGame.Load<long>("data.alley?tag=LTP");
                         int lastIdleTime = lastPlayTime == 0 ? 0 : (int)(new TimeSpan(dateTime.Now().Ticks - lastPlayTime).TotalSeconds);
-                        playerData.Detail = tempPlayerData.Detail;
-                        playerData.Bonus = tempPlayerData.Bonus;
-                        playerData.Car = tempPlayerData.Car;
-                        playerData.Tap = tempPlayerData.Tap;
-                        playerData.OtherInfo = tempPlayerData.OtherInfo;
-                        playerData.Settings = tempPlayerData.Settings;
+                        playerData.Detail = savedPlayerData.Detail;
+                        playerData.Bonus = savedPlayerData.Bonus;
+                        playerData.Car = savedPlayerData.Car;
+                        playerData.Tap = savedPlayerData.Tap;
+                        playerData.OtherInfo = savedPlayerData.OtherInfo;
+                        playerData.Settings = savedPlayerData.Settings;
                         if (playerData.Detail.TotalRoomIDUnlocked < 9)
                             playerData.OtherInfo.FirstTimeUnlocked9thRoom = true;
                         PostProcessAllData(playerData);
@@ -302,9 +302,9 @@ namespace VellaDor.Zombie.Controller
                                     {
                                         int cycleWithFogAway = Mathf.FloorToInt((float)playerData.Bonus.FogAwayTimeRemain / roomViewModel.model.TotalLoadingTime);
                                         roomViewModel.model.CurrentRoomRevenue += cycleWithFogAway * roomViewModel.model.RoomRevenue * ZombieGameConstant.FogAwayProfitBonus;
-                                        int cycleTree = Mathf.FloorToInt((float)(lastIdleTime + roomViewModel.model.CurrentLoadingTime - playerData.Bonus.FogAwayTimeRemain) / roomViewModel.model.TotalLoadingTime);
-                                        roomViewModel.model.CurrentRoomRevenue += cycleTree * roomViewModel.model.RoomRevenue;
-                                        roomViewModel.model.CurrentLoadingTime = lastIdleTime + roomViewModel.model.CurrentLoadingTime - (cycleWithFogAway + cycleTree) * roomViewModel.model.TotalLoadingTime;
+                                        int cycleWithoutFogAway = Mathf.FloorToInt((float)(lastIdleTime + roomViewModel.model.CurrentLoadingTime - playerData.Bonus.FogAwayTimeRemain) / roomViewModel.model.TotalLoadingTime);
+                                        roomViewModel.model.CurrentRoomRevenue += cycleWithoutFogAway * roomViewModel.model.RoomRevenue;
+                                        roomViewModel.model.CurrentLoadingTime = lastIdleTime + roomViewModel.model.CurrentLoadingTime - (cycleWithFogAway + cycleWithoutFogAway) * roomViewModel.model.TotalLoadingTime;
                                     }
                                     else
                                     {

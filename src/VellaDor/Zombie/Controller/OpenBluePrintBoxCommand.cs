@@ -77,13 +77,13 @@ namespace VellaDor.Zombie.Controller
             int partIndex = 0;
             // Index of the last unlocked room's cumulative rate, so the draw only lands in
             // unlocked rooms. Example: 5 rooms unlocked reads entry 4.
-            int totalUnlockedRoom = playerData.Detail.TotalRoomIDUnlocked - 1;
-            float value = UnityEngine.Random.Range (0.0001f, gameConfig.BluePrint.RoomDropRateCummulative [totalUnlockedRoom]);
+            int lastRoomIndex = playerData.Detail.TotalRoomIDUnlocked - 1;
+            float value = UnityEngine.Random.Range (0.0001f, gameConfig.BluePrint.RoomDropRateCummulative [lastRoomIndex]);
 
             // With 9 to 14 rooms unlocked, the range is widened by one entry so the next locked
             // room can also drop.
             if (playerData.Detail.TotalRoomIDUnlocked >= 9 && playerData.Detail.TotalRoomIDUnlocked < 15) {
-                totalUnlockedRoom = playerData.Detail.TotalRoomIDUnlocked;
+                lastRoomIndex = playerData.Detail.TotalRoomIDUnlocked;
                 value = UnityEngine.Random.Range (0.0001f, gameConfig.BluePrint.RoomDropRateCummulative [playerData.Detail.TotalRoomIDUnlocked]);
             }
 
@@ -160,11 +160,11 @@ namespace VellaDor.Zombie.Controller
 
             int roomIndex = 0;
             int partIndex = 0;
-            int totalUnlockedRoom = playerData.Detail.TotalRoomIDUnlocked - 1;
-            float value = UnityEngine.Random.Range (0.0001f, gameConfig.BluePrint.RoomDropRateCummulative [totalUnlockedRoom]);
+            int lastRoomIndex = playerData.Detail.TotalRoomIDUnlocked - 1;
+            float value = UnityEngine.Random.Range (0.0001f, gameConfig.BluePrint.RoomDropRateCummulative [lastRoomIndex]);
 
             if (playerData.Detail.TotalRoomIDUnlocked >= 9 && playerData.Detail.TotalRoomIDUnlocked < 15) {
-                totalUnlockedRoom = playerData.Detail.TotalRoomIDUnlocked;
+                lastRoomIndex = playerData.Detail.TotalRoomIDUnlocked;
                 value = UnityEngine.Random.Range (0.0001f, gameConfig.BluePrint.RoomDropRateCummulative [playerData.Detail.TotalRoomIDUnlocked]);
             }
 

@@ -80,11 +80,11 @@ namespace VellaDor.Zombie.Controller {
                     // Takes the first milestone above the new level in dictionary enumeration
                     // order, which assumes SingleRoom was filled in ascending level order. If none
                     // is higher, NextLevelEffected keeps its old value.
-                    foreach (var key in RoomAchievement.SingleRoom.Values)
+                    foreach (var achievement in RoomAchievement.SingleRoom.Values)
                     {
-                        if (roomModel.Level < key.Level)
+                        if (roomModel.Level < achievement.Level)
                         {
-                            roomModel.NextLevelEffected = key.Level;
+                            roomModel.NextLevelEffected = achievement.Level;
                             break;
                         }
                     }

@@ -23,9 +23,9 @@ namespace VellaDor.Zombie.Controller {
         }
         public override void Execute() {
             zombie.TotalTap++;
-            GameObject pumpkinBombObject = ObjectPool.Spawn(ResourceConfig.FXZombieTap,zombie.obj.transform.position + Vector3.up*3);
-            pumpkinBombObject.SetActive(true);
-            routine.StartCoroutine(RecycleEffect(pumpkinBombObject));
+            GameObject tapEffect = ObjectPool.Spawn(ResourceConfig.FXZombieTap,zombie.obj.transform.position + Vector3.up*3);
+            tapEffect.SetActive(true);
+            routine.StartCoroutine(RecycleEffect(tapEffect));
         }
 
         public IEnumerator RecycleEffect(GameObject obj)

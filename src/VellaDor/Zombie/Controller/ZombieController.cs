@@ -285,7 +285,7 @@ namespace VellaDor.Zombie.Controller
 		
 		/// <summary>
 		/// Spawns one walker at once after rebuilding appearRate. With cumulative 0.5, 0.8, 1.0 a
-		/// roll of 0.62 fails index 0, sets firstJ to 0.5 and picks walkerData[1]; if the rates sum
+		/// roll of 0.62 fails index 0, sets previousRate to 0.5 and picks walkerData[1]; if the rates sum
 		/// below 1, a roll above the sum spawns nothing.
 		/// </summary>
 		public void CreateOneZombie()
@@ -307,17 +307,17 @@ namespace VellaDor.Zombie.Controller
 
 			var walkerGenerateRate = Random.value;
 			int j = 0;
-			float firstJ = 0f;
+			float previousRate = 0f;
 			for (; j < walkerData.Count; j++)
 			{
-				if (walkerGenerateRate < appearRate[j] && walkerGenerateRate >= firstJ)
+				if (walkerGenerateRate < appearRate[j] && walkerGenerateRate >= previousRate)
 				{
 					CreateWalker(walkerData[j]);
 					totalWalkerOnScreen++;
 					break;
 				}
 
-				firstJ = appearRate[j];
+				previousRate = appearRate[j];
 			}
 		}
 
@@ -346,10 +346,10 @@ namespace VellaDor.Zombie.Controller
 		private void OnKillTutorialZombie(IEvent payLoad)
 		{
 			IZombie zombie = (IZombie) payLoad.data;
-			GameObject getReward = ObjectPool.Spawn(ResourceConfig.GasEffect);
-			getReward.transform.position = zombie.obj.transform.position + Vector3.up * 10;
-			getReward.transform.SetParent(zombieRoot);
-			GasEffect rewardGasEffect = getReward.GetComponent<GasEffect>();
+			GameObject rewardObject = ObjectPool.Spawn(ResourceConfig.GasEffect);
+			rewardObject.transform.position = zombie.obj.transform.position + Vector3.up * 10;
+			rewardObject.transform.SetParent(zombieRoot);
+			GasEffect rewardGasEffect = rewardObject.GetComponent<GasEffect>();
 			
 			rewardGasEffect.SetText("100");
 			rewardGasEffect.SetIcon(IconName.Gas);
@@ -444,16 +444,16 @@ namespace VellaDor.Zombie.Controller
 			// Drop rates accumulate like appearRate: rates 0.1 and 0.05 give 0.1 and 0.15, so a
 			// chance of 0.12 picks the second reward and 0.5 picks none.
 			var chance = Random.Range(0.001f, 1f);
-			var firstBestChance = 0f;
+			var previousRate = 0f;
 			for (int i = 0; i < rewardRate.Count; i++)
 			{
-				if (chance < rewardRate[i] && chance >= firstBestChance)
+				if (chance < rewardRate[i] && chance >= previousRate)
 				{
 					DropReward(zombie.Data.Reward[i],zombie);
 					break;
 				}
 
-				firstBestChance = rewardRate[i];
+				previousRate = rewardRate[i];
 			}
 
 			// Fly pigs are destroyed, while walkers go back to the object pool and are
@@ -478,10 +478,10 @@ namespace VellaDor.Zombie.Controller
 		/// </summary>
 		void DropReward(Reward reward, IZombie zombie)
 		{
-			GameObject getReward = ObjectPool.Spawn(ResourceConfig.GasEffect);
-			getReward.transform.position = zombie.obj.transform.position + Vector3.up * 10;
-			getReward.transform.SetParent(zombieRoot);
-			GasEffect rewardGasEffect = getReward.GetComponent<GasEffect>();
+			GameObject rewardObject = ObjectPool.Spawn(ResourceConfig.GasEffect);
+			rewardObject.transform.position = zombie.obj.transform.position + Vector3.up * 10;
+			rewardObject.transform.SetParent(zombieRoot);
+			GasEffect rewardGasEffect = rewardObject.GetComponent<GasEffect>();
 			TripleReward tripleReward = new TripleReward(RewardType.Gas, new BigDouble(1d));
 			BigDouble bonus = ZombieMath.HeighestTapProductionBonus(roomViewModelCollection,playerData);
 			switch (reward.RewardType)
@@ -604,17 +604,17 @@ namespace VellaDor.Zombie.Controller
 				{
 					float walkerGenerateRate = Random.value;
 					int j = 0;
-					float firstJ = 0f;
+					float previousRate = 0f;
 					while (j < walkerData.Count)
 					{
-						if (walkerGenerateRate < appearRate[j] && walkerGenerateRate >= firstJ)
+						if (walkerGenerateRate < appearRate[j] && walkerGenerateRate >= previousRate)
 						{
 							CreateWalker(walkerData[j]);
 							totalWalkerOnScreen++;
 							break;
 						}
 
-						firstJ = appearRate[j];
+						previousRate = appearRate[j];
 						j++;
 					}
 				}
