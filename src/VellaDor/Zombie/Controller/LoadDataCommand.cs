@@ -539,9 +539,9 @@ namespace VellaDor.Zombie.Controller
         {
         }
 
-        private void ProcessCoffeeTime(int lastTimePlayed)
+        private void ProcessCoffeeTime(int lastIdleTime)
         {
-            playerData.Detail.MakingCoffeeTimeCountDown -= lastTimePlayed;
+            playerData.Detail.MakingCoffeeTimeCountDown -= lastIdleTime;
             // Values below zero or above CorruptionTime are treated as expired or invalid and
             // reset to 0.
             if (playerData.Detail.MakingCoffeeTimeCountDown < 0 || playerData.Detail.MakingCoffeeTimeCountDown > ZombieGameConstant.CorruptionTime)
@@ -594,11 +594,11 @@ namespace VellaDor.Zombie.Controller
         {
             Debugger.Log("Gas Per second:" + ZombieMath.GasPerSecond(roomViewModels));
         }
-        private void ProcessFacebookTime(int lastPlayedTime)
+        private void ProcessFacebookTime(int lastIdleTime)
         {
             if (playerData.Bonus.IsFacebookFriendsActivated)
             {
-                playerData.Bonus.FacebookTimeRemain -= lastPlayedTime;
+                playerData.Bonus.FacebookTimeRemain -= lastIdleTime;
                 if (playerData.Bonus.FacebookTimeRemain <= 0)
                 {
                     ResetFacebookFriend();
@@ -649,11 +649,11 @@ namespace VellaDor.Zombie.Controller
         {
         }
 
-        private void CheckFogAwayTime(int lastTimePlayed)
+        private void CheckFogAwayTime(int lastIdleTime)
         {
             // A gap larger than CorruptionTime in either direction is taken as bad clock data and
             // treated as expired.
-            int fogAwayRemain = playerData.Bonus.FogAwayTimeRemain - lastTimePlayed;
+            int fogAwayRemain = playerData.Bonus.FogAwayTimeRemain - lastIdleTime;
             if (Mathf.Abs(fogAwayRemain) > ZombieGameConstant.CorruptionTime)
             {
                 fogAwayRemain = 0;
@@ -676,11 +676,11 @@ namespace VellaDor.Zombie.Controller
             }
         }
 
-        private void ProcessLuckyOfferSpin(int lastPlayedTime)
+        private void ProcessLuckyOfferSpin(int lastIdleTime)
         {
             // Offer timers count down by the absence. Negative or oversized values are reset to 0.
-            playerData.Detail.LuckySpinOfferTimeRemain -= lastPlayedTime;
-            playerData.Detail.SaleManOfferTime -= lastPlayedTime;
+            playerData.Detail.LuckySpinOfferTimeRemain -= lastIdleTime;
+            playerData.Detail.SaleManOfferTime -= lastIdleTime;
             if (playerData.Detail.SaleManOfferTime < 0)
             {
                 playerData.Detail.SaleManOfferTime = 0;

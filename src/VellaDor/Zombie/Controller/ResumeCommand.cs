@@ -19,7 +19,7 @@ namespace VellaDor.Zombie.Controller
 	public class ResumeCommand : Command
 	{
 		int lastFogAwayTime;
-		int lastTimePlayed;
+		int lastIdleTime;
 		bool isResetFogAway;
 
 		[Inject(ContextKeys.CONTEXT_DISPATCHER)]
@@ -68,12 +68,12 @@ namespace VellaDor.Zombie.Controller
 				notificationService.CancelAllMessage ();
 				lastFogAwayTime = 0;
 
-				lastTimePlayed = totalDelayTime;
+				lastIdleTime = totalDelayTime;
 				// Adds the session length to total play time, then restarts the session clock from
 				// now.
 				playerData.OtherInfo.TotalTimePlayed += (alleyDateTime.Now() - playerData.OtherInfo.timeStartGame).TotalSeconds;
 				playerData.OtherInfo.timeStartGame = alleyDateTime.Now ();
-				Debugger.Log ("last time new approach:" + lastTimePlayed);
+				Debugger.Log ("last time new approach:" + lastIdleTime);
 
 
 				// logic for Lucky spin 
@@ -95,7 +95,7 @@ namespace VellaDor.Zombie.Controller
 						continue;
 					}
 
-					int restTimePlayed = lastTimePlayed;
+					int restIdleTime = lastIdleTime;
 
 					if (roomViewModelList [i].model.AutoCollectProduction) {
                         
@@ -105,19 +105,19 @@ namespace VellaDor.Zombie.Controller
 							roomViewModelList [i].model.CurrentRoomRevenue += (long)((lastFogAwayTime + (int)roomViewModelList [i].model.CurrentLoadingTime) / roomViewModelList [i].model.Info.BaseLoadingTime)
 							* roomViewModelList [i].model.RoomRevenue * ZombieGameConstant.FogAwayProfitBonus;
 
-							restTimePlayed -= lastFogAwayTime;
+							restIdleTime -= lastFogAwayTime;
 						}
 
 						// Example: 100 s away, 5 s already loaded and a 30 s cycle gives
 						// floor(105/30) = 3 productions, with 15 s carried over.
-						int totalProduction = Mathf.FloorToInt((restTimePlayed + roomViewModelList [i].model.CurrentLoadingTime) / roomViewModelList [i].model.TotalLoadingTime);
+						int totalProduction = Mathf.FloorToInt((restIdleTime + roomViewModelList [i].model.CurrentLoadingTime) / roomViewModelList [i].model.TotalLoadingTime);
 
 						if (totalProduction > 0) {
 							roomViewModelList [i].model.CurrentRoomRevenue += totalProduction * roomViewModelList [i].model.RoomRevenue;
 						}
 
 						roomViewModelList [i].model.CurrentLoadingTime = 
-						restTimePlayed + roomViewModelList [i].model.CurrentLoadingTime - totalProduction * roomViewModelList [i].model.TotalLoadingTime;
+						restIdleTime + roomViewModelList [i].model.CurrentLoadingTime - totalProduction * roomViewModelList [i].model.TotalLoadingTime;
 						
 					}
                     else {
@@ -129,22 +129,22 @@ namespace VellaDor.Zombie.Controller
 								roomViewModelList [i].model.CurrentRoomRevenue = roomViewModelList [i].model.RoomRevenue * ZombieGameConstant.FogAwayProfitBonus;
 								roomViewModelList [i].model.CurrentLoadingTime = roomViewModelList [i].model.TotalLoadingTime;
 
-							} else if (lastTimePlayed + roomViewModelList [i].model.CurrentLoadingTime >= roomViewModelList [i].model.TotalLoadingTime) {
+							} else if (lastIdleTime + roomViewModelList [i].model.CurrentLoadingTime >= roomViewModelList [i].model.TotalLoadingTime) {
 								// The fog's seconds did not fill it, but the whole absence did: one plain batch.
 								roomViewModelList [i].model.CurrentRoomRevenue = roomViewModelList [i].model.RoomRevenue;
 								roomViewModelList [i].model.CurrentLoadingTime = roomViewModelList [i].model.TotalLoadingTime;
 							} else {
-								roomViewModelList [i].model.CurrentLoadingTime += lastTimePlayed;
+								roomViewModelList [i].model.CurrentLoadingTime += lastIdleTime;
 							}
 						} else {
                             
 							// fog away still exist 
-							if (lastTimePlayed + roomViewModelList [i].model.CurrentLoadingTime >= roomViewModelList [i].model.TotalLoadingTime) {
+							if (lastIdleTime + roomViewModelList [i].model.CurrentLoadingTime >= roomViewModelList [i].model.TotalLoadingTime) {
 								roomViewModelList [i].model.CurrentRoomRevenue = roomViewModelList [i].model.RoomRevenue;
 								roomViewModelList [i].model.CurrentLoadingTime = roomViewModelList [i].model.TotalLoadingTime;
 
 							} else {
-								roomViewModelList [i].model.CurrentLoadingTime += lastTimePlayed;
+								roomViewModelList [i].model.CurrentLoadingTime += lastIdleTime;
 							}
 						}
 
@@ -165,7 +165,7 @@ namespace VellaDor.Zombie.Controller
 
 
 
-				dispatcher.Dispatch (GameEvent.GameResume, lastTimePlayed);
+				dispatcher.Dispatch (GameEvent.GameResume, lastIdleTime);
             }
 			catch (Exception e) {
 				Debugger.LogError ("Resume : " + e.Message);
@@ -191,7 +191,7 @@ namespace VellaDor.Zombie.Controller
 		/// </summary>
 		void ProcessLuckyWheelTime ()
 		{
-			playerData.Detail.LuckySpinOfferTimeRemain -= lastTimePlayed;
+			playerData.Detail.LuckySpinOfferTimeRemain -= lastIdleTime;
 
 			if (playerData.Detail.LuckySpinOfferTimeRemain < 0) {
 				playerData.Detail.LuckySpinOfferTimeRemain = 0;
@@ -203,7 +203,7 @@ namespace VellaDor.Zombie.Controller
 			// A friend bonus that already ended was reset by its own countdown.
 			if (!playerData.Bonus.IsFacebookFriendsActivated)
 				return;
-			playerData.Bonus.FacebookTimeRemain -= lastTimePlayed;
+			playerData.Bonus.FacebookTimeRemain -= lastIdleTime;
 
 			if (playerData.Bonus.FacebookTimeRemain < 0) {
 				playerData.Bonus.FacebookTimeRemain = 0;
@@ -219,8 +219,8 @@ namespace VellaDor.Zombie.Controller
 
 		void ProcessLuckOfferTime ()
 		{
-			playerData.Detail.LuckySpinOfferTimeRemain -= lastTimePlayed;
-			playerData.Detail.SaleManOfferTime -= lastTimePlayed;
+			playerData.Detail.LuckySpinOfferTimeRemain -= lastIdleTime;
+			playerData.Detail.SaleManOfferTime -= lastIdleTime;
 
 			if (playerData.Detail.LuckySpinOfferTimeRemain < 0) {
 				playerData.Detail.LuckySpinOfferTimeRemain = 0;
@@ -235,11 +235,11 @@ namespace VellaDor.Zombie.Controller
 		{
 			// If the fog ran out while away, the seconds it had left are recorded and the boost is
 			// removed.
-			if (playerData.Bonus.FogAwayTimeRemain - lastTimePlayed <= 0) {
+			if (playerData.Bonus.FogAwayTimeRemain - lastIdleTime <= 0) {
 				lastFogAwayTime = playerData.Bonus.FogAwayTimeRemain;
 				ResetFogAway ();
 			} else {
-				playerData.Bonus.FogAwayTimeRemain -= lastTimePlayed;
+				playerData.Bonus.FogAwayTimeRemain -= lastIdleTime;
 			}
 		}
 
@@ -247,7 +247,7 @@ namespace VellaDor.Zombie.Controller
 		{
 			// Expiry divides revenue and multiplies loading time by the coffee bonus, undoing the
 			// boost on auto rooms.
-			if (playerData.Bonus.IsCoffeeTimeActivated && playerData.Bonus.CoffeeTimeCountDownRemain - lastTimePlayed <= 0) {
+			if (playerData.Bonus.IsCoffeeTimeActivated && playerData.Bonus.CoffeeTimeCountDownRemain - lastIdleTime <= 0) {
 				for (int i = 0; i < roomViewModelList.Count; i++) {
 					if (roomViewModelList [i].model.IsUnlocked && roomViewModelList [i].model.AutoCollectProduction) {
 						roomViewModelList [i].model.CurrentRoomRevenue *= 1f / ZombieGameConstant.CoffeTimeProfitBonus;
@@ -260,10 +260,10 @@ namespace VellaDor.Zombie.Controller
 				playerData.Bonus.CoffeeTimeCountDownRemain = 0;
 			
 			} else {
-				playerData.Bonus.CoffeeTimeCountDownRemain -= lastTimePlayed;
+				playerData.Bonus.CoffeeTimeCountDownRemain -= lastIdleTime;
 			}
 
-			playerData.Detail.MakingCoffeeTimeCountDown = playerData.Detail.MakingCoffeeTimeCountDown - lastTimePlayed;
+			playerData.Detail.MakingCoffeeTimeCountDown = playerData.Detail.MakingCoffeeTimeCountDown - lastIdleTime;
 
 			if (playerData.Detail.MakingCoffeeTimeCountDown < 0) {
 				playerData.Detail.MakingCoffeeTimeCountDown = 0;
