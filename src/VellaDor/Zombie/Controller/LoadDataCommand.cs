@@ -217,7 +217,6 @@ namespace VellaDor.Zombie.Controller
                                 // bar is shown as full, whatever the idle time.
                                 if (roomViewModel.model.CurrentRoomRevenue >= new BigDouble(1))
                                 {
-                                    int cycle = Mathf.FloorToInt((float)(lastIdleTime + roomViewModel.model.CurrentLoadingTime) / roomViewModel.model.TotalLoadingTime);
                                     roomViewModel.model.CurrentRoomRevenue = roomViewModel.model.RoomRevenue;
                                     roomViewModel.model.CurrentLoadingTime = roomViewModel.model.TotalLoadingTime;
                                 }
@@ -317,7 +316,6 @@ namespace VellaDor.Zombie.Controller
                                 {
                                     if (roomViewModel.model.CurrentRoomRevenue >= new BigDouble(1))
                                     {
-                                        int cycle = Mathf.FloorToInt((float)(lastIdleTime + roomViewModel.model.CurrentLoadingTime) / roomViewModel.model.TotalLoadingTime);
                                         roomViewModel.model.CurrentRoomRevenue = roomViewModel.model.RoomRevenue;
                                         roomViewModel.model.CurrentLoadingTime = roomViewModel.model.TotalLoadingTime;
                                     }
@@ -553,8 +551,7 @@ namespace VellaDor.Zombie.Controller
         private void LoadDiamondConfig()
         {
             TextAsset dataAsset = Resources.Load<TextAsset>("Data/DiamondConfiguration");
-            FFDiamondConfig diamondConfig = new FFDiamondConfig();
-            diamondConfig = JsonConvert.DeserializeObject<FFDiamondConfig>(dataAsset.text);
+            FFDiamondConfig diamondConfig = JsonConvert.DeserializeObject<FFDiamondConfig>(dataAsset.text);
             ServiceLocator.Set<FFDiamondConfig>(diamondConfig);
         }
 

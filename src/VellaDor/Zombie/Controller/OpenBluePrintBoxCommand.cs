@@ -74,7 +74,6 @@ namespace VellaDor.Zombie.Controller
             playerData.OtherInfo.TotalBlueBoxOpened++;
 
             int roomIndex = 0;
-            int partIndex = 0;
             // Index of the last unlocked room's cumulative rate, so the draw only lands in
             // unlocked rooms. Example: 5 rooms unlocked reads entry 4.
             int lastRoomIndex = playerData.Detail.TotalRoomIDUnlocked - 1;
@@ -159,7 +158,6 @@ namespace VellaDor.Zombie.Controller
             playerData.OtherInfo.TotalBlueBoxOpened++;
 
             int roomIndex = 0;
-            int partIndex = 0;
             int lastRoomIndex = playerData.Detail.TotalRoomIDUnlocked - 1;
             float value = UnityEngine.Random.Range (0.0001f, gameConfig.BluePrint.RoomDropRateCummulative [lastRoomIndex]);
 
