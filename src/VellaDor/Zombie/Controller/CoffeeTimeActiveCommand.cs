@@ -35,7 +35,7 @@ namespace VellaDor.Zombie.Controller
             }
             else
             {
-                ZombieGameConstant.CoffeTimeProfitBonus = 2f;
+                ZombieGameConstant.CoffeTimeProfitBonus = ZombieGameConstant.DefaultCoffeeTimeProfiBonus;
             }
             playerData.Bonus.IsCoffeeTimeActivated = true;
             playerData.Bonus.CoffeeTimeGasProduced = 0;

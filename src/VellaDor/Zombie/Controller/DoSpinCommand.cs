@@ -46,7 +46,7 @@ namespace VellaDor.Zombie.Controller
                     }
                 case LuckyRewardType.FogAway:
                     {
-                        PlusFogAway(60 * 60);
+                        PlusFogAway(ZombieGameConstant.FogAwayOneHour);
                         break;
                     }
                 case LuckyRewardType.ThreeDiamonds:
