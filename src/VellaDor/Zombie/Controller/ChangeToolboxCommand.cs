@@ -27,7 +27,7 @@ namespace VellaDor.Zombie.Controller
             dispatcher.Dispatch(GameEvent.UpdateToolbox);
             // The first-toolbox event fires on every change until something else sets this pref to
             // a nonzero value.
-            if(PlayerPrefs.GetInt("FirstTimeGetToolBox",0) == 0)
+            if(PlayerPrefs.GetInt(SaveGameKeyManager.FIRST_TIME_GET_TOOL_BOX,0) == 0)
                 ServiceLocator.Get<SignalManager>().dispatcher.Dispatch(GameEvent.FirstTimeGetToolBox);
         }
     }

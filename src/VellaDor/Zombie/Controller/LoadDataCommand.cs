@@ -71,7 +71,7 @@ namespace VellaDor.Zombie.Controller
             List<RoomUnlockCondition> roomUnlockConditionList = JsonConvert.DeserializeObject<List<RoomUnlockCondition>>(roomUnlockConditionContent);
             List<ItemData> itemDataList = JsonConvert.DeserializeObject<List<ItemData>>(itemContent);
             LoadAndProcessGlobalGameConfig();
-            bool alreadyOpenGame = saveGame.Load<bool>("data.alley?tag=AOG");
+            bool alreadyOpenGame = saveGame.Load<bool>(SaveGameKeyManager.ALREADY_OPENED_GAME);
             playerData.Detail = new PlayerDetail();
             playerData.Bonus = new GlobalBonus();
             playerData.Car = new Vehicle();
@@ -90,17 +90,17 @@ namespace VellaDor.Zombie.Controller
             {
                 // The flag marks a pending restore from server data. It is deleted once used, so
                 // the server copy is applied only on the next launch after it is set.
-                if (PlayerPrefs.HasKey("AllowUsingServerData"))
+                if (PlayerPrefs.HasKey(SaveGameKeyManager.ALLOW_USING_SERVER_DATA))
                 {
                     // Marks the tutorial flag as done for a returning player.
-                    SaveGame.Instance.Save<string>("Done", "data.alley?tag=T_T_S");
+                    SaveGame.Instance.Save<string>("Done", SaveGameKeyManager.TUTORIAL_STEP);
                     ButtonEnableData buttonEnableData = ButtonEnableData.Load();
                     EnableAllButton(buttonEnableData);
                     ServiceLocator.Unset<ButtonEnableData>();
                     ServiceLocator.Set<ButtonEnableData>(buttonEnableData);
-                    PlayerPrefs.DeleteKey("AllowUsingServerData");
-                    Debugger.Log("Data Config : " + saveGame.Load<string>("serverData.alley?tag=server"));
-                    PlayerDataResponse playerDataResponse = JsonConvert.DeserializeObject<PlayerDataResponse>(saveGame.Load<string>("serverData.alley?tag=server"));
+                    PlayerPrefs.DeleteKey(SaveGameKeyManager.ALLOW_USING_SERVER_DATA);
+                    Debugger.Log("Data Config : " + saveGame.Load<string>(SaveGameKeyManager.SERVER_DATA));
+                    PlayerDataResponse playerDataResponse = JsonConvert.DeserializeObject<PlayerDataResponse>(saveGame.Load<string>(SaveGameKeyManager.SERVER_DATA));
                     // ReAssignData runs before the Set* calls, which replace the player sections
                     // built from the response.
                     playerDataResponse.ReAssignData(playerData, roomViewModels);
@@ -234,8 +234,8 @@ namespace VellaDor.Zombie.Controller
                     {
                         // Any exception while reading or using the local save, such as a missing
                         // or corrupt entry, drops into the catch and starts a fresh game.
-                        PlayerData savedPlayerData = saveGame.Load<PlayerData>("data.alley?tag=PL");
-                        long lastPlayTime = saveGame.Load<long>("data.alley?tag=LTP");
+                        PlayerData savedPlayerData = saveGame.Load<PlayerData>(SaveGameKeyManager.PLAYER_DATA);
+                        long lastPlayTime = saveGame.Load<long>(SaveGameKeyManager.LAST_TIME_PLAYED);
                         int lastIdleTime = lastPlayTime == 0 ? 0 : (int)(new TimeSpan(dateTime.Now().Ticks - lastPlayTime).TotalSeconds);
                         playerData.Detail = savedPlayerData.Detail;
                         playerData.Bonus = savedPlayerData.Bonus;
@@ -269,7 +269,7 @@ namespace VellaDor.Zombie.Controller
                             int roomID = roomInfoList[roomViewModels.IndexOf(roomViewModel)].ID;
                             // Each room's saved state is keyed by its RoomInfo ID. Info and the
                             // unlock condition then come from bundled config, not the save.
-                            roomViewModel.model = saveGame.Load<Zombie.RoomData>(roomID, "RoomData");
+                            roomViewModel.model = saveGame.Load<Zombie.RoomData>(roomID, SaveGameKeyManager.ROOM_DATA);
                             Debugger.Log("Total blue print :" + roomViewModel.model.BluePrint.TotalBluePrint);
                             roomViewModel.model.Info = roomInfoList[roomViewModels.IndexOf(roomViewModel)];
                             roomViewModel.model.UnlockCondition = roomUnlockConditionList[roomViewModels.IndexOf(roomViewModel)];
@@ -333,7 +333,7 @@ namespace VellaDor.Zombie.Controller
                         // Fallback: a fresh start that still unlocks every button, because this
                         // player has opened the game before.
                         Debugger.LogError("Exception : " + ex.Message);
-                        SaveGame.Instance.Save<string>("Done", "data.alley?tag=T_T_S");
+                        SaveGame.Instance.Save<string>("Done", SaveGameKeyManager.TUTORIAL_STEP);
                         PostProcessAllData(playerData);
                         FirstTimeOpenGame(roomInfoList, roomUnlockConditionList);
                         ButtonEnableData buttonEnableData = ButtonEnableData.Load();
@@ -457,7 +457,7 @@ namespace VellaDor.Zombie.Controller
                 // On a fresh start, loading time is the base value with no player modifiers,
                 // unlike the saved-game path.
                 roomViewModel.model.TotalLoadingTime = roomViewModel.model.Info.BaseLoadingTime;
-                saveGame.Save(roomViewModel.model, roomID, "RoomData");
+                saveGame.Save(roomViewModel.model, roomID, SaveGameKeyManager.ROOM_DATA);
             }
             playerData.Detail.Level = 1;
             playerData.Detail.NextLevelExp = ZombieMath.NextLevelExp(playerData.Detail.Level + 1, 0, 50);
@@ -470,8 +470,8 @@ namespace VellaDor.Zombie.Controller
             if (playerData.Detail.TotalRoomIDUnlocked < 9)
                 playerData.OtherInfo.FirstTimeUnlocked9thRoom = true;
             // The AOG flag is written so later launches take the saved-data path.
-            saveGame.Save(true, "data.alley?tag=AOG");
-            saveGame.Save(playerData, "data.alley?tag=PL");
+            saveGame.Save(true, SaveGameKeyManager.ALREADY_OPENED_GAME);
+            saveGame.Save(playerData, SaveGameKeyManager.PLAYER_DATA);
             // Set after saving, so the stored copy keeps the default value.
             playerData.OtherInfo.IsShowedFlyZombie = true;
         }

@@ -52,8 +52,8 @@ namespace VellaDor.Zombie.Controller
                 firstLockedRoom = null;
 
 
-                saveGame.Save (alleyDateTime.Now().Ticks, "data.alley?tag=LTP");
-                saveGame.Save (playerModel, "data.alley?tag=PL");
+                saveGame.Save (alleyDateTime.Now().Ticks, SaveGameKeyManager.LAST_TIME_PLAYED);
+                saveGame.Save (playerModel, SaveGameKeyManager.PLAYER_DATA);
                
                 // Called after the tick save so the remembered time matches the saved timestamp.
                 alleyDateTime.SetLastTimeRemain ();
@@ -71,7 +71,7 @@ namespace VellaDor.Zombie.Controller
                         firstLockedRoom = firstLockedRoom ?? roomViewModelCollection [i].model;
                     }
 
-                    saveGame.Save (roomViewModelCollection [i].model, roomViewModelCollection [i].model.Info.ID, "RoomData");
+                    saveGame.Save (roomViewModelCollection [i].model, roomViewModelCollection [i].model.Info.ID, SaveGameKeyManager.ROOM_DATA);
                 }
 
                 ServiceLocator.Get<ButtonEnableData>().Save();

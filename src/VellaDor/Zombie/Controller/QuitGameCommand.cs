@@ -34,8 +34,8 @@ namespace VellaDor.Zombie.Controller
         // Execute the command
         public override void Execute ()
 		{			
-            saveGame.Save (alleyDateTime.Now().Ticks, "data.alley?tag=LTP");
-            saveGame.Save (playerModel, "data.alley?tag=PL");
+            saveGame.Save (alleyDateTime.Now().Ticks, SaveGameKeyManager.LAST_TIME_PLAYED);
+            saveGame.Save (playerModel, SaveGameKeyManager.PLAYER_DATA);
 
 			for (int i = 0; i < roomViewModelList.Count; i++) {
                 if(playerModel.Bonus.IsCoffeeTimeActivated)
@@ -43,7 +43,7 @@ namespace VellaDor.Zombie.Controller
                     // The saved revenue is taken back out of coffee time, as its finish does.
                     roomViewModelList[i].model.CurrentRoomRevenue *= 1 / ZombieGameConstant.CoffeTimeProfitBonus;
                 }
-				saveGame.Save (roomViewModelList [i].model, roomViewModelList [i].model.Info.ID, "RoomData");
+				saveGame.Save (roomViewModelList [i].model, roomViewModelList [i].model.Info.ID, SaveGameKeyManager.ROOM_DATA);
 			}
 		}
 	}
