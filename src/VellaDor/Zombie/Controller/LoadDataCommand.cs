@@ -193,7 +193,7 @@ namespace VellaDor.Zombie.Controller
                                     // idle time, minus the boosted span. The leftover after both
                                     // counts becomes the new CurrentLoadingTime: 104 - 9*10 = 14
                                     // in the example above.
-                                    int cycleWithoutFogAway = Mathf.FloorToInt((float)(lastIdleTime + roomViewModel.model.CurrentLoadingTime - playerData.Bonus.FogAwayTimeRemain) / roomViewModel.model.TotalLoadingTime);
+                                    int cycleWithoutFogAway = Mathf.FloorToInt((lastIdleTime + roomViewModel.model.CurrentLoadingTime - playerData.Bonus.FogAwayTimeRemain) / roomViewModel.model.TotalLoadingTime);
                                     roomViewModel.model.CurrentRoomRevenue += cycleWithoutFogAway * roomViewModel.model.RoomRevenue;
                                     roomViewModel.model.CurrentLoadingTime = lastIdleTime + roomViewModel.model.CurrentLoadingTime - (cycleWithFogAway + cycleWithoutFogAway) * roomViewModel.model.TotalLoadingTime;
                                 }
@@ -204,7 +204,7 @@ namespace VellaDor.Zombie.Controller
                                     // cycles, and 8 s carries over as CurrentLoadingTime. The
                                     // float division gives a division by zero if TotalLoadingTime
                                     // is 0.
-                                    int cycle = Mathf.FloorToInt((float)(lastIdleTime + roomViewModel.model.CurrentLoadingTime) / roomViewModel.model.TotalLoadingTime);
+                                    int cycle = Mathf.FloorToInt((lastIdleTime + roomViewModel.model.CurrentLoadingTime) / roomViewModel.model.TotalLoadingTime);
                                     roomViewModel.model.CurrentRoomRevenue += cycle * roomViewModel.model.RoomRevenue;
                                     roomViewModel.model.CurrentLoadingTime = lastIdleTime + roomViewModel.model.CurrentLoadingTime - cycle * roomViewModel.model.TotalLoadingTime;
                                 }
@@ -301,13 +301,13 @@ namespace VellaDor.Zombie.Controller
                                     {
                                         int cycleWithFogAway = Mathf.FloorToInt((float)playerData.Bonus.FogAwayTimeRemain / roomViewModel.model.TotalLoadingTime);
                                         roomViewModel.model.CurrentRoomRevenue += cycleWithFogAway * roomViewModel.model.RoomRevenue * ZombieGameConstant.FogAwayProfitBonus;
-                                        int cycleWithoutFogAway = Mathf.FloorToInt((float)(lastIdleTime + roomViewModel.model.CurrentLoadingTime - playerData.Bonus.FogAwayTimeRemain) / roomViewModel.model.TotalLoadingTime);
+                                        int cycleWithoutFogAway = Mathf.FloorToInt((lastIdleTime + roomViewModel.model.CurrentLoadingTime - playerData.Bonus.FogAwayTimeRemain) / roomViewModel.model.TotalLoadingTime);
                                         roomViewModel.model.CurrentRoomRevenue += cycleWithoutFogAway * roomViewModel.model.RoomRevenue;
                                         roomViewModel.model.CurrentLoadingTime = lastIdleTime + roomViewModel.model.CurrentLoadingTime - (cycleWithFogAway + cycleWithoutFogAway) * roomViewModel.model.TotalLoadingTime;
                                     }
                                     else
                                     {
-                                        int cycle = Mathf.FloorToInt((float)(lastIdleTime + roomViewModel.model.CurrentLoadingTime) / roomViewModel.model.TotalLoadingTime);
+                                        int cycle = Mathf.FloorToInt((lastIdleTime + roomViewModel.model.CurrentLoadingTime) / roomViewModel.model.TotalLoadingTime);
                                         roomViewModel.model.CurrentRoomRevenue += cycle * roomViewModel.model.RoomRevenue;
                                         roomViewModel.model.CurrentLoadingTime = lastIdleTime + roomViewModel.model.CurrentLoadingTime - cycle * roomViewModel.model.TotalLoadingTime;
                                     }

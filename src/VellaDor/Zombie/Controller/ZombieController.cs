@@ -575,7 +575,7 @@ namespace VellaDor.Zombie.Controller
 					ServiceLocator.Get<SignalManager>().playerData.OtherInfo.IsShowedFlyZombie = false;
 					yield return
 						new WaitForRealSeconds(zombieData.FlyingZombieTimeAppear -
-						                       (int) ServiceLocator.Get<SignalManager>().playerData.OtherInfo.LastIdleTime);
+						                       ServiceLocator.Get<SignalManager>().playerData.OtherInfo.LastIdleTime);
 				}
 
 				if (!isStopped)
