@@ -44,7 +44,7 @@ namespace Vellador.Zombie
             // counting down.
             if (friends.Count >0 && !starting)
             {
-                Acivate(true);
+                Activate(true);
                 StartCoroutine("CountDown");
             }
         }
@@ -55,12 +55,12 @@ namespace Vellador.Zombie
             {
                 if (ServiceLocator.Get<SignalManager>().playerData.Bonus.IsFacebookFriendsActivated)
                 {
-                    Acivate(true);
+                    Activate(true);
                     StartCoroutine("CountDown");
                 }
                 else
                 {
-                    Acivate(false);
+                    Activate(false);
                 }
 
                 // Slides to y 36 on entering AddFriend; any other state slides it back to y 58.
@@ -78,7 +78,7 @@ namespace Vellador.Zombie
                 transform.DOLocalMoveY(58f, 0.5f).SetEase(Ease.InBack);
             }
         }
-        void Acivate(bool isOn)
+        void Activate(bool isOn)
         {
             active.SetActive(isOn);
             inActive.SetActive(!isOn);

@@ -65,7 +65,7 @@ namespace VellaDor.Zombie
         /// </summary>
         public void Close()
         {
-            view.ActiveLoginButtonEfffect(false);
+            view.ActiveLoginButtonEffect(false);
             PopupController.CloseWithAnimate(transform);
         }
 

@@ -16,7 +16,7 @@ namespace VellaDor.Zombie
         /// <summary>
         /// The parameter defaults to true, so a call with no argument shows the effect.
         /// </summary>
-        public void ActiveLoginButtonEfffect(bool isActive = true)
+        public void ActiveLoginButtonEffect(bool isActive = true)
         {
             fxButtonLogin.SetActive(isActive);
         }

@@ -163,7 +163,7 @@ namespace VellaDor.Zombie
             }
             else
             {
-                ServiceLocator.Get<SignalManager>().resumeSingal.Dispatch((int)AlleyDateTime.GetLastSeconds(SaveGame.Instance.Load<long>(Controller.SaveGameKeyManager.LAST_TIME_PLAYED)));
+                ServiceLocator.Get<SignalManager>().resumeSignal.Dispatch((int)AlleyDateTime.GetLastSeconds(SaveGame.Instance.Load<long>(Controller.SaveGameKeyManager.LAST_TIME_PLAYED)));
             }
         }
 

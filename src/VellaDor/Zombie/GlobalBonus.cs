@@ -95,7 +95,7 @@ namespace VellaDor.Zombie
         /// Clears the per-run bonuses on moving on; PermamentProfitBonus, the Facebook timer and
         /// fog countdown carry over.
         /// </summary>
-        public void SetToDefatulValueAfterMovingOn()
+        public void SetToDefaultValueAfterMovingOn()
         {
             SurvivorProfitBonus = 0.02f;
 

@@ -5,7 +5,7 @@ namespace VellaDor.Zombie
 {
     public interface ISaveGame
     {
-        void Save<T>(T data, string indetifier);
+        void Save<T>(T data, string identifier);
         bool Exists(string identifier);
         T Load<T>(string identifier);
         T Load<T>(int roomID, string property);

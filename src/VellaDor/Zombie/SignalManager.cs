@@ -18,7 +18,7 @@ namespace VellaDor.Zombie
 		public IPlayerData playerData { get; set; }
 
 		[Inject]
-		public TapSignal tapSinal { get; set; }
+		public TapSignal tapSignal { get; set; }
 
 		[Inject]
 		public DailyDoubleSignal dailyDoubleSignal { get; set; }
@@ -93,7 +93,7 @@ namespace VellaDor.Zombie
 		public PauseSignal pauseSignal { get; set; }
 
 		[Inject]
-		public ResumeSignal resumeSingal { get; set; } 
+		public ResumeSignal resumeSignal { get; set; } 
 
 		[Inject]
 		public QuitGameSignal QuitGameSignal { get; set; }

@@ -48,7 +48,7 @@ namespace VellaDor.Zombie
             yield return null;
         }
 
-        void ParanellTutorialSetup()
+        void ParallelTutorialSetup()
         {
             if (ServiceLocator.Get<SignalManager>().playerData.OtherInfo.FirstTimeClickOnAddFriendButton)
                 new AddFriendStep().Start();
@@ -122,7 +122,7 @@ namespace VellaDor.Zombie
         void PreSetup()
         {
             ServiceLocator.Get<UIHUDBottomButtonMediator>().view.ShowOverlayImage(false);
-            ParanellTutorialSetup();
+            ParallelTutorialSetup();
             string currentStep = LoadStep();
             if (currentStep == "Done")
             {
@@ -191,7 +191,7 @@ namespace VellaDor.Zombie
                 totalTap = 0;
         }
 
-        public void DisalbeTutorial()
+        public void DisableTutorial()
         {
             Dictionary<ButtonState, IButton> buttons = ServiceLocator.Get<ButtonController>().buttonCollection;
             foreach (var keyPair in buttons)

@@ -46,7 +46,7 @@ namespace VellaDor.Zombie.Controller
             Retain ();
             playerModel.Detail.IsMovingOnUnlocked = false;
             playerModel.Detail.LastTimeUsedMovingOn = alleyDateTime.Now ().Ticks;
-            playerModel.Bonus.SetToDefatulValueAfterMovingOn ();
+            playerModel.Bonus.SetToDefaultValueAfterMovingOn ();
             playerModel.Detail.BoughtItemIDCollection = new List<int> ();
 
 			// Survivors are computed before the gas and room counters below are zeroed, because

@@ -116,13 +116,13 @@ namespace VellaDor.Zombie.Tutorial
         private void EndStoryAnimation()
         {
             fadeBG.transform.DoFadeIncludeChildren(0f, 1f, 0f);
-            ServiceLocator.Get<RoutineRunner>().StartCoroutine(DisableFadeGB());
+            ServiceLocator.Get<RoutineRunner>().StartCoroutine(DisableFadeBG());
             root.DOLocalMoveY(70f, 0.5f, false).SetEase(Ease.InBack);
             bgBigCollider.enabled = false;
             bgCollider.enabled = false;
         }
 
-        IEnumerator DisableFadeGB()
+        IEnumerator DisableFadeBG()
         {
             yield return new WaitForSeconds(1f);
             fadeBG.SetActive(false);
