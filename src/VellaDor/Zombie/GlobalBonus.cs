@@ -74,21 +74,21 @@ namespace VellaDor.Zombie
         /// </summary>
         public JSONObject ToJson()
 		{
-			JSONObject a = new JSONObject();
-            a.AddField ("PermamentProfitBonus", PermamentProfitBonus);
-            a.AddField ("ProfitBonus", ProfitBonus);
-            a.AddField ("LoadingTimeBonus", LoadingTimeBonus);
-            a.AddField ("SurvivorProfitBonus", SurvivorProfitBonus);
-            a.AddField ("ProfitBonusPerFBFriend", ProfitBonusPerFBFriend);
-            a.AddField ("IsApplyFogAway", IsApplyFogAway);
-            a.AddField ("FogAwayTimeRemain", FogAwayTimeRemain);
-            a.AddField ("FacebookTimeRemain", FacebookTimeRemain);
-            a.AddField ("IsCoffeeTimeActivated", IsCoffeeTimeActivated);
-            a.AddField ("IsFacebookFriendsActivated", IsFacebookFriendsActivated);
-            a.AddField ("IsSuperCoffeeTimeAvailable", IsSuperCoffeeTimeAvailable);
-            a.AddField ("CoffeeTimeCountDownRemain", CoffeeTimeCountDownRemain);
+			JSONObject jsonObject = new JSONObject();
+            jsonObject.AddField ("PermamentProfitBonus", PermamentProfitBonus);
+            jsonObject.AddField ("ProfitBonus", ProfitBonus);
+            jsonObject.AddField ("LoadingTimeBonus", LoadingTimeBonus);
+            jsonObject.AddField ("SurvivorProfitBonus", SurvivorProfitBonus);
+            jsonObject.AddField ("ProfitBonusPerFBFriend", ProfitBonusPerFBFriend);
+            jsonObject.AddField ("IsApplyFogAway", IsApplyFogAway);
+            jsonObject.AddField ("FogAwayTimeRemain", FogAwayTimeRemain);
+            jsonObject.AddField ("FacebookTimeRemain", FacebookTimeRemain);
+            jsonObject.AddField ("IsCoffeeTimeActivated", IsCoffeeTimeActivated);
+            jsonObject.AddField ("IsFacebookFriendsActivated", IsFacebookFriendsActivated);
+            jsonObject.AddField ("IsSuperCoffeeTimeAvailable", IsSuperCoffeeTimeAvailable);
+            jsonObject.AddField ("CoffeeTimeCountDownRemain", CoffeeTimeCountDownRemain);
 
-			return a;
+			return jsonObject;
 		}
 
         /// <summary>

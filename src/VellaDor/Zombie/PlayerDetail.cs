@@ -128,43 +128,43 @@ namespace VellaDor.Zombie
 		/// </summary>
 		public JSONObject ToJson()
 		{
-			JSONObject a = new JSONObject();
-			a.AddField ("PreviousSurvivorFromLastTimeRestart", this.PreviousSurvivorFromLastTimeRestart.ToString());
-			a.AddField ("LuckySpinRemain", this.LuckySpinRemain);
-			a.AddField ("IsMovingOnUnlocked", this.IsMovingOnUnlocked);
-			a.AddField ("Level", this.Level);
-			a.AddField ("Gas", this.Gas.ToString());
-			a.AddField ("Diamond", this.Diamond.ToString());
-			a.AddField ("Survivor", this.Survivor.ToString());
-			a.AddField ("TotalGasSinceLastTimeReset", this.TotalGasSinceLastTimeReset.ToString());
-			a.AddField ("TotalLifeTimeGas", this.TotalLifeTimeGas.ToString());
-			a.AddField ("Toolbox", this.Toolbox);
-			a.AddField ("TotalRoomUnderTenUnlocked", this.TotalRoomUnderTenUnlocked);
-			a.AddField ("NoOfTap", this.NoOfTap);
-			a.AddField ("LuckSpineCummutative", this.LuckSpineCummutative);
-			a.AddField ("LastTimeUsedFogAway", this.LastTimeUsedFogAway);
-			a.AddField ("LastTimeUsedMovingOn", this.LastTimeUsedMovingOn);
-			a.AddField ("LastTimeUsedLuckySpinOffer", this.LastTimeUsedLuckySpinOffer);
-			a.AddField ("LuckySpinOfferTimeRemain", this.LuckySpinOfferTimeRemain);
-			a.AddField ("MakingCoffeeTimeCountDown", this.MakingCoffeeTimeCountDown);
-			a.AddField ("SaleManOfferTime", this.SaleManOfferTime);
-			a.AddField ("FirstTimeFacebookFriendsActivated", this.FirstTimeFacebookFriendsActivated);
+			JSONObject jsonObject = new JSONObject();
+			jsonObject.AddField ("PreviousSurvivorFromLastTimeRestart", this.PreviousSurvivorFromLastTimeRestart.ToString());
+			jsonObject.AddField ("LuckySpinRemain", this.LuckySpinRemain);
+			jsonObject.AddField ("IsMovingOnUnlocked", this.IsMovingOnUnlocked);
+			jsonObject.AddField ("Level", this.Level);
+			jsonObject.AddField ("Gas", this.Gas.ToString());
+			jsonObject.AddField ("Diamond", this.Diamond.ToString());
+			jsonObject.AddField ("Survivor", this.Survivor.ToString());
+			jsonObject.AddField ("TotalGasSinceLastTimeReset", this.TotalGasSinceLastTimeReset.ToString());
+			jsonObject.AddField ("TotalLifeTimeGas", this.TotalLifeTimeGas.ToString());
+			jsonObject.AddField ("Toolbox", this.Toolbox);
+			jsonObject.AddField ("TotalRoomUnderTenUnlocked", this.TotalRoomUnderTenUnlocked);
+			jsonObject.AddField ("NoOfTap", this.NoOfTap);
+			jsonObject.AddField ("LuckSpineCummutative", this.LuckSpineCummutative);
+			jsonObject.AddField ("LastTimeUsedFogAway", this.LastTimeUsedFogAway);
+			jsonObject.AddField ("LastTimeUsedMovingOn", this.LastTimeUsedMovingOn);
+			jsonObject.AddField ("LastTimeUsedLuckySpinOffer", this.LastTimeUsedLuckySpinOffer);
+			jsonObject.AddField ("LuckySpinOfferTimeRemain", this.LuckySpinOfferTimeRemain);
+			jsonObject.AddField ("MakingCoffeeTimeCountDown", this.MakingCoffeeTimeCountDown);
+			jsonObject.AddField ("SaleManOfferTime", this.SaleManOfferTime);
+			jsonObject.AddField ("FirstTimeFacebookFriendsActivated", this.FirstTimeFacebookFriendsActivated);
             JSONObject boughtcollections = new JSONObject ();
 			for(var i = 0; i < this.BoughtItemIDCollection.Count; i++)
 			{
                 boughtcollections.Add (this.BoughtItemIDCollection [i]);
 			}
-			a.AddField ("BoughtItemIDCollection", boughtcollections);
+			jsonObject.AddField ("BoughtItemIDCollection", boughtcollections);
 
             JSONObject roomIDscollections = new JSONObject ();
 			for(var i = 0; i < this.RoomIDUlockedCollection.Count; i++)
 			{
                 roomIDscollections.Add (this.RoomIDUlockedCollection [i]);
 			}
-			a.AddField ("RoomIDUlockedCollection", roomIDscollections);
-			a.AddField ("SessionGasEarning", this.SessionGasEarning.ToString());
+			jsonObject.AddField ("RoomIDUlockedCollection", roomIDscollections);
+			jsonObject.AddField ("SessionGasEarning", this.SessionGasEarning.ToString());
 
-			return a;
+			return jsonObject;
 		}
 
 

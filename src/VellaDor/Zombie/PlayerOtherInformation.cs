@@ -98,41 +98,41 @@ namespace VellaDor.Zombie
         /// </summary>
         public JSONObject ToJson()
         {
-            JSONObject a = new JSONObject();
-            a.AddField("TotalYoloBoostUsed", TotalYoloBoostUsed);
-            a.AddField("TotalSurvivorSinceGameStarted", TotalSurvivorSinceGameStarted.ToString());
-            a.AddField("TotalSurvivorUsed", TotalSurvivorUsed.ToString());
-            a.AddField("TotalOneBoxGasOpened", TotalOneBoxGasOpened);
-            a.AddField("TotalCoffeTimeUsed", TotalCoffeTimeUsed);
-            a.AddField("NumberOfOneBoxGas", NumberOfOneBoxGas);
-            a.AddField("LifeTimeMovingOnFinished", LifeTimeMovingOnFinished);
-            a.AddField("FirstTimeUnlocked9thRoom", FirstTimeUnlocked9thRoom);
-            a.AddField("FirstTimeUseMovingOn", FirstTimeUseMovingOn);
-            a.AddField("LastTimeUseDailyDouble", LastTimeUseDailyDouble);
-            a.AddField("LifeTimeTap", LifeTimeTap);
-            a.AddField("TotalLuckySpinUsed", TotalLuckySpinUsed);
-            a.AddField("TotalBlueBoxOpened", TotalBlueBoxOpened);
-            a.AddField("WatchingAdsTimes", WatchingAdsTimes);
-            a.AddField("LifeTimeZombiesKilled", LifeTimeZombiesKilled);
-            a.AddField("TotalInvitedFriends", TotalInvitedFriends);
-            a.AddField("IsUnlocked9thRoom", IsUnlocked9thRoom);
-            a.AddField("TotalSpecialBoxOpened", TotalSpecialBoxOpened);
-            a.AddField("FirstTimeLoginFacebookSucceed", FirstTimeLoginFacebookSucceed);
-            a.AddField("FirstTimeClickOnAddFriendButton", FirstTimeClickOnAddFriendButton);
-            a.AddField("FirstTimeClickOnLuckyWheelButton", FirstTimeClickOnLuckyWheelButton);
-            a.AddField("IsShowedFlyZombie", IsShowedFlyZombie);
-            a.AddField("TotalTimePlayed", TotalTimePlayed.ToString());
-            a.AddField("TotalFlyingZombieKilled", TotalFlyingZombieKilled);
-            a.AddField("TotalDailyDoubleUsed", TotalDailyDoubleUsed);
-            a.AddField("TotalDiamondsSpent", TotalDiamondsSpent.ToString());
-            a.AddField("NumberOfSmallPackBought", NumberOfSmallPackBought);
-            a.AddField("NumberOfMediumPackBought", NumberOfMediumPackBought);
-            a.AddField("NumberOfPopularPackBought", NumberOfPopularPackBought);
-            a.AddField("NumberOfBestValueBought", NumberOfBestValueBought);
-            a.AddField("FacebookID", FacebookID);
-            a.AddField("IsShowedManagerInstruction", IsShowedManagerInstruction);
-            a.AddField("IsShowedWorkShopManagerInstruction", IsShowedWorkShopManagerInstruction);
-            return a;
+            JSONObject jsonObject = new JSONObject();
+            jsonObject.AddField("TotalYoloBoostUsed", TotalYoloBoostUsed);
+            jsonObject.AddField("TotalSurvivorSinceGameStarted", TotalSurvivorSinceGameStarted.ToString());
+            jsonObject.AddField("TotalSurvivorUsed", TotalSurvivorUsed.ToString());
+            jsonObject.AddField("TotalOneBoxGasOpened", TotalOneBoxGasOpened);
+            jsonObject.AddField("TotalCoffeTimeUsed", TotalCoffeTimeUsed);
+            jsonObject.AddField("NumberOfOneBoxGas", NumberOfOneBoxGas);
+            jsonObject.AddField("LifeTimeMovingOnFinished", LifeTimeMovingOnFinished);
+            jsonObject.AddField("FirstTimeUnlocked9thRoom", FirstTimeUnlocked9thRoom);
+            jsonObject.AddField("FirstTimeUseMovingOn", FirstTimeUseMovingOn);
+            jsonObject.AddField("LastTimeUseDailyDouble", LastTimeUseDailyDouble);
+            jsonObject.AddField("LifeTimeTap", LifeTimeTap);
+            jsonObject.AddField("TotalLuckySpinUsed", TotalLuckySpinUsed);
+            jsonObject.AddField("TotalBlueBoxOpened", TotalBlueBoxOpened);
+            jsonObject.AddField("WatchingAdsTimes", WatchingAdsTimes);
+            jsonObject.AddField("LifeTimeZombiesKilled", LifeTimeZombiesKilled);
+            jsonObject.AddField("TotalInvitedFriends", TotalInvitedFriends);
+            jsonObject.AddField("IsUnlocked9thRoom", IsUnlocked9thRoom);
+            jsonObject.AddField("TotalSpecialBoxOpened", TotalSpecialBoxOpened);
+            jsonObject.AddField("FirstTimeLoginFacebookSucceed", FirstTimeLoginFacebookSucceed);
+            jsonObject.AddField("FirstTimeClickOnAddFriendButton", FirstTimeClickOnAddFriendButton);
+            jsonObject.AddField("FirstTimeClickOnLuckyWheelButton", FirstTimeClickOnLuckyWheelButton);
+            jsonObject.AddField("IsShowedFlyZombie", IsShowedFlyZombie);
+            jsonObject.AddField("TotalTimePlayed", TotalTimePlayed.ToString());
+            jsonObject.AddField("TotalFlyingZombieKilled", TotalFlyingZombieKilled);
+            jsonObject.AddField("TotalDailyDoubleUsed", TotalDailyDoubleUsed);
+            jsonObject.AddField("TotalDiamondsSpent", TotalDiamondsSpent.ToString());
+            jsonObject.AddField("NumberOfSmallPackBought", NumberOfSmallPackBought);
+            jsonObject.AddField("NumberOfMediumPackBought", NumberOfMediumPackBought);
+            jsonObject.AddField("NumberOfPopularPackBought", NumberOfPopularPackBought);
+            jsonObject.AddField("NumberOfBestValueBought", NumberOfBestValueBought);
+            jsonObject.AddField("FacebookID", FacebookID);
+            jsonObject.AddField("IsShowedManagerInstruction", IsShowedManagerInstruction);
+            jsonObject.AddField("IsShowedWorkShopManagerInstruction", IsShowedWorkShopManagerInstruction);
+            return jsonObject;
         }
     }
 }

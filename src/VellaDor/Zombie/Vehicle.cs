@@ -23,10 +23,10 @@ namespace VellaDor.Zombie
         /// </summary>
         public JSONObject ToJson()
         {
-            JSONObject a = new JSONObject();
-            a.AddField("DisatanceBonus", DistanceBonus);
-            a.AddField("Level", Level);
-            return a;
+            JSONObject jsonObject = new JSONObject();
+            jsonObject.AddField("DisatanceBonus", DistanceBonus);
+            jsonObject.AddField("Level", Level);
+            return jsonObject;
         }
     }
 }
