@@ -22,9 +22,7 @@ namespace VellaDor.Zombie
 
         public override void OnRegister()
         {
-			IZombie zombie = view as IZombie;
-			
-			zombie.zombieDieSignal.AddListener(OnZombieDie);
+			view.zombieDieSignal.AddListener(OnZombieDie);
 			
 			view.flyPigItem.OnClick += OnClick;
 

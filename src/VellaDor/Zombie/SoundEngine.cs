@@ -43,7 +43,7 @@ namespace VellaDor.Zombie
 		}
 
 		public AudioSource PlaySFX(string clipName, System.Action callback, bool loop = false, float volume = 1){
-			return SoundManager.PlaySFX(clipName.ToString(), loop, volume, callback);
+			return SoundManager.PlaySFX(clipName, loop, volume, callback);
 		}
 
 		public void StopSFX(AudioSource source){

@@ -34,12 +34,11 @@ namespace VellaDor.Zombie
 
 		public override void OnRegister()
 		{
-			IZombie zombie = view as IZombie;
 			dispatcher.AddListener(VellaDor.Zombie.Common.GameEvent.RoomUIAddFriendState, disableKillZombie);
 			dispatcher.AddListener(VellaDor.Zombie.Common.GameEvent.RoomUINormalState, enableKillZombie);
 			dispatcher.AddListener(VellaDor.Zombie.Common.GameEvent.RoomUILevelUpState, disableKillZombie);
 
-			zombie.zombieDieSignal.AddListener(OnZombieDie);
+			view.zombieDieSignal.AddListener(OnZombieDie);
 
 			isDestroy = false;
 			
@@ -64,8 +63,7 @@ namespace VellaDor.Zombie
 		{
 			if (isDestroy == false)
 			{
-				IZombie zombie = view as IZombie;
-				zombie.obj.SetActive(false);
+				view.obj.SetActive(false);
 
 				view.isStopped = true;
 			}
@@ -75,8 +73,7 @@ namespace VellaDor.Zombie
 		{
 			if (isDestroy == false)
 			{			
-				IZombie zombie = view as IZombie;
-				zombie.obj.SetActive(true);
+				view.obj.SetActive(true);
 				view.isStopped = false;
 			}
 		}

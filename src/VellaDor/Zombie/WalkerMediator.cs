@@ -30,9 +30,7 @@ namespace VellaDor.Zombie
 
 		public override void OnRegister()
 		{
-			IZombie zombie = view as IZombie;
-
-			zombie.zombieDieSignal.AddListener(OnZombieDie);
+			view.zombieDieSignal.AddListener(OnZombieDie);
 
 			isDestroy = false;
 			

@@ -125,7 +125,7 @@ namespace VellaDor.Zombie
         {
             // Multiplies the survivor count by the per-survivor bonus. The float bonus passes
             // through double to reach BigDouble.
-            return playerData.Detail.Survivor * (BigDouble)(double)playerData.Bonus.SurvivorProfitBonus;
+            return playerData.Detail.Survivor * (BigDouble)playerData.Bonus.SurvivorProfitBonus;
         }
 
         public static void ReCalculatedAllRoomRevenue(RoomViewModelCollection roomViewModelCollection, IPlayerData playerData)
@@ -253,7 +253,7 @@ namespace VellaDor.Zombie
             // Adds distance bonus × gas / (3 × 10^12), kills over (level × 10) and unlocked rooms
             // to the fourth power over 12, then subtracts the survivors recorded at the last
             // restart.
-            BigDouble survivors = (new BigDouble(playerModel.Car.DistanceBonus) * (playerModel.Detail.TotalGasSinceLastTimeReset / (new BigDouble(3) * PowerOfTwelve))) + new BigDouble(playerModel.OtherInfo.LifeTimeZombiesKilled / (playerModel.Detail.Level * 10d) + (Math.Pow((double)playerModel.Detail.TotalRoomIDUnlocked, 4f) / 12f)) - playerModel.Detail.PreviousSurvivorFromLastTimeRestart;
+            BigDouble survivors = (new BigDouble(playerModel.Car.DistanceBonus) * (playerModel.Detail.TotalGasSinceLastTimeReset / (new BigDouble(3) * PowerOfTwelve))) + new BigDouble(playerModel.OtherInfo.LifeTimeZombiesKilled / (playerModel.Detail.Level * 10d) + (Math.Pow(playerModel.Detail.TotalRoomIDUnlocked, 4f) / 12f)) - playerModel.Detail.PreviousSurvivorFromLastTimeRestart;
             // Only the sum above is clamped at zero. Then 36 per finished move-on is added, so the
             // result is never below 36 × LifeTimeMovingOnFinished.
             return ((survivors < new BigDouble(0) ? new BigDouble(0) : survivors) + new BigDouble((playerModel.OtherInfo.LifeTimeMovingOnFinished * 36))).RoundSmall(200);
