@@ -48,12 +48,12 @@ namespace VellaDor.Zombie.Tutorial{
             GameUtils.ResetToDefaultValue(ToolBoxTabBlinkFX.transform);
             // OnChange and the popup-close listener are added only after the first click, so
             // closing the popup before that click does not end the step.
-            ServiceLocator.Get<ShopViewToggleGroup>().ToggleGroup.OnChange += OnGroupdChange;
+            ServiceLocator.Get<ShopViewToggleGroup>().ToggleGroup.OnChange += OnGroupChange;
             ServiceLocator.Get<SignalManager>().dispatcher.AddListener(GameEvent.InGamePopupClose,OnInGamePopupClose);
         }
         void OnInGamePopupClose(){
             ServiceLocator.Get<SignalManager>().dispatcher.RemoveListener(GameEvent.InGamePopupClose,OnInGamePopupClose);
-            ServiceLocator.Get<ShopViewToggleGroup>().ToggleGroup.OnChange -= OnGroupdChange;
+            ServiceLocator.Get<ShopViewToggleGroup>().ToggleGroup.OnChange -= OnGroupChange;
             ObjectPool.Recycle(upgradeBlinkButtonFx);
             // The tab effect may already have been destroyed when the toolbox tab was selected, so
             // this checks it first.
@@ -61,13 +61,12 @@ namespace VellaDor.Zombie.Tutorial{
             if(isChangedToToolBoxTab && FXBlinkCloseButton != null)ObjectPool.Recycle(FXBlinkCloseButton);
             Finished();
         }
-        void OnGroupdChange(tk2dUIToggleButtonGroup obj){
-            // Index 5 is the index this code treats as the toolbox tab; the flag makes this run
-            // only once.
-            if(obj.SelectedIndex == 5 && !isChangedToToolBoxTab){
+        void OnGroupChange(tk2dUIToggleButtonGroup toggleGroup){
+            // The flag makes this run only once.
+            if(toggleGroup.SelectedIndex == (int)ShopTabDefine.ToolBox && !isChangedToToolBoxTab){
                 GameObject.DestroyImmediate(ToolBoxTabBlinkFX);
                 isChangedToToolBoxTab = true;
-                ServiceLocator.Get<ShopViewToggleGroup>().ToggleGroup.OnChange -= OnGroupdChange;
+                ServiceLocator.Get<ShopViewToggleGroup>().ToggleGroup.OnChange -= OnGroupChange;
                 ServiceLocator.Get<UIShopMediator>().shopView.diamondCollection.contentContainer.transform.localPosition = new Vector3(-36f,0f,-0.1f);
                 // Stores that the first toolbox has been obtained, outside the tutorial step save.
                 PlayerPrefs.SetInt("FirstTimeGetToolBox",1);

@@ -88,7 +88,7 @@ namespace VellaDor.Zombie.Tutorial
 			isUpgradeButtonClick = true;
 			UnityEngine.Object.DestroyImmediate(blinkButton);
 
-			ServiceLocator.Get<ShopViewToggleGroup>().ToggleGroup.OnChange += this.OnGroupdChange;
+			ServiceLocator.Get<ShopViewToggleGroup>().ToggleGroup.OnChange += this.OnGroupChange;
 			ServiceLocator.Get<SignalManager> ().dispatcher.AddListener (GameEvent.InGamePopupClose, OnInGamePopupClose);
 		}
 
@@ -99,11 +99,11 @@ namespace VellaDor.Zombie.Tutorial
 			if(!isUpgradeButtonClick)
 				return;
 
-			ServiceLocator.Get<ShopViewToggleGroup>().ToggleGroup.OnChange -= this.OnGroupdChange;
+			ServiceLocator.Get<ShopViewToggleGroup>().ToggleGroup.OnChange -= this.OnGroupChange;
 
 			UnityEngine.Object.DestroyImmediate(survivorFirstItemBlinkFX);
 
-			// The tab effect may already be destroyed by OnGroupdChange, hence the check.
+			// The tab effect may already be destroyed by OnGroupChange, hence the check.
 			if(survivorTabBlinkFX)
 				UnityEngine.Object.DestroyImmediate(survivorTabBlinkFX);
 			
@@ -114,11 +114,10 @@ namespace VellaDor.Zombie.Tutorial
 			Finished();
 		}
 
-		void OnGroupdChange(tk2dUIToggleButtonGroup obj)
+		void OnGroupChange(tk2dUIToggleButtonGroup toggleGroup)
 		{
-			// Index 4 is the survivor tab in the toggle group; the flag keeps this from running
-			// twice.
-			if(obj.SelectedIndex == 4 && !isChangedToSurvivorTab)
+			// The flag keeps this from running twice.
+			if(toggleGroup.SelectedIndex == (int)ShopTabDefine.SurvivorUpgrade && !isChangedToSurvivorTab)
 			{
 				UnityEngine.Object.DestroyImmediate(survivorTabBlinkFX);
 
@@ -128,7 +127,7 @@ namespace VellaDor.Zombie.Tutorial
 				// shown.
 				survivorFirstItemBlinkFX.transform.SetParent(ServiceLocator.Get<UIShopMediator>().survivorItemViewCollection[0].transform);
 				GameUtils.ResetToDefaultValue(survivorFirstItemBlinkFX.transform);
-				ServiceLocator.Get<ShopViewToggleGroup>().ToggleGroup.OnChange -= this.OnGroupdChange;
+				ServiceLocator.Get<ShopViewToggleGroup>().ToggleGroup.OnChange -= this.OnGroupChange;
 
 				ServiceLocator.Get<SignalManager> ().dispatcher.AddListener (GameEvent.BuyAnItemSuccess, OnBuyItemSuccess);
 			}
