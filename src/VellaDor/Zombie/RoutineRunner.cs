@@ -16,39 +16,39 @@ namespace VellaDor.Zombie
         [Inject(ContextKeys.CONTEXT_VIEW)]
         public GameObject contextView { get; set; }
 
-        private RoutineRunnerBehaviour mb;
+        private RoutineRunnerBehaviour runnerBehaviour;
 
         [PostConstruct]
         public void PostConstruct()
         {
-            // This must run before any start or stop call, because mb stays null until then.
-            mb = contextView.AddComponent<RoutineRunnerBehaviour>();
+            // This must run before any start or stop call, because runnerBehaviour stays null until then.
+            runnerBehaviour = contextView.AddComponent<RoutineRunnerBehaviour>();
             ServiceLocator.Set<RoutineRunner>(this);
         }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return mb.StartCoroutine(routine);
+            return runnerBehaviour.StartCoroutine(routine);
         }
 
         public void StartCoroutine(string method)
         {
-            mb.StartCoroutine(method);
+            runnerBehaviour.StartCoroutine(method);
         }
 
         public void StopCoroutine(string method)
         {
-            mb.StopCoroutine(method);
+            runnerBehaviour.StopCoroutine(method);
         }
 
         public void StopCoroutine(IEnumerator routine)
         {
-            mb.StopCoroutine(routine);
+            runnerBehaviour.StopCoroutine(routine);
         }
 
         public void StopCoroutine(Coroutine routine)
         {
-            mb.StopCoroutine(routine);
+            runnerBehaviour.StopCoroutine(routine);
         }
 
     }

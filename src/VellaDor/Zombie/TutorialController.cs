@@ -123,8 +123,8 @@ namespace VellaDor.Zombie
         {
             ServiceLocator.Get<UIHUDBottomButtonMediator>().view.ShowOverlayImage(false);
             ParallelTutorialSetup();
-            string currentStep = LoadStep();
-            if (currentStep == "Done")
+            string savedStep = LoadStep();
+            if (savedStep == "Done")
             {
                 IsDone = true;
                 IsInTutorial = false;
@@ -138,7 +138,7 @@ namespace VellaDor.Zombie
             }
             else
             {
-                this.currentStep = (ITutorialStep)GameUtils.GetInstance(currentStep);
+                this.currentStep = (ITutorialStep)GameUtils.GetInstance(savedStep);
                 this.currentStep.Start();
                 ServiceLocator.Get<ShopViewToggleGroup>().ShowAllTabs(false);
                 ServiceLocator.Get<ShopViewToggleGroup>().ShowTab(ShopTabDefine.GasUpgrade, true);

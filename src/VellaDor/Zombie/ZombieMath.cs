@@ -165,10 +165,10 @@ namespace VellaDor.Zombie
                 var rvm = roomViewModelCollection[i];
                 if (!rvm.model.IsUnlocked)
                     continue;
-                BigDouble temp = PerTapProductionBonus(rvm.model, playerData);
-                if (finalValue < temp)
+                BigDouble tapProductionBonus = PerTapProductionBonus(rvm.model, playerData);
+                if (finalValue < tapProductionBonus)
                 {
-                    finalValue = temp;
+                    finalValue = tapProductionBonus;
                 }
             }
 
@@ -364,13 +364,13 @@ namespace VellaDor.Zombie
                     {
                         // For an enum, GetHashCode gives the member's underlying integer value,
                         // which serves as the power-of-1000 index here.
-                        int g = value.Substring(value.Length - 2, 2).ToEnum<PostFixShortcut>().GetHashCode();
-                        return Convert.ToDouble(value.Substring(0, value.Length - 2)) * Math.Pow(10, 3 * g);
+                        int suffixIndex = value.Substring(value.Length - 2, 2).ToEnum<PostFixShortcut>().GetHashCode();
+                        return Convert.ToDouble(value.Substring(0, value.Length - 2)) * Math.Pow(10, 3 * suffixIndex);
                     }
                     else
                     {
-                        int g = value[value.Length - 1].ToString().ToEnum<PostFixShortcut>().GetHashCode();
-                        return Convert.ToDouble(value.Substring(0, value.Length - 1)) * Math.Pow(10, 3 * g);
+                        int suffixIndex = value[value.Length - 1].ToString().ToEnum<PostFixShortcut>().GetHashCode();
+                        return Convert.ToDouble(value.Substring(0, value.Length - 1)) * Math.Pow(10, 3 * suffixIndex);
                     }
                 }
                 else
@@ -452,25 +452,25 @@ namespace VellaDor.Zombie
                 // Rounds and writes all digits, and the digit count picks the suffix rank: 1234567
                 // has 7 digits, so the rank is (7 − 1) / 3 = 2.
                 string zeroIncludedString = Math.Round(realValue).ToString("#");
-                int lengthWithoutZero = zeroIncludedString.Length;
-                int wackyRank = (lengthWithoutZero - 1) / 3;
+                int digitCount = zeroIncludedString.Length;
+                int wackyRank = (digitCount - 1) / 3;
                 // Reads the table that Init fills, so Init must have run first.
                 string wackyLetter = WackyHashCode[wackyRank];
-                int flag = 0;
+                int leadingDigitCount = 0;
                 char[] newValue = new char[6];
                 // Copies the leading digits left after removing 3 per rank (7 − 6 = 1 here), then
                 // appends the suffix letters into the 6-character buffer.
-                for (int i = 0; i < lengthWithoutZero - wackyRank * 3; i++)
+                for (int i = 0; i < digitCount - wackyRank * 3; i++)
                 {
-                    flag++;
+                    leadingDigitCount++;
                     newValue[i] = zeroIncludedString[i];
                 }
 
                 for (int i = 0; i < wackyLetter.Length; i++)
                 {
-                    newValue[i + flag] = wackyLetter[i];
+                    newValue[i + leadingDigitCount] = wackyLetter[i];
                 }
-                return new string(newValue, 0, flag + wackyLetter.Length);
+                return new string(newValue, 0, leadingDigitCount + wackyLetter.Length);
             }
             else
             {

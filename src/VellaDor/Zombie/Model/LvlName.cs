@@ -33,8 +33,8 @@ namespace VellaDor.Zombie.Model
                 }
                 else
                 {
-                    int level2 = level < 8 ? 2 : 1;
-                    return sb.Append(I2.Loc.ScriptLocalization.Get(LvlPrefix[level - level2])).Append(" ").Append(I2.Loc.ScriptLocalization.Get(LvlName[0].NName)).ToString();
+                    int prefixOffset = level < 8 ? 2 : 1;
+                    return sb.Append(I2.Loc.ScriptLocalization.Get(LvlPrefix[level - prefixOffset])).Append(" ").Append(I2.Loc.ScriptLocalization.Get(LvlName[0].NName)).ToString();
                 }
             }
             else if (level >= 100)

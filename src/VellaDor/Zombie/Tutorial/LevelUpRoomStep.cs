@@ -63,13 +63,13 @@ namespace VellaDor.Zombie.Tutorial{
             // Disabled while room effects guide the level-ups. It is enabled again once both rooms
             // are unaffordable.
             levelUpButton.IsEnable = false;
-            var levelUp = ServiceLocator.Get<RoomViewModelCollection>()[0].view.levelUpState;
-            var levelUp2 =  ServiceLocator.Get<RoomViewModelCollection>()[1].view.levelUpState;
+            var roomOneLevelUpState = ServiceLocator.Get<RoomViewModelCollection>()[0].view.levelUpState;
+            var roomTwoLevelUpState =  ServiceLocator.Get<RoomViewModelCollection>()[1].view.levelUpState;
             levelUpBlinkRoomOne =  ObjectPool.Spawn(TutorialResourceConfig.FXRoomLevelUpButtonBlink);
             levelUpBlinkRoomTwo = ObjectPool.Spawn(TutorialResourceConfig.FXRoomLevelUpButtonBlink);
-            levelUpBlinkRoomOne.transform.SetParent(levelUp.transform);
+            levelUpBlinkRoomOne.transform.SetParent(roomOneLevelUpState.transform);
             levelUpBlinkRoomOne.transform.localPosition = Vector3.zero;
-            levelUpBlinkRoomTwo.transform.SetParent(levelUp2.transform);
+            levelUpBlinkRoomTwo.transform.SetParent(roomTwoLevelUpState.transform);
             levelUpBlinkRoomTwo.transform.localPosition = Vector3.zero;
             ObjectPool.Recycle(blinkButton);
             ServiceLocator.Get<SignalManager>().dispatcher.AddListener(GameEvent.ChangeGameState,OnChangeGameState);
