@@ -29,7 +29,7 @@ namespace VellaDor.Zombie
 
         void Awake ()
         {
-            SoundEngine soundEngine = new SoundEngine();
+            new SoundEngine();
 
             // Set before any 2D Toolkit sprite loads, so every asset resolves to its "2x" platform
             // variant.
@@ -86,9 +86,9 @@ namespace VellaDor.Zombie
             if (PlayerPrefs.HasKey("SendDeviceInfo") == false)
             {
                 DeviceInfoRequest deviceInfo = new DeviceInfoRequest();
-                deviceInfo.Send().Success((DeviceInfoRespone a) =>
+                deviceInfo.Send().Success((DeviceInfoRespone response) =>
                 {
-                    Debugger.Log.Invoke("Data " + a.message);
+                    Debugger.Log.Invoke("Data " + response.message);
                     PlayerPrefs.SetInt("SendDeviceInfo", 1);
                 });
             }
@@ -123,7 +123,6 @@ namespace VellaDor.Zombie
             {
                 Debugger.Log.Invoke("Do synchronize two");
                 PlayerSynchronizeRequest playerRequest = new PlayerSynchronizeRequest(ServiceLocator.Get<SignalManager>().playerData, ServiceLocator.Get<RoomViewModelCollection>());
-                float time = Time.realtimeSinceStartup;
                 // Requests are not awaited, so with slow responses several syncs can be in flight
                 // at once; each callback checks only its own request.
                 playerRequest.Send().Success((__) =>
