@@ -102,9 +102,8 @@ namespace VellaDor.Zombie
                 if (PlayerPrefs.HasKey("CanPushDataToServer") == false)
                 {
                     Debugger.Log.Invoke("Do synchronize one");
-                    string deviceID = SystemInfo.deviceUniqueIdentifier;
-                    CheckAvailableToPushDataRequest checkAvaiable = new CheckAvailableToPushDataRequest(ServiceLocator.Get<SignalManager>().playerData.OtherInfo.PlayerID, deviceID);
-                    checkAvaiable.Send().Success((CheckAvailableToPushDataResponse response) =>
+                    CheckAvailableToPushDataRequest checkAvailable = new CheckAvailableToPushDataRequest(ServiceLocator.Get<SignalManager>().playerData.OtherInfo.PlayerID, SystemInfo.deviceUniqueIdentifier);
+                    checkAvailable.Send().Success((CheckAvailableToPushDataResponse response) =>
                     {
                         Debugger.Log.Invoke("Message From Server : " + response.message);
                         if (response.message == true)

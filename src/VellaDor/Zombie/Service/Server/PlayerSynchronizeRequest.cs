@@ -48,9 +48,7 @@ namespace VellaDor.Zombie.Service.Server
 			jsonObj.AddField ("RoomData", jsonArr);
 			AddField ("data", jsonObj.ToString());
 
-            var deviceId = UnityEngine.SystemInfo.deviceUniqueIdentifier;
-
-            AddField("deviceId", deviceId);
+            AddField("deviceId", UnityEngine.SystemInfo.deviceUniqueIdentifier);
 
             if (UnityEngine.PlayerPrefs.HasKey("FB_ID"))
             {
