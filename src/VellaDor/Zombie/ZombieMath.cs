@@ -34,12 +34,12 @@ namespace VellaDor.Zombie
         {
             // A new dictionary is created before filling, so calling Init again does not raise
             // duplicate-key errors from Add.
-            WackyHashCode = new Dictionary<int, string>();
+            WackyLetters = new Dictionary<int, string>();
             for (int i = 0; i <= 30; i++)
             {
                 var postFixShortcut = (PostFixShortcut)i;
                 string name = postFixShortcut.ToString();
-                WackyHashCode.Add(i, name);
+                WackyLetters.Add(i, name);
             }
         }
 
@@ -320,15 +320,15 @@ namespace VellaDor.Zombie
             if (split.Length > 1)
             {
                 // Drops the exponent sign and parses the digits: "+07" gives 7.
-                int e = int.Parse((split[1]).Substring(1, split[1].Length - 1));
+                int exponent = int.Parse((split[1]).Substring(1, split[1].Length - 1));
 
                 // The exponent splits into a suffix index (7 / 3 = 2) and leftover digits (7 % 3 =
                 // 1), so the prefix becomes 1.23457 × 10 = 12.3457.
-                int i = e / 3;
-                int y = e % 3;
+                int suffixIndex = exponent / 3;
+                int leftoverDigits = exponent % 3;
 
-                shortDouble.prefixValue = float.Parse(split[0]) * Mathf.Pow(10, y);
-                shortDouble.postfixValue = ((PostFixShortcut)i).ToString();
+                shortDouble.prefixValue = float.Parse(split[0]) * Mathf.Pow(10, leftoverDigits);
+                shortDouble.postfixValue = ((PostFixShortcut)suffixIndex).ToString();
             }
             else
             {
@@ -352,7 +352,7 @@ namespace VellaDor.Zombie
         /// <summary>
         /// Filled by Init. Maps a power-of-1000 index to its suffix text.
         /// </summary>
-        private static Dictionary<int, string> WackyHashCode { get; set; }
+        private static Dictionary<int, string> WackyLetters { get; set; }
 
         public static double StringToDouble(string value)
         {
@@ -455,7 +455,7 @@ namespace VellaDor.Zombie
                 int digitCount = zeroIncludedString.Length;
                 int wackyRank = (digitCount - 1) / 3;
                 // Reads the table that Init fills, so Init must have run first.
-                string wackyLetter = WackyHashCode[wackyRank];
+                string wackyLetter = WackyLetters[wackyRank];
                 int leadingDigitCount = 0;
                 char[] newValue = new char[6];
                 // Copies the leading digits left after removing 3 per rank (7 − 6 = 1 here), then
