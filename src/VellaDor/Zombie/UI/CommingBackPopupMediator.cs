@@ -86,8 +86,8 @@ namespace VellaDor.Zombie.UI
 		private void OnGameResume (IEvent payLoad)
 		{
 			// Only absences longer than 100 seconds trigger the check again.
-			int secondsLeft = (int)payLoad.data;
-			if (secondsLeft > 100) {
+			int secondsAway = (int)payLoad.data;
+			if (secondsAway > 100) {
 				routineRunner.StartCoroutine (Wait ());
 			}
 		}
