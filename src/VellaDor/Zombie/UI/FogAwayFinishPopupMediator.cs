@@ -76,13 +76,13 @@ namespace VellaDor.Zombie.UI
         }
 
         /// <summary>
-        /// Every close dispatches the boost animation with a fixed 40-minute duration, then stops
+        /// Every close dispatches the boost animation with a fixed speed of 40, then stops
         /// the countdown and brings the toolbar buttons back.
         /// </summary>
         public void Close()
         {
-            float yoloBoostDurationInMinute = 40f;
-            yoloBoostAnimationSignal.Dispatch(yoloBoostDurationInMinute);
+            float yoloBoostSpeed = 40f;
+            yoloBoostAnimationSignal.Dispatch(yoloBoostSpeed);
 
             StopCoroutine("CountDown");
             ServiceLocator.Get<ButtonController>().OpenAllButton(true);
