@@ -113,7 +113,7 @@ namespace VellaDor.Zombie.UI
                     break;
                 case LuckyRewardType.FogAway:
                     ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.InGameLevelPopup2);
-                    PlusFogAway(3600);
+                    PlusFogAway(ZombieGameConstant.FogAwayOneHour);
                     break;
                 case LuckyRewardType.ThreeDiamonds:
                     ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.InGameLevelPopup3);

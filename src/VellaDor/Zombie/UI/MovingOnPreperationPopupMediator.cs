@@ -119,8 +119,8 @@ namespace VellaDor.Zombie.UI
 			if (!pauseStatus)
 			{
 				// After resuming from a pause, recomputes the remaining wait from the wall clock
-				// so time spent paused is counted; uses a fixed 86400 s (24 h) here.
-				_countDownTime = TimeSpan.FromSeconds(86400).Subtract(TimeSpan.FromTicks(alleyDateTime.Now().Ticks - playerModel.Detail.LastTimeUsedMovingOn));
+				// so time spent paused is counted.
+				_countDownTime = TimeSpan.FromSeconds(ZombieGameConstant.MovingOnSecond).Subtract(TimeSpan.FromTicks(alleyDateTime.Now().Ticks - playerModel.Detail.LastTimeUsedMovingOn));
 			}
 		}
 
