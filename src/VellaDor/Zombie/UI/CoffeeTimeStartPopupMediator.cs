@@ -77,9 +77,7 @@ namespace VellaDor.Zombie.UI
             {
                 popupController.CloseCurrentPopup(true);
 
-                // The price is negated and cast to long, so any fractional part of the price is
-                // dropped.
-                ServiceLocator.Get<SignalManager>().changeDiamondSignal.Dispatch((long)(-ServiceLocator.Get<FFDiamondConfig>().WorkFasterDiamond));
+                ServiceLocator.Get<SignalManager>().changeDiamondSignal.Dispatch(-ServiceLocator.Get<FFDiamondConfig>().WorkFasterDiamond);
                 ServiceLocator.Get<UICoffeeTimeEffect>().CoffeeTimeActivated();
                 ServiceLocator.Get<SignalManager>().coffeeTimeSignal.Dispatch();
                 ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.SpendDiamonds, false, 0.45f);

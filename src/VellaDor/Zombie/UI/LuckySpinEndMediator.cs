@@ -109,7 +109,7 @@ namespace VellaDor.Zombie.UI
                     ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.InGameLevelPopup2);
                     // Scales with current survivors; for 1000 survivors this grants 50 + ceil(20)
                     // = 70.
-                    PlusSurvivor((BigDouble)(50d + System.Math.Ceiling(BigDouble.ToDouble(playerData.Detail.Survivor) * 0.02f)));
+                    PlusSurvivor(50d + System.Math.Ceiling(BigDouble.ToDouble(playerData.Detail.Survivor) * 0.02f));
                     break;
                 case LuckyRewardType.FogAway:
                     ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.InGameLevelPopup2);
@@ -130,7 +130,7 @@ namespace VellaDor.Zombie.UI
                 case LuckyRewardType.TwentySurvivors:
                     ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.InGameLevelPopup2);
                     // For 1000 survivors this grants 20 + ceil(5) = 25.
-                    PlusSurvivor((BigDouble)(20d + System.Math.Ceiling(BigDouble.ToDouble(playerData.Detail.Survivor) * 0.005f)));
+                    PlusSurvivor(20d + System.Math.Ceiling(BigDouble.ToDouble(playerData.Detail.Survivor) * 0.005f));
                     break;
                 case LuckyRewardType.FifteenDiamonds:
                     ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.InGameLevelPopup2);
@@ -230,7 +230,7 @@ namespace VellaDor.Zombie.UI
                 StartCoroutine(CreateFX(ResourceConfig.FXLuckySpin10Diamonds));
             }
             view.lbrewardNumber.text = string.Format(I2.Loc.ScriptLocalization.Get("TID_LUCKYWHEEL_24"), value.ToString());
-            signalManager.changeDiamondSignal.Dispatch((BigDouble)(long)value);
+            signalManager.changeDiamondSignal.Dispatch(value);
         }
 
         public void PlusToolBox(int value)
@@ -244,7 +244,7 @@ namespace VellaDor.Zombie.UI
         {
             // Amounts under 30 use the small survivor effect; the formulas above always give at
             // least 20.
-            if (value < (BigDouble)30L)
+            if (value < 30)
             {
                 StartCoroutine(CreateFX(ResourceConfig.FXLuckySpin20Survivors));
             }

@@ -95,7 +95,7 @@ namespace VellaDor.Zombie.UI
                 }
                 else
                 {
-                    ((Transform)playerView.lbGas.transform.parent).DOLocalMoveX(38, 0.1f);
+                    playerView.lbGas.transform.parent.DOLocalMoveX(38, 0.1f);
                 }
                     
                
@@ -135,7 +135,7 @@ namespace VellaDor.Zombie.UI
         {
             // Only spending, which is a negative change, spawns the effect, and at most once every
             // 0.3 seconds.
-            if (nextGas < (BigDouble)0L)
+            if (nextGas < 0)
             {
                 if ((Time.realtimeSinceStartup - lastTime) > 0.3f)
                 {
@@ -191,7 +191,7 @@ namespace VellaDor.Zombie.UI
 
         public void ShowGasButton()
         {
-            ((Transform)playerView.lbGas.transform.parent).DOLocalMoveX(38, 0.6f).SetEase(Ease.OutSine, 0.2f, 0.2f);
+            playerView.lbGas.transform.parent.DOLocalMoveX(38, 0.6f).SetEase(Ease.OutSine, 0.2f, 0.2f);
         }
 
         public void ShowSurvivorButton()
