@@ -131,11 +131,11 @@ namespace VellaDor.Zombie.UI
             });
         }
 
-        void OnChangeGas(BigDouble nextGas)
+        void OnChangeGas(BigDouble amount)
         {
             // Only spending, which is a negative change, spawns the effect, and at most once every
             // 0.3 seconds.
-            if (nextGas < 0)
+            if (amount < 0)
             {
                 if ((Time.realtimeSinceStartup - lastTime) > 0.3f)
                 {
@@ -145,14 +145,14 @@ namespace VellaDor.Zombie.UI
             }
         }
 
-        private IEnumerator SpawnEffect(GameObject obj)
+        private IEnumerator SpawnEffect(GameObject effect)
         {
             // The pooled effect is attached to the fuel counter and sent back to the pool after
             // 1.6 seconds.
-            obj.transform.SetParent(ServiceLocator.Get<PlayerInfoMediator>().playerView.lbGas.transform.parent);
-            obj.transform.localPosition = Vector3.zero;
+            effect.transform.SetParent(ServiceLocator.Get<PlayerInfoMediator>().playerView.lbGas.transform.parent);
+            effect.transform.localPosition = Vector3.zero;
             yield return new WaitForSeconds(1.6f);
-            ObjectPool.Recycle(obj);
+            ObjectPool.Recycle(effect);
         }
 
         public float lastTime = 0f;
@@ -216,9 +216,9 @@ namespace VellaDor.Zombie.UI
         /// <summary>
         /// A mission 1 start waits for its end; any other start unsubscribes this handler.
         /// </summary>
-        void StartMission(int i)
+        void StartMission(int mission)
         {
-            if (i == 1)
+            if (mission == 1)
             {
                 ServiceLocator.Get<IGameStory>().OnEndMission += OnEndMission;
             }
@@ -310,7 +310,7 @@ namespace VellaDor.Zombie.UI
 
         }
 
-        void OnGasChanged(BigDouble nextValue)
+        void OnGasChanged(BigDouble amount)
         {
         }
 
