@@ -125,7 +125,7 @@ namespace VellaDor.Zombie.UI
                     break;
                 case LuckyRewardType.TwoLuckySpin:
                     ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.InGameLevelPopup1);
-                    OneLuckySpin(2);
+                    PlusLuckySpin(2);
                     break;
                 case LuckyRewardType.TwentySurvivors:
                     ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.InGameLevelPopup2);
@@ -139,7 +139,7 @@ namespace VellaDor.Zombie.UI
             }
         }
 
-        private void OneLuckySpin(int number)
+        private void PlusLuckySpin(int number)
         {
             StartCoroutine(CreateFX(ResourceConfig.FXLuckySpinExtraSpin));
             // Both branches fetch the same suffix key, so plural and singular read the same.
