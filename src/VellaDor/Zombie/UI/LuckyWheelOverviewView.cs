@@ -24,8 +24,8 @@ namespace VellaDor.Zombie.UI
         public tk2dTextMesh priceText;
         public void Init(IPlayerData playerData)
         {
-            // Loads a saved flag into b, which is never read.
-            bool b = saveGame.Load<bool>("data.alley?tag=AOG");
+            // Loads the saved already-opened-game flag, which is never read.
+            bool alreadyOpenedGame = saveGame.Load<bool>("data.alley?tag=AOG");
             // Both branches use the same title; they differ only in the count label and the button
             // and icon alpha.
             if (playerData.Detail.LuckySpinRemain > 0)
