@@ -160,12 +160,12 @@ namespace VellaDor.Zombie.UI
 
                         // Server values are raw numbers wrapped with a zero exponent so they
                         // format the same way as local BigDouble values.
-                        var serverGold = BigDouble.create(response.message.data.info.Detail.Gas, 0);
-                        var serveSurvivor = BigDouble.create(response.message.data.info.Detail.Survivor, 0);
+                        var serverGas = BigDouble.create(response.message.data.info.Detail.Gas, 0);
+                        var serverSurvivor = BigDouble.create(response.message.data.info.Detail.Survivor, 0);
                         var serverDiamond = BigDouble.create(response.message.data.info.Detail.Diamond, 0);
 
-                        view.SetCloudData(serverGold.ConvertToWackyString(2), response.message.data.info.Detail.Level,
-                            serveSurvivor.ConvertToWackyString(2), serverDiamond.ConvertToWackyString(2));
+                        view.SetCloudData(serverGas.ConvertToWackyString(2), response.message.data.info.Detail.Level,
+                            serverSurvivor.ConvertToWackyString(2), serverDiamond.ConvertToWackyString(2));
 
                         view.SetLocalData(playerData.Detail.Gas.ConvertToWackyString(2), playerData.Detail.Level,
                             playerData.Detail.Survivor.ConvertToWackyString(2), playerData.Detail.Diamond.ConvertToWackyString(2));

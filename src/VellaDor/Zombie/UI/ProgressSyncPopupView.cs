@@ -46,12 +46,12 @@ namespace VellaDor.Zombie.UI
         /// Level is shown as a plain integer; the other three arrive already formatted by the
         /// caller.
         /// </summary>
-        void SetData(string gas, int level, string survivor, string diamond, SyncDataView source)
+        void SetData(string gas, int level, string survivor, string diamond, SyncDataView column)
         {
-            source.lbDiamond.text = diamond;
-            source.lbLevel.text = level.ToString();
-            source.lbGas.text = gas;
-            source.lbSurvivor.text = survivor;
+            column.lbDiamond.text = diamond;
+            column.lbLevel.text = level.ToString();
+            column.lbGas.text = gas;
+            column.lbSurvivor.text = survivor;
         }
 
         /// <summary>
