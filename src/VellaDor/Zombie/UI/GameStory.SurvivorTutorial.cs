@@ -147,9 +147,7 @@ namespace VellaDor.Zombie.UI
 
         private System.Collections.IEnumerator TextWriteRoutie(string text)
         {
-            var totalLength = text.Length;
-            var currentIndex = 0;
-            // The whole string is set at once. totalLength and currentIndex are not used.
+            // The whole string is set at once.
             StoryText.text = text;
             StoryText.transform.DOPunchScale(Vector3.one * 0.15f, 0.3f, 5, 0.3f);
             yield return new WaitForEndOfFrame();
