@@ -100,7 +100,7 @@ namespace VellaDor.Zombie.UI
         }
 
         /// <summary>
-        /// Passed straight to the progress bar; the shown code does no clamping.
+        /// Passed straight to the progress bar, with no clamping.
         /// </summary>
         internal void SetProgressBar(float value)
         {
