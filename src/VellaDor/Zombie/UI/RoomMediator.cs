@@ -254,58 +254,58 @@ namespace VellaDor.Zombie.UI
 			}
 			view.SetGasProduction(" ");
 			view.btnBuildFloor.OnClick += OnBuildFloorClick;
-			Vector3 zero = Vector3.zero;
+			Vector3 survivorShift = Vector3.zero;
 			switch (roomModel.Info.ID)
 			{
 			case 1:
-				zero.y = -0.8f;
+				survivorShift.y = -0.8f;
 				break;
 			case 2:
-				zero.y = -0.5f;
+				survivorShift.y = -0.5f;
 				break;
 			case 3:
-				zero.y = 0f;
+				survivorShift.y = 0f;
 				break;
 			case 4:
-				zero.y = 0f;
+				survivorShift.y = 0f;
 				break;
 			case 5:
-				zero.y = 0f;
+				survivorShift.y = 0f;
 				break;
 			case 6:
-				zero.y = 0f;
+				survivorShift.y = 0f;
 				break;
 			case 7:
-				zero.y = -0.3f;
+				survivorShift.y = -0.3f;
 				break;
 			case 8:
-				zero.y = -0.2f;
+				survivorShift.y = -0.2f;
 				break;
 			case 9:
-				zero.y = -0.3f;
+				survivorShift.y = -0.3f;
 				break;
 			case 10:
-				zero.y = -1.1f;
+				survivorShift.y = -1.1f;
 				break;
 			case 11:
-				zero.y = -0.2f;
+				survivorShift.y = -0.2f;
 				break;
 			case 12:
-				zero.y = -0.5f;
+				survivorShift.y = -0.5f;
 				break;
 			case 13:
-				zero.y = -1.6f;
+				survivorShift.y = -1.6f;
 				break;
 			case 14:
-				zero.y = 0f;
+				survivorShift.y = 0f;
 				break;
 			case 15:
-				zero.y = 0f;
+				survivorShift.y = 0f;
 				break;
 			}
 			// The survivor gets a random x shift of -4.5 to 7.5 units (the range -1.5 to 2.5 times
 			// 3) plus a fixed y shift for each room ID. IDs outside 1–15 get no y shift.
-			view.normalUI.survivorAnimation.transform.localPosition += new Vector3(UnityEngine.Random.Range(-1.5f, 2.5f) * 3f, 0f, 0f) + zero;
+			view.normalUI.survivorAnimation.transform.localPosition += new Vector3(UnityEngine.Random.Range(-1.5f, 2.5f) * 3f, 0f, 0f) + survivorShift;
 			// The position and parent are stored after the shift so the survivor can be put back
 			// where it stood, after gathering moves it onto the car.
 			view.survivorOriginalPosition = view.normalUI.survivorAnimation.transform.localPosition;
@@ -496,15 +496,15 @@ namespace VellaDor.Zombie.UI
 		private void gasFly()
 		{
 			GameObject gasFX = ObjectPool.Spawn(ResourceConfig.FXGasFly);
-			GameObject gameObject = ObjectPool.Spawn(ResourceConfig.FXGasScale);
-			gameObject.SetActive(false);
-			gameObject.transform.position = GameRoot.gasRootIcon.transform.position;
+			GameObject gasScale = ObjectPool.Spawn(ResourceConfig.FXGasScale);
+			gasScale.SetActive(false);
+			gasScale.transform.position = GameRoot.gasRootIcon.transform.position;
 			gasFX.transform.position = view.normalUI.iconGas.transform.position;
 			gasFX.transform.DOLocalMove(GameRoot.gasRootIcon.transform.position, 0.8f).OnComplete(delegate
 			{
 				ObjectPool.Recycle(gasFX);
-				gameObject.SetActive(true);
-				StartCoroutine(Wait(gameObject));
+				gasScale.SetActive(true);
+				StartCoroutine(Wait(gasScale));
 			}).SetEase(Ease.OutBack, 0.4f, 0.3f);
 		}
 
@@ -900,31 +900,31 @@ namespace VellaDor.Zombie.UI
 			}
 			tapSignal.Dispatch(this, roomModel);
 			RoomSoundFeedback();
-			GameObject gameObject = ObjectPool.Spawn(ResourceConfig.TapEffect);
+			GameObject tapEffect = ObjectPool.Spawn(ResourceConfig.TapEffect);
 			// Screen touch is mapped to world space, then raised 3 units and pushed 10 units along
 			// z so the effect sits in front of the room rather than on the camera plane.
-			gameObject.transform.position = Camera.main.ScreenToWorldPoint(view.roomUI.Touch.position) + new Vector3(0f, 3f, 10f);
+			tapEffect.transform.position = Camera.main.ScreenToWorldPoint(view.roomUI.Touch.position) + new Vector3(0f, 3f, 10f);
 			if (roomModel.CurrentRoomRevenue >= 1L)
 			{
 				ServiceLocator.Get<ISoundEngine>().PlaySFX(SoundFxName.Tap, false);
 				SoundFxName fxName = SoundFxName.Tap5;
-				double num = VellaDor.Big.BigDouble.ToDouble(roomModel.CurrentRoomRevenue);
+				double revenue = VellaDor.Big.BigDouble.ToDouble(roomModel.CurrentRoomRevenue);
 				// The tap sound rises with the amount collected: under 1e3 gives Tap1, under 1e6
 				// Tap2, under 1e9 Tap3, under 1e12 Tap4, otherwise Tap5. For example, 2,500,000
 				// plays Tap3.
-				if (num < Mathf.Pow(10f, 3f))
+				if (revenue < Mathf.Pow(10f, 3f))
 				{
 					fxName = SoundFxName.Tap1;
 				}
-				else if (num < Mathf.Pow(10f, 6f))
+				else if (revenue < Mathf.Pow(10f, 6f))
 				{
 					fxName = SoundFxName.Tap2;
 				}
-				else if (num < Mathf.Pow(10f, 9f))
+				else if (revenue < Mathf.Pow(10f, 9f))
 				{
 					fxName = SoundFxName.Tap3;
 				}
-				else if (num < Mathf.Pow(10f, 12f))
+				else if (revenue < Mathf.Pow(10f, 12f))
 				{
 					fxName = SoundFxName.Tap4;
 				}
@@ -1050,13 +1050,11 @@ namespace VellaDor.Zombie.UI
 			// boost.
 			if (view.RoomID < playerModel.Detail.TotalRoomIDUnlocked && base.gameObject.activeSelf)
 			{
-				float item = (float)payLoad.data;
-				int id = view.RoomID + 2;
+				float speed = (float)payLoad.data;
 				// The delay is (RoomID + 2) × 13.5 divided by the payload value, which staggers
 				// rooms from low to high. For example, RoomID 3 with payload 45 waits 5 × 13.5 /
 				// 45 = 1.5 s.
-				System.Collections.IEnumerator routine = YoloBoostAnimationIE((float)id * 13.5f / item);
-				StartCoroutine(routine);
+				StartCoroutine(YoloBoostAnimationIE((view.RoomID + 2) * 13.5f / speed));
 			}
 		}
 
