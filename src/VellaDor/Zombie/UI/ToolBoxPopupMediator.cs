@@ -86,7 +86,7 @@ namespace VellaDor.Zombie.UI
             // GamePopup.BluePrintSystem.
             popupController.PopupDict.Add(GamePopup.BluePrintSystem, this);
 
-            var room3 = Resources.Load<GameObject>("BluePrint/BluePrint3");
+            var bluePrint3 = Resources.Load<GameObject>("BluePrint/BluePrint3");
 			int index = 0;
 			view.bluePrintView.bluePrinPartViewCollection = new Dictionary<IRoomData, BluePrintPartView>();
 			// Builds one blueprint per room, in collection order. It stops at the first room whose
@@ -98,26 +98,25 @@ namespace VellaDor.Zombie.UI
 					break;
 				}
 
-				GameObject roomObject;
+				GameObject bluePrintObject;
 
                 // Rooms with ID below 10 share the BluePrint3 prefab. Later rooms load the prefab
                 // matching their BlueprintNumber.
                 if (room.model.Info.ID < 10)
                 {
-                    roomObject = UnityEngine.Object.Instantiate(room3);
+                    bluePrintObject = UnityEngine.Object.Instantiate(bluePrint3);
                 }
                 else
                 {
-                    var blueprint3 = Resources.Load<GameObject>("BluePrint/BluePrint" + room.model.UnlockCondition.BlueprintNumber);
-                    roomObject = UnityEngine.Object.Instantiate(blueprint3);
+                    bluePrintObject = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("BluePrint/BluePrint" + room.model.UnlockCondition.BlueprintNumber));
                 }
 
-                roomObject.transform.SetParent(view.bluePrintView.BluePrintContent.transform);
+                bluePrintObject.transform.SetParent(view.bluePrintView.BluePrintContent.transform);
                 // x = 35 × index. The third floor (index 2) sits at 70, which matches the -35 ×
                 // roomIndex scroll offset.
-                roomObject.transform.localPosition = new Vector3(index++ * 35, 0, 0.75f);
+                bluePrintObject.transform.localPosition = new Vector3(index++ * 35, 0, 0.75f);
 
-                BluePrintPartView bluePrinPartView = roomObject.GetComponent<BluePrintPartView>();
+                BluePrintPartView bluePrinPartView = bluePrintObject.GetComponent<BluePrintPartView>();
 				bluePrinPartView.mainPart.SetSprite("blueprint_floor" + room.model.Info.ID.ToString("00") + "_empty");
 
 				//Unlocked Room and Not Unlocked All part
@@ -197,25 +196,24 @@ namespace VellaDor.Zombie.UI
 		/// </summary>
 		void CreateBluePrintView(IRoomData room)
 		{
-			BluePrintPartView tempBluePrinPartView;
+			BluePrintPartView bluePrinPartView;
 			if (view.bluePrintView.bluePrinPartViewCollection.ContainsKey(room))
 			{
-				tempBluePrinPartView = view.bluePrintView.bluePrinPartViewCollection[room];
-				tempBluePrinPartView.gameObject.SetActive(true);
+				bluePrinPartView = view.bluePrintView.bluePrinPartViewCollection[room];
+				bluePrinPartView.gameObject.SetActive(true);
 			}
 			else
 			{
-				var blueprint3 = Resources.Load<GameObject>("BluePrint/BluePrint" + (room.Info.ID < 10 ? 3 : room.UnlockCondition.BlueprintNumber));
-				var roomObject = UnityEngine.Object.Instantiate(blueprint3);
-				roomObject.transform.SetParent(view.bluePrintView.BluePrintContent.transform);
+				var bluePrintObject = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("BluePrint/BluePrint" + (room.Info.ID < 10 ? 3 : room.UnlockCondition.BlueprintNumber)));
+				bluePrintObject.transform.SetParent(view.bluePrintView.BluePrintContent.transform);
 				// A new blueprint is placed one slot past the last unlocked room, because it is
 				// only created for the next floor after an unlock.
-				roomObject.transform.localPosition = new Vector3((playerData.Detail.TotalRoomIDUnlocked + 1) * 35, 0, 0.75f);
+				bluePrintObject.transform.localPosition = new Vector3((playerData.Detail.TotalRoomIDUnlocked + 1) * 35, 0, 0.75f);
 
-				tempBluePrinPartView = roomObject.GetComponent<BluePrintPartView>();
-                tempBluePrinPartView.mainPart.SetSprite("blueprint_floor" + room.Info.ID.ToString("00") + "_empty");
+				bluePrinPartView = bluePrintObject.GetComponent<BluePrintPartView>();
+                bluePrinPartView.mainPart.SetSprite("blueprint_floor" + room.Info.ID.ToString("00") + "_empty");
 
-                view.bluePrintView.bluePrinPartViewCollection.Add(room, tempBluePrinPartView);
+                view.bluePrintView.bluePrinPartViewCollection.Add(room, bluePrinPartView);
 			}
 
 			// A locked room from ID 10 up that can already be built with its blueprint shows every
@@ -228,7 +226,7 @@ namespace VellaDor.Zombie.UI
 						//open 3 part and create fx
 						for (int i = 1; i <= room.UnlockCondition.BlueprintNumber; i++)
 						{
-							tempBluePrinPartView.OpenPart(i, room.Info.ID);
+							bluePrinPartView.OpenPart(i, room.Info.ID);
 						}
 					}
 					else
@@ -236,7 +234,7 @@ namespace VellaDor.Zombie.UI
 						//multi open 3 part only
 						for (int i = 0; i < room.BluePrint.TotalBluePrint; i++)
 						{
-							tempBluePrinPartView.OpenPart(room.BluePrint.Data[i], room.Info.ID);
+							bluePrinPartView.OpenPart(room.BluePrint.Data[i], room.Info.ID);
 						}
 					}
 			}
@@ -244,7 +242,7 @@ namespace VellaDor.Zombie.UI
 			{
 				for (int i = 0; i < room.BluePrint.Data.Count; i++)
 				{
-					tempBluePrinPartView.OpenPart(room.BluePrint.Data[i], room.Info.ID);
+					bluePrinPartView.OpenPart(room.BluePrint.Data[i], room.Info.ID);
 				}
 			}
 		}
@@ -516,21 +514,21 @@ namespace VellaDor.Zombie.UI
 			}
 			roomViewModel = roomViewModelCollection.Find(e => e.model.Info.ID == RoomID);
 
-			string temp = I2.Loc.ScriptLocalization.Get(roomViewModel.model.Info.DisplayName);
+			string roomName = I2.Loc.ScriptLocalization.Get(roomViewModel.model.Info.DisplayName);
 			// The title is shortened by matching the lowercased localized name. This only takes
 			// effect in languages whose names contain these words.
-			if (temp.ToLower().Contains("water"))
+			if (roomName.ToLower().Contains("water"))
 			{
-				temp = I2.Loc.ScriptLocalization.Get("TID_SHORTNAME_2");
+				roomName = I2.Loc.ScriptLocalization.Get("TID_SHORTNAME_2");
 			}
-			else if (temp.ToLower().Contains("communication"))
+			else if (roomName.ToLower().Contains("communication"))
 			{
-				temp = I2.Loc.ScriptLocalization.Get("TID_SHORTNAME_1");
+				roomName = I2.Loc.ScriptLocalization.Get("TID_SHORTNAME_1");
 			}
 
-            Debug.Log(temp);
+            Debug.Log(roomName);
 
-			view.lbTitle.text = (roomViewModel.model.DoubleProfitUpgradeTime >= 1) ? temp + " +" + roomViewModel.model.DoubleProfitUpgradeTime : temp;
+			view.lbTitle.text = (roomViewModel.model.DoubleProfitUpgradeTime >= 1) ? roomName + " +" + roomViewModel.model.DoubleProfitUpgradeTime : roomName;
 
 			RoomViewModel curRoomViewModel = roomViewModelCollection.Find(e => e.model.Info.ID == RoomID);
 
