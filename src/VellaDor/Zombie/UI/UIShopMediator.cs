@@ -53,7 +53,7 @@ namespace VellaDor.Zombie.UI
 		public IPopupController popupController { get; set; }
 
 		[Inject]
-		public RoomViewModelCollection roomViewModel { get; set; }
+		public RoomViewModelCollection roomViewModelCollection { get; set; }
 
 		[Inject]
 		public TotalItemData totalItemData { get; set; }
@@ -84,25 +84,24 @@ namespace VellaDor.Zombie.UI
             ServiceLocator.Get<ShopViewToggleGroup>().ToggleGroup.OnChange += OnTabChanged;
 		}
 
-		void OnTabChanged (tk2dUIToggleButtonGroup obj)
+		void OnTabChanged (tk2dUIToggleButtonGroup toggleGroup)
 		{
 			shopView.BuyAll.SetActive(false);
-			// Tab indices: 2 is gas, 4 is survivor, and 1 is settings, which refreshes the login
-			// and sync icons.
-			if(obj.SelectedIndex == 2) {
+			// The settings tab refreshes the login and sync icons.
+			if(toggleGroup.SelectedIndex == (int)ShopTabDefine.GasUpgrade) {
 				if(gasItemViewCollection.Count == 0)
 				{
 					shopView.BuyAll.SetActive(true);
 				}
 			}
-			if(obj.SelectedIndex == 4) {
+			if(toggleGroup.SelectedIndex == (int)ShopTabDefine.SurvivorUpgrade) {
 				if(survivorItemViewCollection.Count == 0)
 				{
 					shopView.BuyAll.SetActive(true);
 				}
             }
 
-            if(obj.SelectedIndex == 1)
+            if(toggleGroup.SelectedIndex == (int)ShopTabDefine.Settings)
             {
                 Debugger.Log("One ");
                 if (!gameSocialService.IsLogin)
@@ -544,16 +543,15 @@ namespace VellaDor.Zombie.UI
 					break;
 				}
 				if (i >= originalViewCollection.Count) {
-					GameObject obj = Instantiate (itemTemplate, Vector3.zero, Quaternion.identity) as GameObject;
-					obj.transform.SetParent (content);
+					GameObject itemObject = Instantiate (itemTemplate, Vector3.zero, Quaternion.identity) as GameObject;
+					itemObject.transform.SetParent (content);
 					// Items are laid out 18 units apart along x. The third item sits at x = 36.
-					obj.transform.localPosition = new Vector3 ((float)(i * 18.0f), -3.3f, 0);
-					obj.transform.localScale = new Vector3 (1, 1, 1);
-                    UIItemElementView itemview = obj.GetComponent<UIItemElementView>();
-					originalViewCollection.Add (itemview);
+					itemObject.transform.localPosition = new Vector3 (i * 18.0f, -3.3f, 0);
+					itemObject.transform.localScale = new Vector3 (1, 1, 1);
+					originalViewCollection.Add (itemObject.GetComponent<UIItemElementView>());
 				} 
 				ItemData itemData = itemDataCollection [i];
-				originalViewCollection [i].transform.localPosition = new Vector3 ((float)(i * 18.0f), -3.3f, 0);
+				originalViewCollection [i].transform.localPosition = new Vector3 (i * 18.0f, -3.3f, 0);
 				originalViewCollection [i].gameObject.SetActive (true);
 				originalViewCollection [i].itemData = itemData;
 				originalViewCollection [i].Init (itemData);
@@ -593,10 +591,10 @@ namespace VellaDor.Zombie.UI
 				}
 				ItemData itemData = itemDataCollection [i];
 
-				GameObject obj = Instantiate (template, Vector3.zero, Quaternion.identity) as GameObject;
-				obj.transform.SetParent (content);
-				obj.transform.localPosition = new Vector3 ((float)(i * 18.0f), -3.3f, 0);
-				UIItemElementView itemview = obj.GetComponent<UIItemElementView> ();
+				GameObject itemObject = Instantiate (template, Vector3.zero, Quaternion.identity) as GameObject;
+				itemObject.transform.SetParent (content);
+				itemObject.transform.localPosition = new Vector3 (i * 18.0f, -3.3f, 0);
+				UIItemElementView itemview = itemObject.GetComponent<UIItemElementView> ();
 				itemview.itemData = itemData;
 				// The first enable state is based only on price. Room locks are applied by the
 				// OnUpdate calls that follow.
@@ -614,7 +612,7 @@ namespace VellaDor.Zombie.UI
 					itemview.SetDisableState ();
 				}
 				itemview.Init (itemData);
-				obj.name = parentView.gameObject.name + "_" + itemData.ID;
+				itemObject.name = parentView.gameObject.name + "_" + itemData.ID;
 				itemViewCollection.Add (itemview);
 				originalViewCollection.Add (itemview);
 				lastItemID = itemData.ID;
@@ -634,17 +632,17 @@ namespace VellaDor.Zombie.UI
 		public bool IsAvaiableRoomwithMissingBluePrint ()
 		{
 			List<int> roomIDCollection = new List<int>();
-			for(int i = 0; i < roomViewModel.Count; i++) {
-				if (roomViewModel [i].model.Info.ID > playerModel.Detail.TotalRoomIDUnlocked + 1) {
+			for(int i = 0; i < roomViewModelCollection.Count; i++) {
+				if (roomViewModelCollection [i].model.Info.ID > playerModel.Detail.TotalRoomIDUnlocked + 1) {
 					continue;			
 				}
-				if (roomViewModel [i].model.Info.ID <= 9) {
-					if (roomViewModel [i].model.BluePrint.TotalBluePrint < 3) {
-						roomIDCollection.Add (roomViewModel [i].model.Info.ID);
+				if (roomViewModelCollection [i].model.Info.ID <= 9) {
+					if (roomViewModelCollection [i].model.BluePrint.TotalBluePrint < 3) {
+						roomIDCollection.Add (roomViewModelCollection [i].model.Info.ID);
 					}
 				} else {
-					if (roomViewModel [i].model.BluePrint.TotalBluePrint < roomViewModel [i].model.UnlockCondition.BlueprintNumber) {
-						roomIDCollection.Add (roomViewModel [i].model.Info.ID);
+					if (roomViewModelCollection [i].model.BluePrint.TotalBluePrint < roomViewModelCollection [i].model.UnlockCondition.BlueprintNumber) {
+						roomIDCollection.Add (roomViewModelCollection [i].model.Info.ID);
 					}
 				}
 			}
