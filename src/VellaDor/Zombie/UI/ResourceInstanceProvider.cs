@@ -27,9 +27,7 @@ namespace VellaDor.Zombie.UI
 
         public T GetInstance<T>()
         {
-            object o = GetInstance(typeof(T));
-            T t = (T)o;
-            return t;
+            return (T)GetInstance(typeof(T));
         }
 
         public object GetInstance(Type key)

@@ -46,8 +46,7 @@ namespace VellaDor.Zombie.UI
 
         public void DoWheelEffectIE(float duration)
         {
-            IEnumerator coroutine = WheelEffectIE(duration);
-            StartCoroutine(coroutine);
+            StartCoroutine(WheelEffectIE(duration));
         }
 
         IEnumerator WheelEffectIE(float duration)
@@ -59,8 +58,7 @@ namespace VellaDor.Zombie.UI
 
         public void DoIncreaseSurvivorNumberIE(BigDouble increaseValue)
         {
-            IEnumerator coroutine = IncreaseSurvivorNumberIE(increaseValue);
-            StartCoroutine(coroutine);
+            StartCoroutine(IncreaseSurvivorNumberIE(increaseValue));
         }
 
         IEnumerator IncreaseSurvivorNumberIE(BigDouble increaseValue)

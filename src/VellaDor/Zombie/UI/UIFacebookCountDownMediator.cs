@@ -75,8 +75,7 @@ namespace VellaDor.Zombie.UI
                 // second.
                 yield return new WaitForRealSeconds(1);
                 // FacebookTimeRemain is read as seconds.
-                System.TimeSpan _countDown = System.TimeSpan.FromSeconds(playerData.Bonus.FacebookTimeRemain);
-                view.lbCountDown.text = ZombieMath.TimeSpanToString(_countDown);
+                view.lbCountDown.text = ZombieMath.TimeSpanToString(System.TimeSpan.FromSeconds(playerData.Bonus.FacebookTimeRemain));
             }
         }
 

@@ -40,8 +40,7 @@ namespace VellaDor.Zombie.UI
 
         void OnUpdateGas()
         {
-            var tempCoroutine = CheckAvaiableItemToBuy(PaymentType.Gas);
-            StartCoroutine(tempCoroutine);
+            StartCoroutine(CheckAvaiableItemToBuy(PaymentType.Gas));
         }
 
         IEnumerator CheckAvaiableItemToBuy(PaymentType paymentType)
@@ -124,8 +123,7 @@ namespace VellaDor.Zombie.UI
 
         void OnUpdateDiamond()
         {
-            var tempCoroutine = CheckAvaiableItemToBuy(PaymentType.Diamond);
-            StartCoroutine(tempCoroutine);
+            StartCoroutine(CheckAvaiableItemToBuy(PaymentType.Diamond));
         }
 
         void OnUpdateSurvivor()
@@ -133,8 +131,7 @@ namespace VellaDor.Zombie.UI
             // Skipped when the survivor list is empty, so survivorShop keeps its previous value.
             if(ServiceLocator.Get<UIShopMediator>().survivorItemViewCollection.Count > 0)
             {
-                var tempCoroutine = CheckAvaiableItemToBuy(PaymentType.Survivor);
-                StartCoroutine(tempCoroutine);
+                StartCoroutine(CheckAvaiableItemToBuy(PaymentType.Survivor));
             }
         }
         
