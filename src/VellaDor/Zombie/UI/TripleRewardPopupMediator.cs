@@ -155,19 +155,19 @@ namespace VellaDor.Zombie.UI
 
             // Width correction for the strike-through line. A "." in the text takes 11 units off,
             // which allows for a narrow period glyph.
-            float wight = 11f;
+            float widthCorrection = 11f;
             if (view.originalRewardText.text.Contains("."))
             {
-                wight = 11f;
+                widthCorrection = 11f;
             }
             else
             {
-                wight = 0;
+                widthCorrection = 0;
             }
 
             // The line is 13.2 units for each character, minus the correction. For example, "1.5K"
             // gives 13.2 × 4 − 11 = 41.8, and "300" gives 39.6.
-            view.middleLine.dimensions = new Vector2(13.2f * (view.originalRewardText.text.Length) - wight, 2);
+            view.middleLine.dimensions = new Vector2(13.2f * (view.originalRewardText.text.Length) - widthCorrection, 2);
             popupController.Open(this);
         }
 
