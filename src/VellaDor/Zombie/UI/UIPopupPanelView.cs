@@ -66,14 +66,14 @@ namespace VellaDor.Zombie.UI
 			tk2dUILayout firstLayout = null;
 			tk2dUILayout lastLayout = null;
 
-			for (var iIndex = 0; iIndex < iapConfig.products.Count; iIndex++)
+			for (var productIndex = 0; productIndex < iapConfig.products.Count; productIndex++)
 			{
-				if (iapConfig.products[iIndex].saleoff)
+				if (iapConfig.products[productIndex].saleoff)
 				{
 					continue;
 				}
 
-				var iapTemplate = iapConfig.products[iIndex];
+				var iapTemplate = iapConfig.products[productIndex];
 
 				GameObject iapObject = (GameObject)Instantiate(iapPrefab, Vector3.zero, Quaternion.identity);
 				iapObject.transform.SetParent(contentContainer);
@@ -82,13 +82,13 @@ namespace VellaDor.Zombie.UI
 				iapObject.transform.localPosition = new Vector3(IAPItemCollection.Count * 18, -3.5f, 0);
 
 				var iapItem = iapObject.GetComponent<IAPItem>();
-				var itemInformation = iapItemInformation.itemCollection.Find(e => e.productID == iapConfig.products[iIndex].productID);
+				var itemInformation = iapItemInformation.itemCollection.Find(e => e.productID == iapConfig.products[productIndex].productID);
 
 				var data = new IAPData();
 				data.description = itemInformation.description;
 				data.productID = itemInformation.productID;
 				data.icon = itemInformation.icon;
-				data.price = iapConfig.products[iIndex].defaultPrice;
+				data.price = iapConfig.products[productIndex].defaultPrice;
 
 
 				iapItem.SetData(data);
@@ -140,7 +140,7 @@ namespace VellaDor.Zombie.UI
 				for (int i = 0, count = ServiceLocator.Get<IAPService>().StoreController.products.all.Length; i < count; i++)
 				{
 					Product p = ServiceLocator.Get<IAPService>().StoreController.products.all[i];
-					var uiitab = IAPItemCollection.Find(e => e.data.productID == p.definition.id);
+					var iapItem = IAPItemCollection.Find(e => e.data.productID == p.definition.id);
 
 					// The inner try logs a failure for one product and lets the loop go on to
 					// update the rest.
@@ -148,8 +148,8 @@ namespace VellaDor.Zombie.UI
 					{
 						// Up to two decimals followed by the currency code, e.g. 4.99 with USD
 						// gives 4.99USD and 5.00 gives 5USD.
-						uiitab.data.price = p.metadata.localizedPrice.ToString("0.##") + p.metadata.isoCurrencyCode.ToString();
-						uiitab.SetPrice(uiitab.data.price);
+						iapItem.data.price = p.metadata.localizedPrice.ToString("0.##") + p.metadata.isoCurrencyCode.ToString();
+						iapItem.SetPrice(iapItem.data.price);
 					}
 					catch (System.Exception ex)
 					{
