@@ -23,7 +23,7 @@ public class RewardingPopup : MonoBehaviour
     /// Maps reward type code to an index in rewardGameObject; 100 is a diamond purchase, 101 and
     /// 102 are single toolboxes.
     /// </summary>
-    private Dictionary<int, int> rewardName = new Dictionary<int, int>();
+    private Dictionary<int, int> rewardObjectDic = new Dictionary<int, int>();
     private Dictionary<int, int> clockSpriteDic = new Dictionary<int, int>();
     private Dictionary<int, int> diamondSpriteDic = new Dictionary<int, int>();
     private Dictionary<int, string> textRewardingDic = new Dictionary<int, string>();
@@ -61,15 +61,15 @@ public class RewardingPopup : MonoBehaviour
     {
         // Each type here needs a matching textRewardingDic entry, since ShowRewardingIE reads both
         // without checking.
-        rewardName.Add(7,0);
-        rewardName.Add(6,1);
-        rewardName.Add(100,2);
-        rewardName.Add(8,3);
-        rewardName.Add(2,4);
-        rewardName.Add(1,5);
-        rewardName.Add(9,6);
-        rewardName.Add(101,7);
-        rewardName.Add(102,8);
+        rewardObjectDic.Add(7,0);
+        rewardObjectDic.Add(6,1);
+        rewardObjectDic.Add(100,2);
+        rewardObjectDic.Add(8,3);
+        rewardObjectDic.Add(2,4);
+        rewardObjectDic.Add(1,5);
+        rewardObjectDic.Add(9,6);
+        rewardObjectDic.Add(101,7);
+        rewardObjectDic.Add(102,8);
         textRewardingDic.Add(7, I2.Loc.ScriptLocalization.Get("TID_REWARDING_DESCRIPTION_CARUPGRADED"));
         textRewardingDic.Add(6, I2.Loc.ScriptLocalization.Get("TID_REWARDING_DESCRIPTION_HOURSPASSED"));
         textRewardingDic.Add(100, I2.Loc.ScriptLocalization.Get("TID_REWARDING_DESCRIPTION_DIAMONDS"));
@@ -138,18 +138,17 @@ public class RewardingPopup : MonoBehaviour
     }
     public void GetOneToolBox(IEvent payLoad)
     {
-        var boxType =(VellaDor.Zombie.GetOneToolBox) payLoad.data;
+        var toolBox =(VellaDor.Zombie.GetOneToolBox) payLoad.data;
         // Started by name so it can be stopped by name; it waits until no other popup is open
         // before showing, and sets its own box's name then.
-        StartCoroutine("WhileToNormal", boxType.name);
+        StartCoroutine("WhileToNormal", toolBox.name);
 
     }
     public void BuyOneToolBoxByGas(IEvent payLoad)
     {
         // Unlike the free toolbox, this shows at once without waiting for other popups or setting
         // OnRewarding.
-        IEnumerator enumerator = ShowRewardingIE(102, 1);
-        StartCoroutine(enumerator);
+        StartCoroutine(ShowRewardingIE(102, 1));
     }
     IEnumerator WhileToNormal(string boxName)
     {
@@ -162,32 +161,28 @@ public class RewardingPopup : MonoBehaviour
         // Set before the show so a second queued toolbox keeps waiting.
         OnRewarding = true;
         get1ToolBoxText.text = boxName;
-        IEnumerator enumerator=ShowRewardingIE(101,1);
-        StartCoroutine(enumerator);
+        StartCoroutine(ShowRewardingIE(101,1));
     }
     public void ShowRewarding(IEvent payLoad)
     {
-        var rewardValue =(ItemData) payLoad.data;
-        int type = (int)rewardValue.ItemType;
+        var rewardItem =(ItemData) payLoad.data;
+        int type = (int)rewardItem.ItemType;
         // Types without an entry are ignored here, so unmapped items show no popup.
-        if (rewardName.ContainsKey(type))
+        if (rewardObjectDic.ContainsKey(type))
         {
-            var finalValue = rewardValue.ItemValue;
-            if (rewardValue.ItemType == ItemType.CarUpgrade)
+            var finalValue = rewardItem.ItemValue;
+            if (rewardItem.ItemType == ItemType.CarUpgrade)
             {
                 // Car upgrades display the car's current level rather than the item value.
                 finalValue = ServiceLocator.Get<SignalManager>().playerData.Car.Level;
             }
-            IEnumerator enumerator = ShowRewardingIE(type, finalValue);
-            StartCoroutine(enumerator);
+            StartCoroutine(ShowRewardingIE(type, finalValue));
         }
     }
     public void ShowIAPRewarding(IEvent payLoad)
     {
-        var dimondCount =(IAPProduct) payLoad.data; 
-        int type = 100;
-        IEnumerator enumerator = ShowRewardingIE(type, dimondCount.coin);
-        StartCoroutine(enumerator);
+        var product =(IAPProduct) payLoad.data; 
+        StartCoroutine(ShowRewardingIE(100, product.coin));
     }
     void InitClock()
     {
@@ -240,7 +235,7 @@ public class RewardingPopup : MonoBehaviour
         {
             rewardGameObject[i].SetActive(false);
         }
-        rewardGameObject[rewardName[type]].active = true;
+        rewardGameObject[rewardObjectDic[type]].active = true;
         var rewardingDescription = textRewardingDic[type];
         var textValue =value.ToString();
         if (type == 1)
@@ -261,8 +256,8 @@ public class RewardingPopup : MonoBehaviour
     void EnableMove()
     {
         float rigVelocityValue = 2;
-        // Index 2 is the diamond reward and index 5 the survivor reward from rewardName.
-        if (rewardName[type] == 2)
+        // Index 2 is the diamond reward and index 5 the survivor reward from rewardObjectDic.
+        if (rewardObjectDic[type] == 2)
         {
             diamondMove.active = true;
             diamondMove.transform.localPosition = starPosition;
@@ -274,7 +269,7 @@ public class RewardingPopup : MonoBehaviour
             diamondRig.velocity = diamondVelocity;
             Invoke("DisableEfMove", 1/ rigVelocityValue);
         }
-        if (rewardName[type] == 5)
+        if (rewardObjectDic[type] == 5)
         {
             survivorMove.active = true;
             survivorMove.transform.localPosition = starPosition;
