@@ -29,19 +29,17 @@ public class ToolboxBonusCommand : Command
     {
         // No toolboxes are given before the tutorial is done.
         if (!ServiceLocator.Get<TutorialController>().IsDone ) return;
-        GetOneToolBox random = new GetOneToolBox();
-        random.name = text;
-        random.rate = rate;
+        GetOneToolBox toolBox = new GetOneToolBox();
+        toolBox.name = text;
+        toolBox.rate = rate;
         
-        float criteria = random.rate;
-
         float chance = UnityEngine.Random.value;
         // Random.value is in [0,1], so rate 50 gives a 50% chance and rate 0.05 gives 0.05%.
-        if (chance <= (criteria * 1f) / 100)
+        if (chance <= toolBox.rate / 100)
         {
 
            ServiceLocator.Get<SignalManager>().changeToolboxSignal.Dispatch(1);
-            dispatcher.Dispatch(GameEvent.GetOneToolBox, random);
+            dispatcher.Dispatch(GameEvent.GetOneToolBox, toolBox);
         }
     }
 
