@@ -60,11 +60,11 @@ public class BluePrintPartView : MonoBehaviour
 		{
 			// Copy the index so each completion callback hides its own slot and not the final
 			// value of i.
-			int tempID = i;
+			int slotIndex = i;
 			slotCollection[i].DOFade(0f, 0.5f).OnComplete(()=>
 			{
       			// Slots are deactivated only after the 0.5 s fade ends; OpenPart kills this fade.
-      			slotCollection[tempID].gameObject.SetActive(false);
+      			slotCollection[slotIndex].gameObject.SetActive(false);
 			});
 		}
 
@@ -94,18 +94,18 @@ public class BluePrintPartView : MonoBehaviour
 	{
 		this.OpenPart(position, roomID, allowChangeSprite);
 		
-		string tempFX = ResourceConfig.FXBluePrintSlotThree;
+		string fxName = ResourceConfig.FXBluePrintSlotThree;
 		// Rooms up to 9 pick the effect by position (slot 1 uses the three-slot effect, others the
 		// four-slot one); later rooms pick it by slot count.
 		if(roomID <= 9)
 		{
 			if (position == 1)
 			{
-				tempFX = ResourceConfig.FXBluePrintSlotThree;
+				fxName = ResourceConfig.FXBluePrintSlotThree;
 			}
 			else
 			{
-				tempFX = ResourceConfig.FXBluePrintSlotFour;
+				fxName = ResourceConfig.FXBluePrintSlotFour;
 			}
 		}
 		else
@@ -114,25 +114,25 @@ public class BluePrintPartView : MonoBehaviour
 			switch (slotCollection.Count)
 			{
 			case 4:
-				tempFX = ResourceConfig.FXBluePrintSlotFour;
+				fxName = ResourceConfig.FXBluePrintSlotFour;
 				break;
 			case 6:
-				tempFX = ResourceConfig.FXBluePrintSlotSix;
+				fxName = ResourceConfig.FXBluePrintSlotSix;
 				break;
 			case 8:
-				tempFX = ResourceConfig.FXBluePrintSlotEight;
+				fxName = ResourceConfig.FXBluePrintSlotEight;
 				break;
 			}
 		}
 		if(isDuplicated)
 		{
 			// Duplicate parts use a pooled effect whose name is the base name plus "_Duplicated".
-			tempFX = string.Format("{0}_Duplicated", tempFX);
+			fxName = string.Format("{0}_Duplicated", fxName);
 		}
 		
 		// Only the most recent effect is kept in mEffect; earlier ones are reachable only through
 		// the returned object.
-		mEffect = ObjectPool.Spawn(tempFX);
+		mEffect = ObjectPool.Spawn(fxName);
 		mEffect.transform.SetParent(slotCollection[position - 1].transform);
 		mEffect.transform.ResetToDefaultValue();
 		
