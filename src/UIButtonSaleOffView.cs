@@ -41,41 +41,41 @@ public class UIButtonSaleOffMediator : EventMediator
         if (playerLoginTime > 0 && playerLoginTime % 5 == 0)
         {
             saling = true;
-            int value = 0;
+            int salePercent = 0;
             // Offers are numbered from 0 and cycle through six types: login 5 gives type 0, and
             // login 20 gives type 3.
             int type = (playerLoginTime / 5 - 1);
-            // Types 0–2 pass selling as true and types 3–5 as false, and each trio gives 50, 30,
-            // then 20 percent. Login 20 therefore gives 50 with selling false.
-            bool selling = (type % 6) < 3;
+            // Types 0–2 pass bestValue as true and types 3–5 as false, and each trio gives 50, 30,
+            // then 20 percent. Login 20 therefore gives 50 with bestValue false.
+            bool bestValue = (type % 6) < 3;
             switch (type % 6)
             {
                 case 0:
-                    value = 50;
+                    salePercent = 50;
                     break;
                 case 1:
-                    value = 30;
+                    salePercent = 30;
                     break;
                 case 2:
-                    value = 20;
+                    salePercent = 20;
                     break;
                 case 3:
-                    value = 50;
+                    salePercent = 50;
                     break;
                 case 4:
-                    value = 30;
+                    salePercent = 30;
                     break;
                 case 5:
-                    value = 20;
+                    salePercent = 20;
                     break;
                 default:
                     break;
 
 
             }
-            view.SetSaleText(string.Format(I2.Loc.ScriptLocalization.Get("TID_BTN_SALEOFF_PERCENT"), value));
+            view.SetSaleText(string.Format(I2.Loc.ScriptLocalization.Get("TID_BTN_SALEOFF_PERCENT"), salePercent));
             //Send before due to missing of button position
-            ServiceLocator.Get<SaleOffPopUpMediator>().SetData(value, selling, type % 6);
+            ServiceLocator.Get<SaleOffPopUpMediator>().SetData(salePercent, bestValue, type % 6);
             // Only sessions that get an offer subscribe, so sessions without a sale never react to
             // these events.
             ServiceLocator.Get<SignalManager>().dispatcher.AddListener(VellaDor.Zombie.Common.GameEvent.ChangeGameState, OnChangeGameSate);
