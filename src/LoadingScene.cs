@@ -71,8 +71,8 @@ public class LoadingScene : MonoBehaviour
 					// Any parse failure, and any exception from the checks below, falls through to
 					// loading the main scene, so a malformed version never blocks play.
 					// Versions compare part by part (1.10 is after 1.9), read the same in every locale.
-					Version num = new Version(NativePlatform.Instance.GetAppVersion());
-					if (num >= new Version(response.message.latestVersion.ToString("0.0###", System.Globalization.CultureInfo.InvariantCulture)))
+					Version appVersion = new Version(NativePlatform.Instance.GetAppVersion());
+					if (appVersion >= new Version(response.message.latestVersion.ToString("0.0###", System.Globalization.CultureInfo.InvariantCulture)))
 					{
 						LoadMainScene();
 					}
