@@ -1,7 +1,5 @@
-using VellaDor.Big;
 using VellaDor.Utils;
 using VellaDor.Zombie;
-using System;
 using System.Collections;
 using UnityEngine;
 
@@ -33,8 +31,8 @@ public class FFCheat : MonoBehaviour
         if (GlobalSettings.allowCheat)
         {
             this.button = base.GetComponent<tk2dUIItem>();
-            this.button.OnDown = (Action)Delegate.Combine(this.button.OnDown, new Action(this.OnButtonDown));
-            this.button.OnRelease = (Action)Delegate.Combine(this.button.OnRelease, new Action(this.OnButtonRelease));
+            this.button.OnDown += this.OnButtonDown;
+            this.button.OnRelease += this.OnButtonRelease;
         }
 	}
 
@@ -56,7 +54,7 @@ public class FFCheat : MonoBehaviour
 			yield return new WaitForSeconds(0.2f);
 			ServiceLocator.Get<SignalManager>().playerData.Detail.Diamond = 10;
 			// Integer Random.Range excludes the maximum, so each tick dispatches 10 to 19.
-			ServiceLocator.Get<SignalManager>().changeDiamondSignal.Dispatch((BigDouble)(long)UnityEngine.Random.Range(10, 20));
+			ServiceLocator.Get<SignalManager>().changeDiamondSignal.Dispatch(UnityEngine.Random.Range(10, 20));
 			ServiceLocator.Get<SignalManager>().changeGasSignal.Dispatch(gas);
 		}
 	}
