@@ -41,8 +41,7 @@ public class RateUsPopupMediator : EventMediator, IPopupView
         // logins.
         if (PlayerPrefs.GetInt("Rated", 0) == 0)
         {
-            IEnumerator coroutine = WaitLoadToShow();
-            routine.StartCoroutine(coroutine);
+            routine.StartCoroutine(WaitLoadToShow());
         }
     }
 
@@ -64,8 +63,7 @@ public class RateUsPopupMediator : EventMediator, IPopupView
     
     void ShowRateUs()
     {
-        IEnumerator coroutine = ShowRateUsIE();
-        routine.StartCoroutine(coroutine);
+        routine.StartCoroutine(ShowRateUsIE());
         // Closes any open popup before the delayed show.
         popupController.CloseCurrentPopup(true);
     }

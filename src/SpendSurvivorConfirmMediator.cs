@@ -79,7 +79,7 @@ public class SpendSurvivorConfirmMediator : EventMediator, VellaDor.Zombie.UI.IP
 
         // Bonus fractions are multiplied by 100 to show as percentages.
         view.lbCurrentProfit.text =
-            ZombieMath.ConvertToWackyString((playerData.Bonus.TotalSurivorProfitBonus*100).RoundSmall(200),2).ToString() + "%";
+            ZombieMath.ConvertToWackyString((playerData.Bonus.TotalSurivorProfitBonus*100).RoundSmall(200),2) + "%";
         // Projects the bonus from the survivor count minus the price times the per-survivor bonus.
         // For example, 500 survivors, a price of 100 and 0.02 each gives 400 × 0.02 × 100 = 800%.
         view.lbProfitAfterPurchase.text =ZombieMath.ConvertToWackyString(

@@ -117,8 +117,7 @@ namespace TMPro
 			for (LinkedListNode<Action<A, B>> node = delegates.First, next; node != null; node = node.List != null ? node.Next : next)
 			{
 				next = node.Next;
-				var d = node.Value;
-				d(a, b);
+				node.Value(a, b);
 			}
 		}
 	}
@@ -157,8 +156,7 @@ namespace TMPro
 			for (LinkedListNode<Action<A, B, C>> node = delegates.First, next; node != null; node = node.List != null ? node.Next : next)
 			{
 				next = node.Next;
-				var d = node.Value;
-				d(a, b, c);
+				node.Value(a, b, c);
 			}
 		}
 	}
