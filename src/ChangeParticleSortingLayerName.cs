@@ -14,13 +14,13 @@ public class ChangeParticleSortingLayerName : MonoBehaviour
     [ContextMenu("ChangeLayer")]
     public void ChangeSortingLayerName()
     {
-        ParticleSystem[] array = transform.GetComponentsInChildren<ParticleSystem>();
-        for (int i = 0; i < array.Length; i++)
+        ParticleSystem[] particleSystems = transform.GetComponentsInChildren<ParticleSystem>();
+        for (int i = 0; i < particleSystems.Length; i++)
         {
-            array[i].GetComponent<Renderer>().sortingLayerName = sortingLayer.ToString();
-            if (array[i].GetComponent<Renderer>().sortingOrder > 1)
+            particleSystems[i].GetComponent<Renderer>().sortingLayerName = sortingLayer.ToString();
+            if (particleSystems[i].GetComponent<Renderer>().sortingOrder > 1)
             {
-                array[i].GetComponent<Renderer>().sortingOrder = 1;
+                particleSystems[i].GetComponent<Renderer>().sortingOrder = 1;
             }
         }
     }

@@ -13,10 +13,10 @@ public class Changetk2dSpriteSortingLayer : MonoBehaviour
     [ContextMenu("ChangeLayer")]
     public void ChangeSortingLayerName()
     {
-        tk2dBaseSprite[] array = transform.GetComponentsInChildren<tk2dBaseSprite>(true);
-        for (int i = 0; i < array.Length; i++)
+        tk2dBaseSprite[] sprites = transform.GetComponentsInChildren<tk2dBaseSprite>(true);
+        for (int i = 0; i < sprites.Length; i++)
         {
-            array[i].GetComponent<Renderer>().sortingLayerName = sortingLayer.ToString();
+            sprites[i].GetComponent<Renderer>().sortingLayerName = sortingLayer.ToString();
         }
     }
 }
