@@ -9,6 +9,7 @@ using VellaDor.Zombie.Service.Server;
 using VellaDor.Zombie.Common;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using VellaDor.Zombie.UI;
+using VellaDor.Zombie.Controller;
 
 namespace VellaDor.Zombie
 {
@@ -97,9 +98,9 @@ namespace VellaDor.Zombie
             // The permission check is re-sent every 10 seconds while the flag is missing; once the
             // flag is stored it persists across launches and this phase only waits for tutorial
             // and login.
-            while (ServiceLocator.Get<TutorialController>().IsDone == false || PlayerPrefs.HasKey("CanPushDataToServer") == false || ServiceLocator.Get<ISocialService>().IsLogin == false)
+            while (ServiceLocator.Get<TutorialController>().IsDone == false || PlayerPrefs.HasKey(SaveGameKeyManager.ACCEPT_PUSH_DATA_TO_SERVER) == false || ServiceLocator.Get<ISocialService>().IsLogin == false)
             {
-                if (PlayerPrefs.HasKey("CanPushDataToServer") == false)
+                if (PlayerPrefs.HasKey(SaveGameKeyManager.ACCEPT_PUSH_DATA_TO_SERVER) == false)
                 {
                     Debugger.Log.Invoke("Do synchronize one");
                     CheckAvailableToPushDataRequest checkAvailable = new CheckAvailableToPushDataRequest(ServiceLocator.Get<SignalManager>().playerData.OtherInfo.PlayerID, SystemInfo.deviceUniqueIdentifier);
@@ -108,7 +109,7 @@ namespace VellaDor.Zombie
                         Debugger.Log.Invoke("Message From Server : " + response.message);
                         if (response.message == true)
                         {
-                            PlayerPrefs.SetInt("CanPushDataToServer", 1);
+                            PlayerPrefs.SetInt(SaveGameKeyManager.ACCEPT_PUSH_DATA_TO_SERVER, 1);
                         }
                     }).Failure((code, message) =>
                     {
@@ -132,11 +133,11 @@ namespace VellaDor.Zombie
                     // failed one is tried again next cycle.
                     if (playerRequest.forcePush == true)
                     {
-                        PlayerPrefs.DeleteKey("ForcePushDataToServer");
+                        PlayerPrefs.DeleteKey(SaveGameKeyManager.FORCE_PUSH_DATA_TO_SERVER);
                     }
-                    if (!PlayerPrefs.HasKey("PushDataDone"))
+                    if (!PlayerPrefs.HasKey(SaveGameKeyManager.PUSH_DATA_DONE))
                     {
-                        PlayerPrefs.SetInt("PushDataDone", 1);
+                        PlayerPrefs.SetInt(SaveGameKeyManager.PUSH_DATA_DONE, 1);
                     }
                 }).Failure((code, message) =>
                 {

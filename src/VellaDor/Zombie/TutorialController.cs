@@ -54,7 +54,7 @@ namespace VellaDor.Zombie
                 new AddFriendStep().Start();
             if (ServiceLocator.Get<SignalManager>().playerData.OtherInfo.FirstTimeClickOnLuckyWheelButton)
                 new LuckyWheelStep().Start();
-            if (!PlayerPrefs.HasKey("TUTORIAL_BLUEPRINT"))
+            if (!PlayerPrefs.HasKey(SaveGameKeyManager.TUTORIAL_BLUEPRINT))
                 ServiceLocator.Get<SignalManager>().dispatcher.AddListener(GameEvent.FirstUnlocked9thRoom, FirstUnlocked9thRoom);
 
             if (!ServiceLocator.Get<SignalManager>().playerData.OtherInfo.IsShowedManagerInstruction ||
@@ -64,14 +64,14 @@ namespace VellaDor.Zombie
                 ServiceLocator.Get<SignalManager>().dispatcher.AddListener(GameEvent.MovingOnUnlocked, OnMovingOnUnlocked);
             if (!IsShowSurvivorUpgrade())
                 ServiceLocator.Get<SignalManager>().dispatcher.AddListener(GameEvent.UpdateSurvivor, OnUpdateSurvivor);
-            if (PlayerPrefs.GetInt("FirstTimeGetToolBox", 0) == 0)
+            if (PlayerPrefs.GetInt(SaveGameKeyManager.FIRST_TIME_GET_TOOL_BOX, 0) == 0)
                 ServiceLocator.Get<SignalManager>().dispatcher.AddListener(GameEvent.FirstTimeGetToolBox, FirstTimeGetToolBox);
 
         }
 
         void FirstUnlocked9thRoom()
         {
-            PlayerPrefs.SetInt("TUTORIAL_BLUEPRINT", 1);
+            PlayerPrefs.SetInt(SaveGameKeyManager.TUTORIAL_BLUEPRINT, 1);
             ServiceLocator.Get<SignalManager>().dispatcher.RemoveListener(GameEvent.FirstUnlocked9thRoom, FirstUnlocked9thRoom);
             new BluePrintStep().Start();
         }
@@ -264,26 +264,26 @@ namespace VellaDor.Zombie
 
         public void SaveShowSurvivorUpgrade()
         {
-            SaveGame.Instance.Save(true, "data.alley?tag=T_T_S_SU");
+            SaveGame.Instance.Save(true, SaveGameKeyManager.TUTORIAL_STEP_SURVIVOR);
         }
 
         public bool IsShowSurvivorUpgrade()
         {
-            if (SaveGame.Instance.Exists("data.alley?tag=T_T_S_SU"))
+            if (SaveGame.Instance.Exists(SaveGameKeyManager.TUTORIAL_STEP_SURVIVOR))
                 return true;
             return false;
         }
 
         public void SaveStep(string currentStep)
         {
-            SaveGame.Instance.Save(currentStep, "data.alley?tag=T_T_S");
+            SaveGame.Instance.Save(currentStep, SaveGameKeyManager.TUTORIAL_STEP);
         }
 
         string LoadStep()
         {
 
-            if (SaveGame.Instance.Exists("data.alley?tag=T_T_S"))
-                return SaveGame.Instance.Load<string>("data.alley?tag=T_T_S");
+            if (SaveGame.Instance.Exists(SaveGameKeyManager.TUTORIAL_STEP))
+                return SaveGame.Instance.Load<string>(SaveGameKeyManager.TUTORIAL_STEP);
             return "VellaDor.Zombie.Tutorial.BuildBedRoomStep";
         }
     }

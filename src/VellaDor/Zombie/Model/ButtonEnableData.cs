@@ -5,6 +5,7 @@
  */
 using System;
 using VellaDor.Zombie;
+using VellaDor.Zombie.Controller;
 
 namespace VellaDor.Zombie.Model
 {
@@ -45,15 +46,15 @@ namespace VellaDor.Zombie.Model
         
         public static  ButtonEnableData Load()
         {
-            if(SaveGame.Instance.Exists("data.alley?tag=BTN_EN"))
-                return SaveGame.Instance.Load<ButtonEnableData>("data.alley?tag=BTN_EN");
+            if(SaveGame.Instance.Exists(SaveGameKeyManager.BUTTON_ENABLE))
+                return SaveGame.Instance.Load<ButtonEnableData>(SaveGameKeyManager.BUTTON_ENABLE);
             // Nothing is saved on this path, so a new instance stays unsaved until Save runs.
             return new ButtonEnableData();
         }
 
         public void Save()
         {
-            SaveGame.Instance.Save(this, "data.alley?tag=BTN_EN");
+            SaveGame.Instance.Save(this, SaveGameKeyManager.BUTTON_ENABLE);
         }
         
     }

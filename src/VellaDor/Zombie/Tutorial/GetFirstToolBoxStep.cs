@@ -4,6 +4,7 @@ using UnityEngine;
 using VellaDor.Utils;
 using VellaDor.Zombie.Common;
 using VellaDor.Zombie.UI;
+using VellaDor.Zombie.Controller;
 
 namespace VellaDor.Zombie.Tutorial{
     /// <summary>
@@ -69,7 +70,7 @@ namespace VellaDor.Zombie.Tutorial{
                 ServiceLocator.Get<ShopViewToggleGroup>().ToggleGroup.OnChange -= OnGroupChange;
                 ServiceLocator.Get<UIShopMediator>().shopView.diamondCollection.contentContainer.transform.localPosition = new Vector3(-36f,0f,-0.1f);
                 // Stores that the first toolbox has been obtained, outside the tutorial step save.
-                PlayerPrefs.SetInt("FirstTimeGetToolBox",1);
+                PlayerPrefs.SetInt(SaveGameKeyManager.FIRST_TIME_GET_TOOL_BOX,1);
             }   
         }
     }

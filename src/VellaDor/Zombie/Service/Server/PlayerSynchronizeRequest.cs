@@ -4,6 +4,7 @@ using VellaDor.Zombie;
 using VellaDor.Zombie.Service.Server;
 using VellaDor.HTTP;
 using VellaDor.Utils;
+using VellaDor.Zombie.Controller;
 
 namespace VellaDor.Zombie.Service.Server
 {
@@ -59,7 +60,7 @@ namespace VellaDor.Zombie.Service.Server
                 AddField("email", UnityEngine.PlayerPrefs.GetString("FB_EMAIL"));
             }
 
-            if (UnityEngine.PlayerPrefs.HasKey("ForcePushDataToServer"))
+            if (UnityEngine.PlayerPrefs.HasKey(SaveGameKeyManager.FORCE_PUSH_DATA_TO_SERVER))
             {
                 forcePush = true;
             }
