@@ -2,6 +2,7 @@ using VellaDor.Zombie.Common;
 using I2.Loc;
 using strange.extensions.mediation.impl;
 using UnityEngine;
+using VellaDor.Zombie.Controller;
 
 namespace VellaDor.Zombie.UI
 {
@@ -25,7 +26,7 @@ namespace VellaDor.Zombie.UI
         public void Init(IPlayerData playerData)
         {
             // Loads the saved already-opened-game flag, which is never read.
-            bool alreadyOpenedGame = saveGame.Load<bool>("data.alley?tag=AOG");
+            bool alreadyOpenedGame = saveGame.Load<bool>(SaveGameKeyManager.ALREADY_OPENED_GAME);
             // Both branches use the same title; they differ only in the count label and the button
             // and icon alpha.
             if (playerData.Detail.LuckySpinRemain > 0)

@@ -9,6 +9,7 @@ using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
+using VellaDor.Zombie.Controller;
 
 namespace VellaDor.Zombie.UI
 {
@@ -65,7 +66,7 @@ namespace VellaDor.Zombie.UI
         {
             // Checks every 6 seconds; stops after the first authenticated pass that is not already
             // showing this popup.
-            while (!PlayerPrefs.HasKey("FirstTimeLoginToGameCenter"))
+            while (!PlayerPrefs.HasKey(SaveGameKeyManager.FIRST_TIME_LOGIN_TO_GAMECENTER))
             {
                 yield return new WaitForSeconds(6f);
                 if (Social.localUser.authenticated && popupController.currentPopup != this)
@@ -79,7 +80,7 @@ namespace VellaDor.Zombie.UI
                     }
 
                     CallGetPlayerDataFromSeverWithNewLogin(playerData.OtherInfo.PlayerID);
-                    PlayerPrefs.SetInt("FirstTimeLoginToGameCenter", 1);
+                    PlayerPrefs.SetInt(SaveGameKeyManager.FIRST_TIME_LOGIN_TO_GAMECENTER, 1);
                     break;
                 }
             }
@@ -117,8 +118,8 @@ namespace VellaDor.Zombie.UI
             {
                 // Clears push flags so device data is not sent to the server while the choice is
                 // pending.
-                PlayerPrefs.DeleteKey("CanPushDataToServer");
-                PlayerPrefs.DeleteKey("ForcePushDataToServer");
+                PlayerPrefs.DeleteKey(SaveGameKeyManager.ACCEPT_PUSH_DATA_TO_SERVER);
+                PlayerPrefs.DeleteKey(SaveGameKeyManager.FORCE_PUSH_DATA_TO_SERVER);
             }
             catch (System.Exception e)
             {

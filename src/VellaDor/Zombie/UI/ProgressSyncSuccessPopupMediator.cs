@@ -5,6 +5,7 @@ using VellaDor.Zombie.Service.Server;
 using Newtonsoft.Json;
 using strange.extensions.mediation.impl;
 using UnityEngine;
+using VellaDor.Zombie.Controller;
 
 namespace VellaDor.Zombie.UI
 {
@@ -39,13 +40,13 @@ namespace VellaDor.Zombie.UI
             gameObject.SetActive(true);
             // Stores the shared SignalManager response, not the injected playerDataResponse, so it
             // matches what the choice popup displayed.
-            SaveGame.Instance.Save(JsonConvert.SerializeObject(ServiceLocator.Get<SignalManager>().playerDataResponse), "serverData.alley?tag=server");
+            SaveGame.Instance.Save(JsonConvert.SerializeObject(ServiceLocator.Get<SignalManager>().playerDataResponse), SaveGameKeyManager.SERVER_DATA);
 
             // The flag is set only when cloud was chosen; choosing local leaves it unset so device
             // data stays in use.
             if (ServiceLocator.Get<ProgressSyncPopupMediator>().isUseLocalData == false)
             {
-                PlayerPrefs.SetInt("AllowUsingServerData", 1);
+                PlayerPrefs.SetInt(SaveGameKeyManager.ALLOW_USING_SERVER_DATA, 1);
             }
             
 
