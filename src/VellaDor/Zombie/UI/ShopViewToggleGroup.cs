@@ -1,4 +1,5 @@
 using UnityEngine;
+using VellaDor.Zombie.Controller;
 
 namespace VellaDor.Zombie.UI
 {
@@ -45,7 +46,7 @@ namespace VellaDor.Zombie.UI
 			{
 				// The toolbox tab stays hidden until the FirstTimeGetToolBox pref is set, but hiding
 				// all still hides it.
-				if (ShopTabDefine.ToolBox == (ShopTabDefine)i && PlayerPrefs.GetInt("FirstTimeGetToolBox", 0) == 0 && show)
+				if (ShopTabDefine.ToolBox == (ShopTabDefine)i && PlayerPrefs.GetInt(SaveGameKeyManager.FIRST_TIME_GET_TOOL_BOX, 0) == 0 && show)
 					continue;
 				toggleGroup.ToggleBtns[i].gameObject.SetActive(show);
 			}
