@@ -3,6 +3,7 @@ using static VellaDor.Debugger;
 using VellaDor.HTTP;
 using System.Collections;
 using VellaDor.Zombie.Service.Server;
+using VellaDor.Zombie.Controller;
 
 public class TestData : MonoBehaviour {
 
@@ -15,7 +16,7 @@ public class TestData : MonoBehaviour {
 		checkAvaiable.Send().Success(delegate(CheckAvailableToPushDataResponse response) {
 			Log.Invoke("Message From Server : " + response.message);
 			if(response.message == true) {
-				PlayerPrefs.SetInt("CanPushDataToServer", 1);
+				PlayerPrefs.SetInt(SaveGameKeyManager.ACCEPT_PUSH_DATA_TO_SERVER, 1);
 			}
 		}).Failure(delegate (int code, string message){
 			Log.Invoke("Message From Server Failed: " + message);
