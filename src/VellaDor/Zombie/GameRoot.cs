@@ -162,7 +162,7 @@ namespace VellaDor.Zombie
             }
             else
             {
-                ServiceLocator.Get<SignalManager>().resumeSignal.Dispatch((int)AlleyDateTime.GetLastSeconds(SaveGame.Instance.Load<long>(Controller.SaveGameKeyManager.LAST_TIME_PLAYED)));
+                ServiceLocator.Get<SignalManager>().resumeSignal.Dispatch((int)AlleyDateTime.GetLastSeconds(SaveGame.Instance.Load<long>(SaveGameKeyManager.LAST_TIME_PLAYED)));
             }
         }
 
